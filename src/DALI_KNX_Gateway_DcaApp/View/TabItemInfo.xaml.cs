@@ -1,0 +1,33 @@
+using System.IO.DaliInfo;
+using System.Windows;
+using System.Windows.Controls;
+using DALI_KNX_Gateway_DcaApp.ViewModel;
+
+namespace DALI_KNX_Gateway_DcaApp.View
+{
+    /// <summary>
+    /// Interaction logic for TabItemInfo.xaml
+    /// </summary>
+    public partial class TabItemInfo : UserControl
+    {
+        public TabItemInfo()
+        {
+            InitializeComponent();
+        }
+
+        private void TextBoxLocation_LostFocus(object sender, RoutedEventArgs e)
+        {
+            // Only addresses 0..63 are written; anything higher leaves the data and files
+            // untouched.
+            if (ContentVm.SelectedDeviceAddr > 63) return;
+
+            // The same text goes into all four copies so none of them keeps an older location.
+            DaliInfo.DevInfo[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
+            DaliInfo.DevInfoBackUp[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
+            DaliInfo.DevInfoCache[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
+            DaliInfo.DevInfoWriteBackUp[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
+            ContentVm.SaveFile();
+            ContentVm.SaveBackUpFile();
+        }
+    }
+}
