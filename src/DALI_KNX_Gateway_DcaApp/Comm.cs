@@ -2,7 +2,7 @@ using System.Windows;
 using AcceptanceTest;
 using Knx.Ets.Sdk.Network;
 
-namespace DALI_KNX_Gateway_DcaApp
+namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
     public class Comm
     {

@@ -33,7 +33,7 @@ namespace DALI_KNX_Gateway_DcaApp
         /// no translation is found. If a key is renamed here but not in the language files, that
         /// field silently falls back to English.
         /// </summary>
-        public static string TextUnknown = Language.LanguageSwitch.XmlLangDictionary.Get("Unknown", "Unknown");
+        public static string TextUnknown = LanguageSwitch.XmlLangDictionary.Get("Unknown", "Unknown");
         public static string TextBroadCast = "BC";
         public static string TextSpeed = "step/s";
         /// <summary>
@@ -58,167 +58,167 @@ namespace DALI_KNX_Gateway_DcaApp
         /// Texts that describe a capability come in Supported / Not Support pairs, and each pair
         /// reports one yes/no state. Both members of a pair must keep their own distinct keys.
         /// </summary>
-        public static string TextProtectorSupport = Language.LanguageSwitch.XmlLangDictionary.Get("ProtectorSupport", "Current Protector Supported");
-        public static string TextProtectorNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("ProtectorNotSupport", "Current Protector Not Support");
-        public static string TextDimCurveSupport = Language.LanguageSwitch.XmlLangDictionary.Get("DimCurveSupport", "Linear DimCurve Supported");
-        public static string TextDimCurveNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("DimCurveNotSupport", "Linear DimCurve Not Support");
+        public static string TextProtectorSupport = LanguageSwitch.XmlLangDictionary.Get("ProtectorSupport", "Current Protector Supported");
+        public static string TextProtectorNotSupport = LanguageSwitch.XmlLangDictionary.Get("ProtectorNotSupport", "Current Protector Not Support");
+        public static string TextDimCurveSupport = LanguageSwitch.XmlLangDictionary.Get("DimCurveSupport", "Linear DimCurve Supported");
+        public static string TextDimCurveNotSupport = LanguageSwitch.XmlLangDictionary.Get("DimCurveNotSupport", "Linear DimCurve Not Support");
 
-        public static string TextInternalPullUpSupport = Language.LanguageSwitch.XmlLangDictionary.Get("InternalPullUpSupport", "Internal PullUp Supported");
-        public static string TextInternalPullUpNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("InternalPullUpNotSupport", "Internal PullUp Not Support");
+        public static string TextInternalPullUpSupport = LanguageSwitch.XmlLangDictionary.Get("InternalPullUpSupport", "Internal PullUp Supported");
+        public static string TextInternalPullUpNotSupport = LanguageSwitch.XmlLangDictionary.Get("InternalPullUpNotSupport", "Internal PullUp Not Support");
 
-        public static string TextDc0_10VSupport = Language.LanguageSwitch.XmlLangDictionary.Get("Dc0_10VSupport", "0-10V Mode Supported");
-        public static string TextDc0_10VNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("Dc0_10VNotSupport", "0-10V Mode Not Support");
+        public static string TextDc0_10VSupport = LanguageSwitch.XmlLangDictionary.Get("Dc0_10VSupport", "0-10V Mode Supported");
+        public static string TextDc0_10VNotSupport = LanguageSwitch.XmlLangDictionary.Get("Dc0_10VNotSupport", "0-10V Mode Not Support");
 
-        public static string TextFluorescentLamp = Language.LanguageSwitch.XmlLangDictionary.Get("FluorescentLamp", "Fluorescent Lamp");
-        public static string TextEmLight = Language.LanguageSwitch.XmlLangDictionary.Get("EmLight", "Emergency Light");
-        public static string TextEmSwitchableMaintain = Language.LanguageSwitch.XmlLangDictionary.Get("EmSwitchableMaintain", "Switchable Maintain Control Gear");
-        public static string TextConverter = Language.LanguageSwitch.XmlLangDictionary.Get("Converter", "Converter");
-        public static string TextLedModule = Language.LanguageSwitch.XmlLangDictionary.Get("LedModule", "LED Module");
-        public static string TextSwitch = Language.LanguageSwitch.XmlLangDictionary.Get("Switch", "Switch");
-        public static string TextColorControl = Language.LanguageSwitch.XmlLangDictionary.Get("ColorControl", "Color Control");
-        public static string TextEmNoSwitchableMaintain = Language.LanguageSwitch.XmlLangDictionary.Get("EmNoSwitchableMaintain", "No Switchable Maintain Control Gear");
-        public static string TextSwAdjustableThresholdSupport = Language.LanguageSwitch.XmlLangDictionary.Get("SwAdjustableThresholdSupport", "Adjustable Threshold Supported");
-        public static string TextSwAdjustableThresholdNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("SwAdjustableThresholdNotSupport", "Adjustable Threshold Not Support");
-        public static string TextShortPress = Language.LanguageSwitch.XmlLangDictionary.Get("ShortPress", "Short Press");
-        public static string TextLongPress = Language.LanguageSwitch.XmlLangDictionary.Get("LongPress", "Long Press");
+        public static string TextFluorescentLamp = LanguageSwitch.XmlLangDictionary.Get("FluorescentLamp", "Fluorescent Lamp");
+        public static string TextEmLight = LanguageSwitch.XmlLangDictionary.Get("EmLight", "Emergency Light");
+        public static string TextEmSwitchableMaintain = LanguageSwitch.XmlLangDictionary.Get("EmSwitchableMaintain", "Switchable Maintain Control Gear");
+        public static string TextConverter = LanguageSwitch.XmlLangDictionary.Get("Converter", "Converter");
+        public static string TextLedModule = LanguageSwitch.XmlLangDictionary.Get("LedModule", "LED Module");
+        public static string TextSwitch = LanguageSwitch.XmlLangDictionary.Get("Switch", "Switch");
+        public static string TextColorControl = LanguageSwitch.XmlLangDictionary.Get("ColorControl", "Color Control");
+        public static string TextEmNoSwitchableMaintain = LanguageSwitch.XmlLangDictionary.Get("EmNoSwitchableMaintain", "No Switchable Maintain Control Gear");
+        public static string TextSwAdjustableThresholdSupport = LanguageSwitch.XmlLangDictionary.Get("SwAdjustableThresholdSupport", "Adjustable Threshold Supported");
+        public static string TextSwAdjustableThresholdNotSupport = LanguageSwitch.XmlLangDictionary.Get("SwAdjustableThresholdNotSupport", "Adjustable Threshold Not Support");
+        public static string TextShortPress = LanguageSwitch.XmlLangDictionary.Get("ShortPress", "Short Press");
+        public static string TextLongPress = LanguageSwitch.XmlLangDictionary.Get("LongPress", "Long Press");
         /// <summary>
         /// The arrow texts give the direction of the state change, from the state before to the
         /// state after.
         /// </summary>
-        public static string TextPbClose = Language.LanguageSwitch.XmlLangDictionary.Get("PbClose", "Off --> On");
-        public static string TextPbOpen = Language.LanguageSwitch.XmlLangDictionary.Get("PbOpen", "On --> Off");
-        public static string TextEmAdjustableLevelSupport = Language.LanguageSwitch.XmlLangDictionary.Get("EmAdjustableLevelSupport", "Adjustable Level Supported");
-        public static string TextEmAdjustableLevelNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("EmAdjustableLevelNotSupport", "Adjustable Level Not Support");
-        public static string TextEmAutoTestSupport = Language.LanguageSwitch.XmlLangDictionary.Get("EmAutoTestSupport", "Auto Test Capability Supported");
-        public static string TextEmAutoTestNotSupport = Language.LanguageSwitch.XmlLangDictionary.Get("EmAutoTestNotSupport", "Auto Test Capability Not Support");
+        public static string TextPbClose = LanguageSwitch.XmlLangDictionary.Get("PbClose", "Off --> On");
+        public static string TextPbOpen = LanguageSwitch.XmlLangDictionary.Get("PbOpen", "On --> Off");
+        public static string TextEmAdjustableLevelSupport = LanguageSwitch.XmlLangDictionary.Get("EmAdjustableLevelSupport", "Adjustable Level Supported");
+        public static string TextEmAdjustableLevelNotSupport = LanguageSwitch.XmlLangDictionary.Get("EmAdjustableLevelNotSupport", "Adjustable Level Not Support");
+        public static string TextEmAutoTestSupport = LanguageSwitch.XmlLangDictionary.Get("EmAutoTestSupport", "Auto Test Capability Supported");
+        public static string TextEmAutoTestNotSupport = LanguageSwitch.XmlLangDictionary.Get("EmAutoTestNotSupport", "Auto Test Capability Not Support");
         /// <summary>
         /// These labels end with a colon because a value is shown straight after them. Translations
         /// should keep the colon.
         /// </summary>
-        public static string TextEmTime = Language.LanguageSwitch.XmlLangDictionary.Get("EmTime", "Emergency Time:");
-        public static string TextEmTotalTime = Language.LanguageSwitch.XmlLangDictionary.Get("EmTotalTime", "Total Time:");
-        public static string TextEmBatteryLev = Language.LanguageSwitch.XmlLangDictionary.Get("EmBatteryLev", "Battery Lev:");
-        public static string TextEmDtResult = Language.LanguageSwitch.XmlLangDictionary.Get("EmDtResult", "DT Result:");
+        public static string TextEmTime = LanguageSwitch.XmlLangDictionary.Get("EmTime", "Emergency Time:");
+        public static string TextEmTotalTime = LanguageSwitch.XmlLangDictionary.Get("EmTotalTime", "Total Time:");
+        public static string TextEmBatteryLev = LanguageSwitch.XmlLangDictionary.Get("EmBatteryLev", "Battery Lev:");
+        public static string TextEmDtResult = LanguageSwitch.XmlLangDictionary.Get("EmDtResult", "DT Result:");
 
-        public static string TextTcSetting = Language.LanguageSwitch.XmlLangDictionary.Get("TcSetting", "TC Setting");
+        public static string TextTcSetting = LanguageSwitch.XmlLangDictionary.Get("TcSetting", "TC Setting");
         /// <summary>
         /// The trailing space separates the label from the colour temperature value that follows.
         /// </summary>
-        public static string TextTcPhysWarmest = Language.LanguageSwitch.XmlLangDictionary.Get("TcPhysWarmest", "TC PhysWarmest: ");
-        public static string TextTcPhysCoolest = Language.LanguageSwitch.XmlLangDictionary.Get("TcPhysCoolest", "TC PhysCoolest: ");
+        public static string TextTcPhysWarmest = LanguageSwitch.XmlLangDictionary.Get("TcPhysWarmest", "TC PhysWarmest: ");
+        public static string TextTcPhysCoolest = LanguageSwitch.XmlLangDictionary.Get("TcPhysCoolest", "TC PhysCoolest: ");
         /// <summary>
         /// The runs of spaces are meant to set the channel letters and the TC(K) heading above the
         /// columns they label. A translation with different lengths will move those headings out of
         /// line.
         /// </summary>
-        public static string LabelCrType = Language.LanguageSwitch.XmlLangDictionary.Get("LabelCrType", "R     G    B   W    A     F                       TC(K)");
+        public static string LabelCrType = LanguageSwitch.XmlLangDictionary.Get("LabelCrType", "R     G    B   W    A     F                       TC(K)");
         /// <summary>
         /// The trailing semicolon and spaces let the RGBWAF text be joined straight after this one
         /// on the same line.
         /// </summary>
-        public static string TextTcCapable = Language.LanguageSwitch.XmlLangDictionary.Get("TcCapable", "TC Capable;   ");
-        public static string TextTcNotCapable = Language.LanguageSwitch.XmlLangDictionary.Get("TcNotCapable", "TC Not Capable;   ");
-        public static string TextRGBWAFCapable = Language.LanguageSwitch.XmlLangDictionary.Get("RGBWAFCapable", "RGBWAF Capable");
-        public static string TextRGBWAFNotCapable = Language.LanguageSwitch.XmlLangDictionary.Get("RGBWAFNotCapable", "RGBWAF Not Capable");
-        public static string TextChannelNum = Language.LanguageSwitch.XmlLangDictionary.Get("ChannelNum", "Channel Num:");
-        public static string TextInstanceNumber = Language.LanguageSwitch.XmlLangDictionary.Get("InstanceNumber", "Instance Number");
+        public static string TextTcCapable = LanguageSwitch.XmlLangDictionary.Get("TcCapable", "TC Capable;   ");
+        public static string TextTcNotCapable = LanguageSwitch.XmlLangDictionary.Get("TcNotCapable", "TC Not Capable;   ");
+        public static string TextRGBWAFCapable = LanguageSwitch.XmlLangDictionary.Get("RGBWAFCapable", "RGBWAF Capable");
+        public static string TextRGBWAFNotCapable = LanguageSwitch.XmlLangDictionary.Get("RGBWAFNotCapable", "RGBWAF Not Capable");
+        public static string TextChannelNum = LanguageSwitch.XmlLangDictionary.Get("ChannelNum", "Channel Num:");
+        public static string TextInstanceNumber = LanguageSwitch.XmlLangDictionary.Get("InstanceNumber", "Instance Number");
         /// <summary>
         /// The leading spaces indent the instance type below the TextInstanceNumber heading.
         /// </summary>
-        public static string TextInstancePushButton = Language.LanguageSwitch.XmlLangDictionary.Get("InstancePushButton", "  Push Button");
-        public static string TextInstanceSwitch = Language.LanguageSwitch.XmlLangDictionary.Get("InstanceSwitch", "  Switch");
-        public static string TextInstanceMotionSensor = Language.LanguageSwitch.XmlLangDictionary.Get("InstanceMotionSensor", "  Motion Sensor");
-        public static string TextInstanceLightSensor = Language.LanguageSwitch.XmlLangDictionary.Get("InstanceLightSensor", "  Light Sensor");
-        public static string TextInstanceColorSensor = Language.LanguageSwitch.XmlLangDictionary.Get("InstanceColorSensor", "  Color Sensor");
+        public static string TextInstancePushButton = LanguageSwitch.XmlLangDictionary.Get("InstancePushButton", "  Push Button");
+        public static string TextInstanceSwitch = LanguageSwitch.XmlLangDictionary.Get("InstanceSwitch", "  Switch");
+        public static string TextInstanceMotionSensor = LanguageSwitch.XmlLangDictionary.Get("InstanceMotionSensor", "  Motion Sensor");
+        public static string TextInstanceLightSensor = LanguageSwitch.XmlLangDictionary.Get("InstanceLightSensor", "  Light Sensor");
+        public static string TextInstanceColorSensor = LanguageSwitch.XmlLangDictionary.Get("InstanceColorSensor", "  Color Sensor");
 
-        public static string TextMsLuxReduplication = Language.LanguageSwitch.XmlLangDictionary.Get("MsLuxReduplication", "Brightness Reduplication!");
+        public static string TextMsLuxReduplication = LanguageSwitch.XmlLangDictionary.Get("MsLuxReduplication", "Brightness Reduplication!");
 
-        public static string TextError = Language.LanguageSwitch.XmlLangDictionary.Get("Error", "Error");
+        public static string TextError = LanguageSwitch.XmlLangDictionary.Get("Error", "Error");
         /// <summary>
         /// The digit at the end of each name and key is the only link between an addressing error
         /// and its message. Keep the name suffix and the key suffix equal when adding or
         /// renumbering entries.
         /// </summary>
-        public static string TextDiscoveryError0 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError0", "Addressing Error Unknown");
-        public static string TextDiscoveryError1 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError1", "Addressing Program Address Failed");
-        public static string TextDiscoveryError2 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError2", "Dali Device Number Exceed Than 64");
-        public static string TextDiscoveryError3 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError3", "Dali Device Not Existed");
-        public static string TextDiscoveryError4 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError4", "Dali Address Conflict");
-        public static string TextDiscoveryError5 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError5", "Addressing Compare Error");
+        public static string TextDiscoveryError0 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError0", "Addressing Error Unknown");
+        public static string TextDiscoveryError1 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError1", "Addressing Program Address Failed");
+        public static string TextDiscoveryError2 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError2", "Dali Device Number Exceed Than 64");
+        public static string TextDiscoveryError3 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError3", "Dali Device Not Existed");
+        public static string TextDiscoveryError4 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError4", "Dali Address Conflict");
+        public static string TextDiscoveryError5 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError5", "Addressing Compare Error");
         /// <summary>
         /// Unlike the other addressing errors, this text ends in a question, so it is worded for a
         /// prompt that asks for a decision rather than a plain notice.
         /// </summary>
-        public static string TextDiscoveryError6 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError6", "Dali Address Conflict, Repair?");
-        public static string TextDiscoveryError7 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError7", "Addressing Compare Endless Loop");
-        public static string TextDiscoveryError8 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError8", "Addressing Randomize Failed");
-        public static string TextDiscoveryError9 = Language.LanguageSwitch.XmlLangDictionary.Get("DiscoveryError9", "Addressing Procedure Error");
+        public static string TextDiscoveryError6 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError6", "Dali Address Conflict, Repair?");
+        public static string TextDiscoveryError7 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError7", "Addressing Compare Endless Loop");
+        public static string TextDiscoveryError8 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError8", "Addressing Randomize Failed");
+        public static string TextDiscoveryError9 = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError9", "Addressing Procedure Error");
         /// <summary>
         /// The spaces on both sides let this marker go between other texts without extra
         /// separators.
         /// </summary>
-        public static string TextExisted = Language.LanguageSwitch.XmlLangDictionary.Get("Existed", " (Existed) ");
-        public static string TextNew = Language.LanguageSwitch.XmlLangDictionary.Get("New", " (New) ");
+        public static string TextExisted = LanguageSwitch.XmlLangDictionary.Get("Existed", " (Existed) ");
+        public static string TextNew = LanguageSwitch.XmlLangDictionary.Get("New", " (New) ");
 
         /// <summary>
         /// Messages shown when an action is refused in the current state, such as while addressing
         /// is active or when the device list is empty.
         /// </summary>
-        public static string TextDisplayError0 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError0", "Can not enter replacement mode when addressing is active");
-        public static string TextDisplayError1 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError1", "Current device list is empty");
-        public static string TextDisplayError2 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError2", "Can not download device number to gateway when addressing is active");
-        public static string TextDisplayError3 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError3", "Device number have been assigned to Dali devices more than twice");
-        public static string TextDisplayError4 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError4", "Can not load Dali data when addressing is active");
-        public static string TextDisplayError5 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError5", "Can not save Dali data when addressing is active");
-        public static string TextDisplayError6 = Language.LanguageSwitch.XmlLangDictionary.Get("DisplayError6", "Device Serial Number Does Not Match");
+        public static string TextDisplayError0 = LanguageSwitch.XmlLangDictionary.Get("DisplayError0", "Can not enter replacement mode when addressing is active");
+        public static string TextDisplayError1 = LanguageSwitch.XmlLangDictionary.Get("DisplayError1", "Current device list is empty");
+        public static string TextDisplayError2 = LanguageSwitch.XmlLangDictionary.Get("DisplayError2", "Can not download device number to gateway when addressing is active");
+        public static string TextDisplayError3 = LanguageSwitch.XmlLangDictionary.Get("DisplayError3", "Device number have been assigned to Dali devices more than twice");
+        public static string TextDisplayError4 = LanguageSwitch.XmlLangDictionary.Get("DisplayError4", "Can not load Dali data when addressing is active");
+        public static string TextDisplayError5 = LanguageSwitch.XmlLangDictionary.Get("DisplayError5", "Can not save Dali data when addressing is active");
+        public static string TextDisplayError6 = LanguageSwitch.XmlLangDictionary.Get("DisplayError6", "Device Serial Number Does Not Match");
 
-        public static string TextDischargeLamp = Language.LanguageSwitch.XmlLangDictionary.Get("DischargeLamp", "Discharge Lamp");
-        public static string TextLowVoltageLamp = Language.LanguageSwitch.XmlLangDictionary.Get("LowVoltageLamp", "LowVoltage Lamp");
-        public static string TextIncandescentLamp = Language.LanguageSwitch.XmlLangDictionary.Get("IncandescentLamp", "Incandescent Lamp");
-        public static string TextSequencer = Language.LanguageSwitch.XmlLangDictionary.Get("Sequencer", "Sequencer");
-        public static string TextOpticalControl = Language.LanguageSwitch.XmlLangDictionary.Get("OpticalControl", "Optical Control");
+        public static string TextDischargeLamp = LanguageSwitch.XmlLangDictionary.Get("DischargeLamp", "Discharge Lamp");
+        public static string TextLowVoltageLamp = LanguageSwitch.XmlLangDictionary.Get("LowVoltageLamp", "LowVoltage Lamp");
+        public static string TextIncandescentLamp = LanguageSwitch.XmlLangDictionary.Get("IncandescentLamp", "Incandescent Lamp");
+        public static string TextSequencer = LanguageSwitch.XmlLangDictionary.Get("Sequencer", "Sequencer");
+        public static string TextOpticalControl = LanguageSwitch.XmlLangDictionary.Get("OpticalControl", "Optical Control");
         /// <summary>
         /// Product model names go through the dictionary like every other text, so the language
         /// files can override them. With no entry, the English model name is shown.
         /// </summary>
-        public static string TextPBMBLE = Language.LanguageSwitch.XmlLangDictionary.Get("PBMBLE", "BRANELIX PBM-4W-BLE");
-        public static string TextBranelixPushButton = Language.LanguageSwitch.XmlLangDictionary.Get("BranelixPushButton", "BRANELIX Push button (noCD)");
-        public static string TextBranelixMultiSensor = Language.LanguageSwitch.XmlLangDictionary.Get("BranelixMultiSensor", "BRANELIX Multi-sensor (noCD)");
-        public static string TextBranelixMultiSensorTw = Language.LanguageSwitch.XmlLangDictionary.Get("BranelixMultiSensorTw", "BRANELIX TW Multi-sensor (noCD)");
-        public static string TextBranelixDaa4gTw = Language.LanguageSwitch.XmlLangDictionary.Get("BranelixDaa4gTw", "BRANELIX PD4-M-HCL");
+        public static string TextPBMBLE = LanguageSwitch.XmlLangDictionary.Get("PBMBLE", "BRANELIX PBM-4W-BLE");
+        public static string TextBranelixPushButton = LanguageSwitch.XmlLangDictionary.Get("BranelixPushButton", "BRANELIX Push button (noCD)");
+        public static string TextBranelixMultiSensor = LanguageSwitch.XmlLangDictionary.Get("BranelixMultiSensor", "BRANELIX Multi-sensor (noCD)");
+        public static string TextBranelixMultiSensorTw = LanguageSwitch.XmlLangDictionary.Get("BranelixMultiSensorTw", "BRANELIX TW Multi-sensor (noCD)");
+        public static string TextBranelixDaa4gTw = LanguageSwitch.XmlLangDictionary.Get("BranelixDaa4gTw", "BRANELIX PD4-M-HCL");
 
         /// <summary>
         /// Model names for control devices. The entries marked (BMS) have their own key and field,
         /// separate from the plain entry for the same model.
         /// </summary>
-        public static string TextControlDevice = Language.LanguageSwitch.XmlLangDictionary.Get("ControlDevice", "Control Device");
-        public static string TextCdBranelixMultiSensor = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensor", "BRANELIX PD11-FLAT");
-        public static string TextCdBranelixPb = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb", "BRANELIX PBM-4W");
-        public static string TextCdBranelixMultiSensorOutDoor = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorOutDoor", "BRANELIX LC-plus (Outdoor)");
-        public static string TextCdBranelixMultiSensorTw = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorTw", "BRANELIX TW Multi-sensor");
-        public static string TextCdBranelixMultiSensorSlave = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlave", "BRANELIX PD11-FLAT (BMS)");
-        public static string TextCdBranelixMultiSensorSlaveGh = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlaveGh", "BRANELIX PD4-GH (BMS)");
-        public static string TextCdBranelixMultiSensor2Light = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensor2Light", "BRANELIX PD2/4N");
-        public static string TextCdBranelixMultiSensorGh = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorGh", "BRANELIX PD4-GH");
-        public static string TextCdBranelixMultiSensorSlave2Light = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlave2Light", "BRANELIX PD2/4N (BMS)");
-        public static string TextCdBranelixMultiSensorPd4 = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorPd4", "BRANELIX PD4");
-        public static string TextCdBranelixMultiSensorSlavePd4 = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlavePd4", "BRANELIX PD4 (BMS)");
-        public static string TextCdBranelixMultiSensorPico = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorPico", "BRANELIX PICO");
-        public static string TextCdBranelixMultiSensorSlavePico = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlavePico", "BRANELIX PICO (BMS)");
-        public static string TextCdBranelixMultiSensorLsTw = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorLsTw", "BRANELIX TW DLS");
-        public static string TextCdBranelixPb2 = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb2", "BRANELIX PB2");
-        public static string TextCdBranelixPb4 = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb4", "BRANELIX PB4");
-        public static string TextCdBranelixPb6 = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb6", "BRANELIX PB6");
-        public static string TextCdBranelixPb8 = Language.LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb8", "BRANELIX PB8");
-        public static string TextIndoor180Bms = Language.LanguageSwitch.XmlLangDictionary.Get("Indoor180Bms", "BRANELIX Indoor 180 (BMS)");
-        public static string TextBranelixMultiSensorFra = Language.LanguageSwitch.XmlLangDictionary.Get("BranelixMultiSensorFra", "BRANELIX DALI-SL");
+        public static string TextControlDevice = LanguageSwitch.XmlLangDictionary.Get("ControlDevice", "Control Device");
+        public static string TextCdBranelixMultiSensor = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensor", "BRANELIX PD11-FLAT");
+        public static string TextCdBranelixPb = LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb", "BRANELIX PBM-4W");
+        public static string TextCdBranelixMultiSensorOutDoor = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorOutDoor", "BRANELIX LC-plus (Outdoor)");
+        public static string TextCdBranelixMultiSensorTw = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorTw", "BRANELIX TW Multi-sensor");
+        public static string TextCdBranelixMultiSensorSlave = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlave", "BRANELIX PD11-FLAT (BMS)");
+        public static string TextCdBranelixMultiSensorSlaveGh = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlaveGh", "BRANELIX PD4-GH (BMS)");
+        public static string TextCdBranelixMultiSensor2Light = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensor2Light", "BRANELIX PD2/4N");
+        public static string TextCdBranelixMultiSensorGh = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorGh", "BRANELIX PD4-GH");
+        public static string TextCdBranelixMultiSensorSlave2Light = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlave2Light", "BRANELIX PD2/4N (BMS)");
+        public static string TextCdBranelixMultiSensorPd4 = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorPd4", "BRANELIX PD4");
+        public static string TextCdBranelixMultiSensorSlavePd4 = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlavePd4", "BRANELIX PD4 (BMS)");
+        public static string TextCdBranelixMultiSensorPico = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorPico", "BRANELIX PICO");
+        public static string TextCdBranelixMultiSensorSlavePico = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorSlavePico", "BRANELIX PICO (BMS)");
+        public static string TextCdBranelixMultiSensorLsTw = LanguageSwitch.XmlLangDictionary.Get("CdBranelixMultiSensorLsTw", "BRANELIX TW DLS");
+        public static string TextCdBranelixPb2 = LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb2", "BRANELIX PB2");
+        public static string TextCdBranelixPb4 = LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb4", "BRANELIX PB4");
+        public static string TextCdBranelixPb6 = LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb6", "BRANELIX PB6");
+        public static string TextCdBranelixPb8 = LanguageSwitch.XmlLangDictionary.Get("CdBranelixPb8", "BRANELIX PB8");
+        public static string TextIndoor180Bms = LanguageSwitch.XmlLangDictionary.Get("Indoor180Bms", "BRANELIX Indoor 180 (BMS)");
+        public static string TextBranelixMultiSensorFra = LanguageSwitch.XmlLangDictionary.Get("BranelixMultiSensorFra", "BRANELIX DALI-SL");
 
         /// <summary>
         /// Messages for errors in the connection to the device and on the lighting bus.
         /// </summary>
-        public static string TextConnectionError = Language.LanguageSwitch.XmlLangDictionary.Get("ConnectionError", "Can not connect to this device. Please check the interface or individual address.");
-        public static string TextCreateConnectionError = Language.LanguageSwitch.XmlLangDictionary.Get("CreateConnectionError", "Cannot create connection!");
-        public static string TextBusLocked = Language.LanguageSwitch.XmlLangDictionary.Get("BusLocked", "Dali Bus Locked");
-        public static string TextBusError = Language.LanguageSwitch.XmlLangDictionary.Get("BusError", "Dali Bus Error");
+        public static string TextConnectionError = LanguageSwitch.XmlLangDictionary.Get("ConnectionError", "Can not connect to this device. Please check the interface or individual address.");
+        public static string TextCreateConnectionError = LanguageSwitch.XmlLangDictionary.Get("CreateConnectionError", "Cannot create connection!");
+        public static string TextBusLocked = LanguageSwitch.XmlLangDictionary.Get("BusLocked", "Dali Bus Locked");
+        public static string TextBusError = LanguageSwitch.XmlLangDictionary.Get("BusError", "Dali Bus Error");
     }
 }

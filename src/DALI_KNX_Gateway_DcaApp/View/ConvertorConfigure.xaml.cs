@@ -85,19 +85,19 @@ namespace DALI_KNX_Gateway_DcaApp.View
             _curDevIdx = devIndex;
             if (ValBit(DaliInfo.DevInfoBackUp[_curDevIdx].CgConverterInfo.Feature, DEV_CG_CONVERTER_INFO.FEATURE_LINEAR_DIMCURVE_SUPPORTED))
             {
-                groupBox_DcDimCurve.Header = View.LanguageSwitch.XmlLangDictionary.Get("DimCurveSupport", "Linear DimCurve Supported");
+                groupBox_DcDimCurve.Header = LanguageSwitch.XmlLangDictionary.Get("DimCurveSupport", "Linear DimCurve Supported");
             }
             else
             {
-                groupBox_DcDimCurve.Header = View.LanguageSwitch.XmlLangDictionary.Get("DimCurveNotSupport", "Linear DimCurve Not Support");
+                groupBox_DcDimCurve.Header = LanguageSwitch.XmlLangDictionary.Get("DimCurveNotSupport", "Linear DimCurve Not Support");
             }
             if (ValBit(DaliInfo.DevInfoBackUp[_curDevIdx].CgConverterInfo.Feature, DEV_CG_CONVERTER_INFO.FEATURE_0_10V_SUPPORTED))
             {
-                groupBox_Dc0_10V.Header = View.LanguageSwitch.XmlLangDictionary.Get("Dc0_10VSupport", "0-10V Mode Supported");
+                groupBox_Dc0_10V.Header = LanguageSwitch.XmlLangDictionary.Get("Dc0_10VSupport", "0-10V Mode Supported");
             }
             else
             {
-                groupBox_Dc0_10V.Header = View.LanguageSwitch.XmlLangDictionary.Get("Dc0_10VNotSupport", "0-10V Mode Not Support");
+                groupBox_Dc0_10V.Header = LanguageSwitch.XmlLangDictionary.Get("Dc0_10VNotSupport", "0-10V Mode Not Support");
             }
             // Any nonzero curve shows as checked. If this changes IsChecked, the handler stores 1,
             // so a nonzero value can be normalised to 1.

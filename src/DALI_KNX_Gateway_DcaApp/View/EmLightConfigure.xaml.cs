@@ -6,8 +6,6 @@ using System.IO.DaliClient;
 using DALI_KNX_Gateway_DcaApp.ViewModel;
 using static System.IO.DaliInfo.DaliInfo;
 
-using DALI_KNX_Gateway_DcaApp.Config;
-
 namespace DALI_KNX_Gateway_DcaApp.View
 {
     /// <summary>

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
+using DaliInfo = System.IO.DaliInfo;
 
 namespace DALI_KNX_Gateway_DcaApp.View
 {

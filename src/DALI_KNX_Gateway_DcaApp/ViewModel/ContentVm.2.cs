@@ -1,4 +1,3 @@
-using DALI_KNX_Gateway_DcaApp.Model;
 using Knx.Ets.Sdk.Project;
 using System;
 using System.Collections.Generic;
@@ -17,9 +16,55 @@ using System.Windows.Data;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
-    public partial class ContentVm :INotifyPropertyChanged, IValueConverter
+    public partial class ContentVm :INotifyPropertyChanged
     {
         #region Save Binary File
+        public static void SaveFile()
+        {
+            // Save DevInfo
+            if (binFilePath == String.Empty || !File.Exists(binFilePath))
+            {
+                binFilePath = MainWindowVm.DirectoryPath + "\\BEGDALIKNXGateway_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
+            }
+            else if (!binFilePath.Contains(MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString))
+            {
+                File.Delete(binFilePath);
+                binFilePath = MainWindowVm.DirectoryPath + "\\BEGDALIKNXGateway_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
+            }
+
+
+            String key = "BranelixDaliKnxGateway_" + DeviceWrapper._device.IndividualAddressString;
+            DeviceBinaryData macfile = null;
+            try
+            {
+                macfile = DeviceWrapper._device.BinaryDatas[key];
+            }
+            catch
+            {
+
+            }
+
+            if (macfile == null)
+            {
+                macfile = DeviceWrapper._device.BinaryDatas.Add(key);
+            }
+
+            // Save File To .bin
+            FileStream fileStream = new FileStream(binFilePath, FileMode.OpenOrCreate, FileAccess.Write);
+            try
+            {
+                IFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(fileStream, DaliInfo.DaliInfo.DevInfo);
+                fileStream.Close();
+
+                macfile.Data = ReadFile(binFilePath);
+            }
+            catch (Exception e)
+            {
+                MainWindowVm.Log.WritingLog("SaveFile", e.Message);
+            }
+        }
+
         public static void SaveBackUpFile()
         {
             // Save DevInfoBackUp

@@ -1,6 +1,5 @@
 namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
-  using DALI_KNX_Gateway_DcaApp.Model;
   using DALI_KNX_Gateway_DcaApp.View;
 
   #region
@@ -32,7 +31,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
   #pragma warning disable format
   #endregion
 
-  public partial class ContentVm : INotifyPropertyChanged, IValueConverter
+  public partial class ContentVm : INotifyPropertyChanged
   {
     private void LeaveCurrentMouseFocus()
     {

@@ -7,7 +7,7 @@ using System.Windows.Data;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
-    public partial class ContentVm : INotifyPropertyChanged, IValueConverter
+    public partial class ContentVm : INotifyPropertyChanged
     {
         /// <summary>
         /// Reads the three-byte article number of one device and stores it in

@@ -1,6 +1,3 @@
-using DALI_KNX_Gateway_DcaApp.Language;
-using Knx.Ets.Sdk.AddIns.AddInViews.Helper.Wizards;
-using Knx.Ets.Sdk.HelperInterfaces;
 using LanguageSwitch;
 using System;
 using System.Collections.Generic;
@@ -20,11 +17,10 @@ using System.IO.DaliClient;
 using System.IO.DaliInfo;
 using MessageBox = System.Windows.MessageBox;
 using UserControl = System.Windows.Controls.UserControl;
-using System.Windows.Interactivity;
 using static DALI_KNX_Gateway_DcaApp.UserControls.SceneColorSetWin;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel {
-    public partial class ContentVm : INotifyPropertyChanged, IValueConverter {
+    public partial class ContentVm : INotifyPropertyChanged {
 
         /// <summary>
         /// 0xFF means no device is selected.

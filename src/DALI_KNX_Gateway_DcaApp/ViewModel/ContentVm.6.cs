@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Immutable;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using DALI_KNX_Gateway_DcaApp.Model;
 using DALI_KNX_Gateway_DcaApp.View;
-using DALI_KNX_Gateway_DcaApp.View.ContentGroup;
-using DALI_KNX_Gateway_DcaApp.Commons;
 using System.Windows.Data;
-using Knx.Ets.Sdk.AddIn;
-using DALI_KNX_Gateway_DcaApp.Model.AddInData;
 using System.Xaml;
 using System.Windows.Media.Animation;
 using System.IO.DaliClient;
@@ -22,7 +16,7 @@ using System.Text.RegularExpressions;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
-    public partial class ContentVm : INotifyPropertyChanged, IValueConverter
+    public partial class ContentVm : INotifyPropertyChanged
     {
 
         public async Task ReplaceDevice()
@@ -31,9 +25,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             //  Previous device
             byte previousDevMajorVersion = 0;
             byte previousDevMinorVersion = 0;
-            byte previousArticleNumber = 0;
-            byte previousDevSerialNum0 = 0;
-            byte previousDevSerialNum1 = 0;
+            int previousArticleNumber = 0;
+            uint previousDevSerialNum0 = 0;
+            uint previousDevSerialNum1 = 0;
             byte previousRandomAddrL = 0;
             byte previousRandomAddrM = 0;
             byte previousRandomAddrH = 0;
@@ -41,9 +35,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             byte currentDevType = 0;
             byte currentDevMajorVersion = 0;
             byte currentDevMinorVersion = 0;
-            byte currentArticleNumber = 0;
-            byte currentDevSerialNum0 = 0;
-            byte currentDevSerialNum1 = 0;
+            int currentArticleNumber = 0;
+            uint currentDevSerialNum0 = 0;
+            uint currentDevSerialNum1 = 0;
             byte currentRandomAddrL = 0;
             byte currentRandomAddrM = 0;
             byte currentRandomAddrH = 0;
@@ -648,9 +642,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                     byte selectedDevType = treeViewItemWantsToBeReplaceWithImaginaryDevType;
                                     byte selectedDevMajorVersion = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevMajorVersion;
                                     byte selectedDevMinorVersion = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevMinorVersion;
-                                    byte selectedArticleNumber = DaliInfo.DevInfoBackUp[replaceToAddrSelected].ArticleNum;
-                                    byte selectedDevSerialNum0 = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevSerialNum0;
-                                    byte selectedDevSerialNum1 = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevSerialNum1;
+                                    int selectedArticleNumber = DaliInfo.DevInfoBackUp[replaceToAddrSelected].ArticleNum;
+                                    uint selectedDevSerialNum0 = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevSerialNum0;
+                                    uint selectedDevSerialNum1 = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevSerialNum1;
                                     byte selectedDevNum = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevNum;
                                     var selectedLocation = DaliInfo.DevInfoBackUp[replaceToAddrSelected].Location;
                                     // This moves the selected device's stored data to the free

@@ -10,7 +10,7 @@ using DaliInfo = System.IO.DaliInfo;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
-	public partial class ContentVm : INotifyPropertyChanged, IValueConverter
+	public partial class ContentVm : INotifyPropertyChanged
 	{
 
 

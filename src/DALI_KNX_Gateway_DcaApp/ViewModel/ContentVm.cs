@@ -26,7 +26,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
     using System.Windows.Documents;
     using Knx.Ets.Sdk;
 
-    public partial class ContentVm : INotifyPropertyChanged, IValueConverter
+    public partial class ContentVm : INotifyPropertyChanged
     {
         frmDaliCommandSequence daliCommandSequence;
         private ICommand _searchCommand;
@@ -80,7 +80,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         public LightConfigure PanelLightConfig = new LightConfigure();
         public LedModuleConfigure PanelLedModuleConfig = new LedModuleConfigure();
         public EmLightConfigure PanelEmLightConfig = new EmLightConfigure();
-        public ZalnoVan DalraDex = new ZalnoVan();
+        public ZalnoVan PanelEmLightConfigBranelix = new ZalnoVan();
         public ConvertorConfigure PanelConverterConfig = new ConvertorConfigure();
         public SwitchConfigure PanelSwitchConfig = new SwitchConfigure();
         public RelayModuleConfigure PanelRelayModule = new RelayModuleConfigure();
@@ -181,6 +181,144 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        public ObservableCollection<DataItem> TreeViewItems
+        {
+            get
+            {
+                return _treeViewItems;
+            }
+        }
+
+        public ObservableCollection<DataItem> DeviceTypeList
+        {
+            get
+            {
+                return _deviceTypeList;
+            }
+            set
+            {
+                _deviceTypeList = value;
+                OnPropertyChanged("DeviceTypeList");
+            }
+        }
+
+        public string DeviceNum
+        {
+            get
+            {
+                return _deviceNum;
+            }
+            set
+            {
+                _deviceNum = value;
+                OnPropertyChanged("DeviceNum");
+            }
+        }
+
+        public string Location
+        {
+            get
+            {
+                return _location;
+            }
+            set
+            {
+                _location = value;
+                OnPropertyChanged("Location");
+            }
+        }
+
+        public string ShortAddress
+        {
+            get
+            {
+                return _shortAddress;
+            }
+            set
+            {
+                _shortAddress = value;
+                OnPropertyChanged("ShortAddress");
+            }
+        }
+
+        public string Group
+        {
+            get
+            {
+                return _group;
+            }
+            set
+            {
+                _group = value;
+                OnPropertyChanged("Group");
+            }
+        }
+
+        public string Scene
+        {
+            get
+            {
+                return _scene;
+            }
+            set
+            {
+                _scene = value;
+                OnPropertyChanged("Scene");
+            }
+        }
+
+        public double Progressing
+        {
+            get
+            {
+                return _progressing;
+            }
+            set
+            {
+                _progressing = value;
+                OnPropertyChanged("Progressing");
+            }
+        }
+
+        public bool ProgressIndeterminate
+        {
+            get
+            {
+                return _progressIndeterminate;
+            }
+            set
+            {
+                _progressIndeterminate = value;
+                OnPropertyChanged("ProgressIndeterminate");
+            }
+        }
+
+        public DataItem BindingSelectItem
+        {
+            get
+            {
+                return _bindingSelectItem;
+            }
+            set
+            {
+                _bindingSelectItem = value;
+                OnPropertyChanged("BindingSelectItem");
+            }
+        }
+
+        public bool IsWinClose
+        {
+            get
+            {
+                return _isWinClose;
+            }
+            set
+            {
+                _isWinClose = value;
+                OnPropertyChanged("IsWinClose");
+            }
+        }
 
         public ICommand ContentVmLoaded
         {
@@ -483,6 +621,58 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             }
         }
 
+        /// <summary>
+        /// Replaces the gateway's binding list with the device numbers of the saved layout. The list
+        /// is erased first, then every unit that has a device number gets one binding under it
+        /// (DevNum - 1): a lamp binding for control gear, a sensor binding for control devices,
+        /// with the group mask and levels, or the resolution, of DevInfoBackUp.
+        /// </summary>
+        private async void DownLoadDeviceNum()
+        {
+            try
+            {
+                ProgressIndeterminate = true;
+                await Task.Run(() =>
+                {
+                    if (MainWindowVm._deviceManagement == null || Comm.ConnectedComm == null || !Comm.ConnectedComm.IsConnected() || !Comm.CheckCommStatus())
+                    {
+                        CreateKnxConnection();
+                    }
+                    if (!IsConnection)
+                    {
+                        return;
+                    }
+
+                    Comm.ConnectedComm?.EraseBindingDevices();
+                    for (byte i = 0; i < 64; i++)
+                    {
+                        DEV_INFO info = DaliInfo.DevInfoBackUp[i];
+                        if (info.DevNum == 0 || info.ShortAddr == 0xFF || info.DevType == 0xFF)
+                        {
+                            continue;
+                        }
+                        // Types below 100 are control gear, as in DeleteAddress.
+                        if (info.DevType < 100)
+                        {
+                            Comm.ConnectedComm?.DownloadOneLampBindingInfo((byte)(info.DevNum - 1), info.ShortAddr, (byte)info.DevType, (ushort)info.CgLightInfo.DevGroup, info.CgLightInfo.DevMinLevel, info.CgLightInfo.DevMaxLevel);
+                        }
+                        else
+                        {
+                            Comm.ConnectedComm?.DownloadOneSensorBindingInfo((byte)(info.DevNum - 1), info.ShortAddr, (byte)info.DevType, (ushort)info.CdInfo.DevGroup, info.CdInfo.Resolution);
+                        }
+                    }
+                });
+            }
+            catch (Exception e)
+            {
+                MainWindowVm.Log.WritingLog("DownLoadDeviceNum", e.Message);
+            }
+            finally
+            {
+                ProgressIndeterminate = false;
+            }
+        }
+
         public ICommand ReadCommand
         {
             get
@@ -685,8 +875,11 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         /// Handles a device dropped onto a slot. It finds the slot holding the selected device and
         /// frees every other slot whose child has the same short address as that slot's header. It
         /// then makes the drop target the selection.
+        /// Tree bookkeeping only, and not called: DropCommand runs the full ReplaceDevice
+        /// (ContentVm.6.cs), which frees the device's old slot and selects its new address itself.
+        /// Running this one after it would select the slot index instead of that address.
         /// </summary>
-        private async void ReplaceDevice()
+        private async void ReplaceDeviceInTree()
         {
             try
             {

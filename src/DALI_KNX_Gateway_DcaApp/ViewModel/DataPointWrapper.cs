@@ -1,7 +1,6 @@
 using System.Linq;
 using Knx.Ets.Sdk;
 using Knx.Ets.Sdk.MasterData;
-using Knx.Ets.Sdk.MasterData.Extensions;
 using Knx.Ets.Sdk.Project;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel

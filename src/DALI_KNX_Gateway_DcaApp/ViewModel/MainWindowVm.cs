@@ -220,7 +220,5 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 			}
 		}
 		#endregion
-		
-		public event PropertyChangedEventHandler PropertyChanged;
 	}
 }

@@ -13,7 +13,6 @@ using Knx.Ets.Sdk;
 using Knx.Ets.Sdk.AddIns.AddInViews;
 using Knx.Ets.Sdk.Network;
 using Knx.Ets.Sdk.Network.Device;
-using Knx.Ets.Sdk.Objects;
 using Knx.Ets.Sdk.Project;
 using Knx.Ets.Common.Types.Enumerations;
 using Knx.Ets.Sdk.AddIns.Common.Types;
@@ -84,11 +83,11 @@ namespace System.IO.DaliClient
                 }
                 catch (InvalidOperationException ane)
                 {
-                    MainWindowVm.Log.WritingLog(String.Format("ReadProperty InvalidOperation: {0}", data), ane.Message);
+                    DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("ReadProperty InvalidOperation: {0}", data), ane.Message);
                 }
                 catch (Exception ex)
                 {
-                    MainWindowVm.Log.WritingLog(String.Format("ReadProperty data: {0}", data), ex.Message);
+                    DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("ReadProperty data: {0}", data), ex.Message);
                     if (null == data)
                     {
                         data = _deviceManagement.ReadProperty(0x65, propertyId, PropType.PdtGeneric10, (ushort)index, 1, 26u);
@@ -112,12 +111,12 @@ namespace System.IO.DaliClient
                 }
                 catch (InvalidOperationException ane)
                 {
-                    MainWindowVm.Log.WritingLog(String.Format("ReadProperty propertyId: {0}, buffer: {1}", propertyId, buffer), ane.Message);
+                    DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("ReadProperty propertyId: {0}, buffer: {1}", propertyId, buffer), ane.Message);
                     continue;
                 }
                 catch (Exception ex)
                 {
-                    MainWindowVm.Log.WritingLog(String.Format("WriteProperty propertyId: {0}, buffer: {1}", propertyId, buffer), ex.Message);
+                    DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("WriteProperty propertyId: {0}, buffer: {1}", propertyId, buffer), ex.Message);
                     _deviceManagement.WriteProperty(0x65, propertyId, PropType.PdtGeneric10, 1, 1, buffer, null, default(WriteOptions));
                     continue;
                 }
@@ -229,7 +228,11 @@ namespace DALI_KNX_Gateway_DcaApp
 
         private ObservableCollection<DataItem> mItems = null;
 
-        public DataItem(string header, byte shortAddr, int devType, int artNum, byte deviceNum, string location, bool isDraggable, bool isExpandable)
+        /// <summary>
+        /// checkNeedVisible is accepted for the callers that pass it (false for the units loaded only
+        /// from the backup file) and not kept: nothing reads it.
+        /// </summary>
+        public DataItem(string header, byte shortAddr, int devType, int artNum, byte deviceNum, string location, bool isDraggable = true, bool isExpandable = false, bool checkNeedVisible = true)
         {
             mHeader = header;
             mShortAddr = shortAddr;

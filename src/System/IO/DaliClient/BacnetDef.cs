@@ -2,7 +2,8 @@ namespace System.IO.DaliClient
 {
   /// <summary>
   /// Codes run without gaps from 0x00 to 0x66; scene, query and unique id members are consecutive,
-  /// so an index can be added to the first member of each run.
+  /// so an index can be added to the first member of each run. Query parameters 48 to 71 open new
+  /// blocks of 8 after the last of these codes, from 0x67.
   /// </summary>
   public enum BRANELIXCmd
   {
@@ -122,7 +123,14 @@ namespace System.IO.DaliClient
     BRANELIX_Query_Unique_Id_3 = 0x63,
     BRANELIX_Query_Unique_Id_4 = 0x64,
     BRANELIX_Query_Hardware_Version = 0x65,
-    BRANELIX_Start_Update = 0x66
+    BRANELIX_Start_Update = 0x66,
+    /// <summary>
+    /// 0x20 + n would land on the scene and unique id codes, so parameter 48 + i is 0x67 + i,
+    /// 56 + i is 0x6F + i and 64 + i is 0x77 + i (i 0 to 7).
+    /// </summary>
+    BRANELIX_Query_Parameter_48 = 0x67,
+    BRANELIX_Query_Parameter_56 = 0x6F,
+    BRANELIX_Query_Parameter_64 = 0x77
   }
 
   public enum BRANELIXValueType
@@ -181,7 +189,14 @@ namespace System.IO.DaliClient
     /// This value type is 0x2E, while the command of the same name is 0x01.
     /// </summary>
     BRANELIX_Start_Test = 0x2E,
-    BRANELIX_Trigger = 0x2F
+    BRANELIX_Trigger = 0x2F,
+    /// <summary>
+    /// Parameters 48 to 71 open new blocks of 8 after the last codes in use (Trigger, and
+    /// parameter 40 + i up to 0x32) and keep parameter n at 0x03 + n.
+    /// </summary>
+    BRANELIX_Parameter_48 = 0x33,
+    BRANELIX_Parameter_56 = 0x3B,
+    BRANELIX_Parameter_64 = 0x43
   }
 
   public enum AddressingState

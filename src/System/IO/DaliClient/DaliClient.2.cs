@@ -176,9 +176,8 @@ namespace System.IO.DaliClient
                     throw Exception;
             }
 
-            // With exceptions ignored and no frame matched, _answer is still null when it reaches
-            // GenerateAnswer.
-            return GenerateAnswer(_answer);
+            // With exceptions ignored and no frame matched, the answer reads as not received.
+            return _answer == null ? new DaliAnswer() : GenerateAnswer(_answer);
         }
     }
 

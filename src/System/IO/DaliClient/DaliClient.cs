@@ -169,7 +169,7 @@ namespace System.IO.DaliClient
             return cgLedM.WriteToCGLedModule(0, addr, cmd, value);
         }
 
-        async Task<DaliAnswer> WriteToCGLedModuleAsync(CGAddr addr, cg_lm_cmd cmd, uint value = 0)
+        public async Task<DaliAnswer> WriteToCGLedModuleAsync(CGAddr addr, cg_lm_cmd cmd, uint value = 0)
         {
             var cgLedM = new DaliCmdCgLedModule(Transport);
 
@@ -183,7 +183,7 @@ namespace System.IO.DaliClient
             return cgLedM.WriteToCGLedModule(busNo, addr, cmd, value);
         }
 
-        async Task<DaliAnswer> WriteToCGLedModuleAsync(byte busNo, CGAddr addr, cg_lm_cmd cmd, uint value = 0)
+        public async Task<DaliAnswer> WriteToCGLedModuleAsync(byte busNo, CGAddr addr, cg_lm_cmd cmd, uint value = 0)
         {
             var cgLedM = new DaliCmdCgLedModule(Transport);
 

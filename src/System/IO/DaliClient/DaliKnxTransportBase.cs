@@ -150,7 +150,7 @@ namespace System.IO.DaliClient
             }
             catch (Exception e)
             {
-                DALI_KNX_Gateway_DcaApp.ViewModel.MainWindowVm.Log.WritingLog(string.Format("QueryDaliInfoInLoop{0}", KnxDaliAdditionalInfoPropertyId), e.Message);
+                DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(string.Format("QueryDaliInfoInLoop{0}", KnxDaliAdditionalInfoPropertyId), e.Message);
                 RequireAdditionalInfo = false;
             }
             while (deviceListIndex < DeviceNum)

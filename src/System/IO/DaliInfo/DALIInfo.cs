@@ -964,4 +964,29 @@ namespace System.IO.DaliInfo
             }
         }
     }
+
+    /// <summary>
+    /// Each table holds one entry per short address, 64 in all, every entry filled at start.
+    /// </summary>
+    public static class DaliInfo
+    {
+        public static DEV_INFO[] DevInfo { get; set; } = NewDevInfo();
+
+        public static DEV_INFO[] DevInfoBackUp { get; set; } = NewDevInfo();
+
+        public static DEV_INFO[] DevInfoWriteBackUp { get; set; } = NewDevInfo();
+
+        public static DEV_INFO[] DevInfoCache { get; set; } = NewDevInfo();
+
+        private static DEV_INFO[] NewDevInfo()
+        {
+            var devInfo = new DEV_INFO[64];
+            for (var i = 0; i < devInfo.Length; i++)
+            {
+                devInfo[i] = new DEV_INFO();
+            }
+
+            return devInfo;
+        }
+    }
 }

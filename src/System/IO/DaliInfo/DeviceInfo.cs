@@ -45,6 +45,8 @@ namespace System.IO.DaliInfo
         public static readonly byte TC_ACTIVE = 0x20;
         public static readonly byte RGBWAF_ACTIVE = 0x80;
 
+        public static readonly byte INIT_COLOR_VALUE_255 = 0xFF;
+
         /// <summary>
         /// Each entry is indexed by position, and GenerateString looks it up as
         /// CrColorStatus{index}. Reordering the entries changes both the displayed meaning and the

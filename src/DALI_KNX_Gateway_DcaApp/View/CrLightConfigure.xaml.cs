@@ -1,0 +1,27 @@
+using System.Windows.Controls;
+
+namespace DALI_KNX_Gateway_DcaApp.View
+{
+    /// <summary>
+    /// Interaction logic for CrLightConfigure.xaml
+    /// </summary>
+    public partial class CrLightConfigure : UserControl, IPanelOperation
+    {
+        public CrLightConfigure()
+        {
+            InitializeComponent();
+        }
+
+        public void update_details(byte devIndex)
+        {
+        }
+
+        public void DaliParaWrite(byte addrIdx, bool writeAll)
+        {
+        }
+
+        public void DaliInfoRead(byte addrIdx)
+        {
+        }
+    }
+}
