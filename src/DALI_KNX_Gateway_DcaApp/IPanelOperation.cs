@@ -16,5 +16,10 @@ namespace DALI_KNX_Gateway_DcaApp
         /// Reads the panel's parameters of the device at addrIdx from the device.
         /// </summary>
         void DaliInfoRead(byte addrIdx);
+
+        /// <summary>
+        /// Shows the saved parameters (DevInfoBackUp) of the device at addrIdx in the panel.
+        /// </summary>
+        void update_details(byte addrIdx);
     }
 }
