@@ -90,11 +90,12 @@ namespace DALI_KNX_Gateway_DcaApp.View
             if (writeAll || System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.BoardLightOutputType != System.IO.DaliInfo.DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.BoardLightOutputType)
             { ViewModel.Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)(UInt16)addrIdx, BRANELIXValueType.BRANELIX_Parameter_33, System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.BoardLightOutputType, 0, 0, true); }
             // This is the only parameter that fills all three bytes. A change in
-            // CentralOffBehavior or TransientTime sends all three, with TooBrightActive as the
+            // CentralOffBehavior, TransientTime or TooBrightActive sends all three, with TooBrightActive as the
             // third byte.
             if (writeAll ||
                         System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.CentralOffBehavior != System.IO.DaliInfo.DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.CentralOffBehavior ||
-                   System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TransientTime     != System.IO.DaliInfo.DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TransientTime)
+                   System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TransientTime     != System.IO.DaliInfo.DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TransientTime ||
+                   System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TooBrightActive   != System.IO.DaliInfo.DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TooBrightActive)
             { ViewModel.Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)(UInt16)addrIdx, BRANELIXValueType.BRANELIX_Parameter_34, System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.CentralOffBehavior,    System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TransientTime, System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.TooBrightActive, true); }
             // MinLevel and MaxLevel are written together, so the device always receives both
             // limits in one write.

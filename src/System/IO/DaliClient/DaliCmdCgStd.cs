@@ -134,6 +134,7 @@ namespace System.IO.DaliClient
             new DaliCmdT((int)CGStdCmd.RemoveFromGroup15, "Control Gear:  Standard:  Remove From Group 15", 0x01, 0x7F, true, false, false, true, 1000),
             new DaliCmdT((int)CGStdCmd.StoreDtrAsShortAddr, "Control Gear:  Standard:  Store DTR As Short Address", 0x01, 0x80, true, true, false, true, 1000),
             new DaliCmdT((int)CGStdCmd.Reserved_133, "Control Gear:  Standard:  Reserved 133 (Vendor)", 0x00, 0x85, true, false, false, false, 1000),
+            new DaliCmdT((int)CGStdCmd.QueryContentDtr0, "Control Gear:  Standard:  Query Content DTR0", 0x01, 0x98, true, false, true, false, 1000),
             new DaliCmdT((int)CGStdCmd.QueryDeviceType, "Control Gear:  Standard:  Query Device Type", 0x01, 0x99, true, false, true, false, 1000),
             new DaliCmdT((int)CGStdCmd.QueryPhysicalMinLevel, "Control Gear:  Standard:  Query Physical Min Level", 0x01, 0x9A, true, false, true, false, 1000),
             new DaliCmdT((int)CGStdCmd.QueryActualLevel, "Control Gear:  Standard:  Query Actual Level", 0x01, 0xA0, true, false, true, false, 1000),

@@ -223,6 +223,7 @@ namespace System.IO.DaliClient
         RemoveFromGroup15 = 0x7F,
         StoreDtrAsShortAddr = 0x80,
         Reserved_133 = 0x85,
+        QueryContentDtr0 = 0x98,
         QueryDeviceType = 0x99,
         QueryPhysicalMinLevel = 0x9A,
         QueryActualLevel = 0xA0,
