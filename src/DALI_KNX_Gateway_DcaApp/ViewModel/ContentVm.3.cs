@@ -490,7 +490,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
             MainWindowVm.Log.WritingLog("AddressBaseInfoReceiveAndDisplay", $"addr{addrIdx}, device parameter presetting finish");
 
-            DaliInfo.DevInfoWriteBackUp[SelectedDeviceAddr] = DaliInfo.DevInfo[SelectedDeviceAddr].DeepCopy(DaliInfo.DevInfo[SelectedDeviceAddr]);
+            DaliInfo.DevInfoWriteBackUp[addrIdx] = DaliInfo.DevInfo[addrIdx].DeepCopy(DaliInfo.DevInfo[addrIdx]);
 
             var idx = addrIdx;//on dispatcher thread has to assign a new variable
 
@@ -579,6 +579,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
       {
         DaliInfo.DevInfo[addrIdx].ArticleNum = (DaliInfo.DevInfo[addrIdx].ArticleNum - BaseByte) / 10;
       }
+      DaliInfo.DevInfo[addrIdx].RandomAddrH = randomAddrH;
+      DaliInfo.DevInfo[addrIdx].RandomAddrM = randomAddrM;
+      DaliInfo.DevInfo[addrIdx].RandomAddrL = randomAddrL;
       DaliInfo.DevInfo[addrIdx].CgCrLightInfo.TypeFeature = feature;
     }
 

@@ -132,6 +132,42 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
             }
         }
 
+        /// <summary>
+        /// Reads the selected device the way WriteDeviceInfo writes it: each panel of its type
+        /// queries its fields into DevInfo, which then becomes the backup and written copies that
+        /// the panels show.
+        /// </summary>
+        private async void ReadDeviceInfo() {
+            if (MainWindowVm._deviceManagement == null || Comm.ConnectedComm == null || !Comm.ConnectedComm.IsConnected() || !Comm.CheckCommStatus())
+                await Task.Run(() => {
+                    CreateKnxConnection();
+                });
+
+            if (IsConnection) {
+                var addr = SelectedDeviceAddr;
+                if (addr == 0xFF || !(DaliInfo.DevInfo[addr].ShortAddr == addr && AddressingState == addressing_state.AddressingIdle)) {
+                    MessageBox.Show(XmlLangDictionary.Get("ShortAddrNotExistError", "The current short address does not exist."));
+                    return;
+                }
+                if (!MPanelList.ContainsKey(DaliInfo.DevInfoBackUp[addr].DevType))
+                    return;
+                var list = MPanelList[DaliInfo.DevInfoBackUp[addr].DevType];
+
+                ProgressIndeterminate = true;
+                await Task.Run(() => {
+                    StartQuiescent();
+                    foreach (var card in list)
+                        (card as IPanelOperation)?.DaliInfoRead(addr);
+                    StopQuiescent();
+                    BackUpDevInfoDeepCopy(addr, addr);
+                    DaliInfo.DevInfoWriteBackUp[addr] = DaliInfo.DevInfo[addr].DeepCopy(DaliInfo.DevInfo[addr]);
+                });
+                foreach (var card in list)
+                    (card as IPanelOperation)?.update_details(addr);
+                ProgressIndeterminate = false;
+            }
+        }
+
         private static void BackUpDevInfoDeepCopy(byte backUpAddr, byte addr) {
             // The resolve handler is attached only for the duration of the deep copy. It is
             // removed in finally, so it never stays attached after a failed copy.

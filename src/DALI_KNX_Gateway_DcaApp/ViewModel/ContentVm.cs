@@ -380,6 +380,10 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         /// </summary>
         private async void DeleteAddress()
         {
+            // Taken before the first await: the caller resets DevInfo[SelectedDeviceAddr] right
+            // after this call returns.
+            var addr = SelectedDeviceAddr;
+            var devType = DaliInfo.DevInfo[addr].DevType;
             await Task.Run(() =>
             {
                 // It reconnects when there is no device management, no open channel, or a failed
@@ -395,15 +399,15 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 StartQuiescent();
                 // Types 100 and above use the control-device command set. Lower types use the
                 // control-gear standard commands.
-                if (DaliInfo.DevInfo[SelectedDeviceAddr].DevType >= 100)
+                if (devType >= 100)
                 {
                     // Storing 255 (DTR) as the short address is the DALI way to clear a device's
                     // short address.
-                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr) SelectedDeviceAddr, CDDevCmd.StoreDtrAsShortAddr, 255, 0);
+                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr) addr, CDDevCmd.StoreDtrAsShortAddr, 255, 0);
                 }
                 else
                 {
-                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)SelectedDeviceAddr, CGStdCmd.StoreDtrAsShortAddr, 255);
+                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)addr, CGStdCmd.StoreDtrAsShortAddr, 255);
                 }
                 StopQuiescent();
             });
@@ -681,6 +685,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 {
                     try
                     {
+                        ReadDeviceInfo();
                     }
                     catch (Exception e)
                     {
@@ -1096,14 +1101,17 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
         public ICommand SortByTypeCommand => _sortByTypeCommand ?? (_sortByTypeCommand = new RelayCommand((object o) =>
                                                  {
+                                                     DeviceTypeList = new ObservableCollection<DataItem>(DeviceTypeList.OrderBy(i => i.DevType));
                                                  }));
 
         public ICommand SortByDeviceNumCommand => _sortByDeviceNumCommand ?? (_sortByDeviceNumCommand = new RelayCommand((object o) =>
                                                       {
+                                                          DeviceTypeList = new ObservableCollection<DataItem>(DeviceTypeList.OrderBy(i => i.DeviceNumber));
                                                       }));
 
         public ICommand SortByLocationCommand => _sortByLocationCommand ?? (_sortByLocationCommand = new RelayCommand((o) =>
                                                      {
+                                                         DeviceTypeList = new ObservableCollection<DataItem>(DeviceTypeList.OrderBy(i => i.Location));
                                                      }));
     }
 }
