@@ -217,78 +217,78 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 var masterBackUp = System.IO.DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo;
                 byte[] data;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_3);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_3);
                 slave.TargetAddress = (data != null) ? data[0] : slaveBackUp.TargetAddress;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_4);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_4);
                 master.OperationMode = (data != null) ? data[0] : masterBackUp.OperationMode;
                 master.OutputType = (data != null) ? data[1] : masterBackUp.OutputType;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_5);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_5);
                 master.FollowUpTime = (data != null) ? ((data[0] << 8) | data[1]) : masterBackUp.FollowUpTime;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_6);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_6);
                 master.SetValueBrightness = (data != null) ? ((data[0] << 8) | data[1]) : masterBackUp.SetValueBrightness;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_7);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_7);
                 master.SwitchOnLevel = (data != null) ? data[0] : masterBackUp.SwitchOnLevel;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_8);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_8);
                 master.OrientationLight = (data != null) ? data[0] : masterBackUp.OrientationLight;
                 master.OrientationLightLevel = (data != null) ? data[1] : masterBackUp.OrientationLightLevel;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_9);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_9);
                 master.OrientationLightTime = (data != null) ? ((data[0] << 8) | data[1]) : masterBackUp.OrientationLightTime;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_10);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_10);
                 master.PowerOnBehavior = (data != null) ? data[0] : masterBackUp.PowerOnBehavior;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_11);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_11);
                 master.LockingLevel = (data != null) ? data[0] : masterBackUp.LockingLevel;
                 master.UnlockingLevel = (data != null) ? data[1] : masterBackUp.UnlockingLevel;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_15);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_15);
                 master.BurnInTime = (data != null) ? data[0] : masterBackUp.BurnInTime;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_16);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_16);
                 master.OffsetActive = (data != null) ? data[0] : masterBackUp.OffsetActive;
                 master.OffsetBrightness = (data != null) ? data[1] : masterBackUp.OffsetBrightness;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_17);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_17);
                 master.RegulateSpeed = (data != null) ? data[0] : masterBackUp.RegulateSpeed;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_25);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_25);
                 master.RegulateLag = (data != null) ? data[0] : masterBackUp.RegulateLag;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_27);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_27);
                 master.OffsetActiveCh1Ch3 = (data != null) ? data[0] : masterBackUp.OffsetActiveCh1Ch3;
                 master.OffsetBrightnessCh1Ch3 = (data != null) ? data[1] : masterBackUp.OffsetBrightnessCh1Ch3;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_28);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_28);
                 master.BoardActive = (data != null) ? data[0] : masterBackUp.BoardActive;
                 master.BoardLightMode = (data != null) ? data[1] : masterBackUp.BoardLightMode;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_29);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_29);
                 master.PbMainLightActive = (data != null) ? data[0] : masterBackUp.PbMainLightActive;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_30);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_30);
                 master.SwitchOffHys = (data != null) ? ((data[0] << 8) | data[1]) : masterBackUp.SwitchOffHys;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_31);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_31);
                 master.DelayOnTime = (data != null) ? ((data[0] << 8) | data[1]) : masterBackUp.DelayOnTime;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_32);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_32);
                 master.DelayOffTime = (data != null) ? ((data[0] << 8) | data[1]) : masterBackUp.DelayOffTime;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_33);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_33);
                 master.BoardLightOutputType = (data != null) ? data[0] : masterBackUp.BoardLightOutputType;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_34);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_34);
                 master.CentralOffBehavior = (data != null) ? data[0] : masterBackUp.CentralOffBehavior;
                 master.TransientTime = (data != null) ? data[1] : masterBackUp.TransientTime;
                 master.TooBrightActive = (data != null) ? data[2] : masterBackUp.TooBrightActive;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_35);
+                data = Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_35);
                 master.MinLevel = (data != null) ? data[0] : masterBackUp.MinLevel;
                 master.MaxLevel = (data != null) ? data[1] : masterBackUp.MaxLevel;
 
@@ -297,18 +297,18 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     UIUpdateDelegate(addrIdx);
                 }
             }
+        }
 
-            /// <summary>
-            /// Sends one parameter query to the device at addrIdx. Returns the answer bytes of a
-            /// normal answer, else null.
-            /// </summary>
-            private byte[] Query(BRANELIXCmd cmd)
-            {
-                DaliAnswer Answer = ViewModel.Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, cmd, true);
-                if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
-                    return Answer.AnswerData;
-                return null;
-            }
+        /// <summary>
+        /// Sends one parameter query to the device at addrIdx. Returns the answer bytes of a
+        /// normal answer, else null. The other multi-sensor panels read through it too.
+        /// </summary>
+        internal static byte[] Query(byte addrIdx, BRANELIXCmd cmd)
+        {
+            DaliAnswer Answer = ViewModel.Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, cmd, true);
+            if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
+                return Answer.AnswerData;
+            return null;
         }
     }
 }

@@ -155,10 +155,9 @@ namespace DALI_KNX_Gateway_DcaApp.View
             {
                 for (int k = 0; 3 * k < into.Length; k++)
                 {
-                    DaliAnswer Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, first + k, true);
-                    bool received = (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal);
+                    byte[] data = CDMultiSensorConfigureMaster.Query(addrIdx, first + k);
                     for (int j = 3 * k; j < 3 * k + 3 && j < into.Length; j++)
-                        into[j] = received ? Answer.AnswerData[j - 3 * k] : backUp[j];
+                        into[j] = data != null ? data[j - 3 * k] : backUp[j];
                 }
             }
         }

@@ -190,38 +190,38 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 DEV_MOTION_INFO_SLAVE b = DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BRANELIXMultiSensorInfo.MotionSlaveInfo;
                 byte[] data;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_0);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_0);
                 s.OperationMode = (data != null) ? data[0] : b.OperationMode;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_1);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_1);
                 s.MotionCycleMinute = (data != null) ? data[0] : b.MotionCycleMinute;
                 s.MotionCycleSecond = (data != null) ? data[1] : b.MotionCycleSecond;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_2);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_2);
                 s.LuxMode = (data != null) ? data[0] : b.LuxMode;
                 s.LuxCycleMinute = (data != null) ? data[1] : b.LuxCycleMinute;
                 s.LuxCycleSecond = (data != null) ? data[2] : b.LuxCycleSecond;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_12);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_12);
                 s.LuxThreshold = (data != null) ? ((data[0] << 8) | data[1]) : b.LuxThreshold;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_13);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_13);
                 s.MotionSensitivity = (data != null) ? data[0] : b.MotionSensitivity;
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_14);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_14);
                 s.ReflectionFactor = (data != null) ? data[0] : b.ReflectionFactor;
 
                 for (int i = 0; i < s.MotionMultiSensitivity.Length; i++)
                 {
-                    data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_18 + i);
+                    data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_18 + i);
                     s.MotionMultiSensitivity[i] = (data != null) ? data[0] : b.MotionMultiSensitivity[i];
                 }
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_22);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_22);
                 s.CalibrationFactor[0] = (data != null) ? data[0] : b.CalibrationFactor[0];
                 s.CalibrationFactor[1] = (data != null) ? data[1] : b.CalibrationFactor[1];
 
-                data = Query(BRANELIXCmd.BRANELIX_Query_Parameter_23);
+                data = CDMultiSensorConfigureMaster.Query(addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_23);
                 s.BRANELIXMotionSend = (data != null) ? data[0] : b.BRANELIXMotionSend;
                 s.InternalWeight = (data != null) ? data[1] : b.InternalWeight;
                 s.LedIndication = (data != null) ? data[2] : b.LedIndication;
@@ -230,17 +230,6 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     UIUpdateDelegate(addrIdx);
                 }
-            }
-
-            /// <summary>
-            /// Returns the answer bytes of a normal answer, else null.
-            /// </summary>
-            private byte[] Query(BRANELIXCmd cmd)
-            {
-                DaliAnswer Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, cmd, true);
-                if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
-                    return Answer.AnswerData;
-                return null;
             }
         }
     }
