@@ -34,35 +34,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
 
             String key = "BranelixDaliKnxGateway_" + DeviceWrapper._device.IndividualAddressString;
-            DeviceBinaryData macfile = null;
-            try
-            {
-                macfile = DeviceWrapper._device.BinaryDatas[key];
-            }
-            catch
-            {
-
-            }
-
-            if (macfile == null)
-            {
-                macfile = DeviceWrapper._device.BinaryDatas.Add(key);
-            }
-
-            // Save File To .bin
-            FileStream fileStream = new FileStream(binFilePath, FileMode.OpenOrCreate, FileAccess.Write);
-            try
-            {
-                IFormatter formatter = new BinaryFormatter();
-                formatter.Serialize(fileStream, DaliInfo.DaliInfo.DevInfo);
-                fileStream.Close();
-
-                macfile.Data = ReadFile(binFilePath);
-            }
-            catch (Exception e)
-            {
-                MainWindowVm.Log.WritingLog("SaveFile", e.Message);
-            }
+            SaveInfos(binFilePath, key, DaliInfo.DaliInfo.DevInfo, "SaveFile");
         }
 
         public static void SaveBackUpFile()
@@ -92,6 +64,15 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
 
             String key = "BranelixDaliKnxGatewayBackUp_" + DeviceWrapper._device.IndividualAddressString;
+            SaveInfos(binBackUpFilePath, key, DaliInfo.DaliInfo.DevInfoBackUp, "SaveBackUpFile");
+        }
+
+        /// <summary>
+        /// Writes infos to path and keeps the file's bytes in the device's binary data under key,
+        /// which LoadFile reads.
+        /// </summary>
+        private static void SaveInfos(string path, string key, DEV_INFO[] infos, string logTitle)
+        {
             DeviceBinaryData macfile = null;
             try
             {
@@ -108,18 +89,18 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             }
 
             // Save File To .bin
-            FileStream fileStream = new FileStream(binBackUpFilePath, FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write);
             try
             {
                 IFormatter formatter = new BinaryFormatter();
-                formatter.Serialize(fileStream, DaliInfo.DaliInfo.DevInfoBackUp);
+                formatter.Serialize(fileStream, infos);
                 fileStream.Close();
 
-                macfile.Data = ReadFile(binBackUpFilePath);
+                macfile.Data = ReadFile(path);
             }
             catch (Exception e)
             {
-                MainWindowVm.Log.WritingLog("SaveBackUpFile", e.Message);
+                MainWindowVm.Log.WritingLog(logTitle, e.Message);
             }
         }
 
