@@ -24,12 +24,12 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             // Save DevInfo
             if (binFilePath == String.Empty || !File.Exists(binFilePath))
             {
-                binFilePath = MainWindowVm.DirectoryPath + "\\BEGDALIKNXGateway_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
+                binFilePath = MainWindowVm.DirectoryPath + "\\MelmeMex_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
             }
             else if (!binFilePath.Contains(MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString))
             {
                 File.Delete(binFilePath);
-                binFilePath = MainWindowVm.DirectoryPath + "\\BEGDALIKNXGateway_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
+                binFilePath = MainWindowVm.DirectoryPath + "\\MelmeMex_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
             }
 
 
@@ -42,7 +42,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             // Save DevInfoBackUp
             if (binBackUpFilePath == String.Empty || !File.Exists(binBackUpFilePath))
             {
-                binBackUpFilePath = MainWindowVm.DirectoryPath + "\\BEGDALIKNXGateway_BackUp_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
+                binBackUpFilePath = MainWindowVm.DirectoryPath + "\\MelmeMex_BackUp_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
                 for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                 {
                     // Check If DevNum==0 will be wrong due to ghost device
@@ -56,7 +56,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             else if (!binBackUpFilePath.Contains(MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString))
             {
                 File.Delete(binBackUpFilePath);
-                binBackUpFilePath = MainWindowVm.DirectoryPath + "\\BEGDALIKNXGateway_BackUp_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
+                binBackUpFilePath = MainWindowVm.DirectoryPath + "\\MelmeMex_BackUp_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
                 for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                     if (DaliInfo.DaliInfo.DevInfo[i].DevNum != 0)
                         BackUpDevInfoDeepCopy(i, i);
