@@ -81,13 +81,18 @@ namespace DALI_KNX_Gateway_DcaApp.View
             if (ContentVm.SelectedDeviceAddr > 63) return;
 
             identifyAddr = ContentVm.SelectedDeviceAddr;
-            Task.Run(() => IdentifyDevice(identifyAddr));
+            var vm = (ContentVm)DataContext;
+            Task.Run(() => { vm.ConnectIfNeeded(); IdentifyDevice(identifyAddr); });
             timerIdentify.Start();
         }
 
-        private void ButtonEmergencyLightControl_Click(object sender, RoutedEventArgs e)
+        private async void ButtonEmergencyLightControl_Click(object sender, RoutedEventArgs e)
         {
             if (ContentVm.SelectedDeviceAddr > 63 || DaliInfo.DevInfoBackUp[ContentVm.SelectedDeviceAddr].DevType != 1) return;
+            var vm = (ContentVm)DataContext;
+            await Task.Run(() => vm.ConnectIfNeeded());
+            // As the other bus jobs, nothing is sent when the connection could not be opened.
+            if (!ContentVm.IsConnection) return;
 
             if (emergencyLightControl == null)
             {

@@ -460,6 +460,16 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                              }));
 
         /// <summary>
+        /// Opens the connection when it is missing or fails its status check, as each bus job does
+        /// before it sends.
+        /// </summary>
+        internal void ConnectIfNeeded()
+        {
+            if (MainWindowVm._deviceManagement == null || Comm.ConnectedComm == null || !Comm.ConnectedComm.IsConnected() || !Comm.CheckCommStatus())
+                CreateKnxConnection();
+        }
+
+        /// <summary>
         /// Opens the gateway connection and, when needed, asks for the access key. IsConnection
         /// becomes true only when the channel is open, the status check passes and the frame
         /// handler is attached.
@@ -798,6 +808,8 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 {
                     try
                     {
+                        // The window closes on a change to true only, so it is set back first.
+                        IsWinClose = false;
                         IsWinClose = true;
                         WriteDeviceInfo(_isDownloadAll);
                         SaveFile();
