@@ -21,13 +21,10 @@ namespace DALI_KNX_Gateway_DcaApp.View
             // untouched.
             if (ContentVm.SelectedDeviceAddr > 63) return;
 
-            // The same text goes into all four copies so none of them keeps an older location.
-            DaliInfo.DevInfo[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
-            DaliInfo.DevInfoBackUp[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
-            DaliInfo.DevInfoCache[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
-            DaliInfo.DevInfoWriteBackUp[ContentVm.SelectedDeviceAddr].Location = TextBoxLocation.Text;
-            ContentVm.SaveFile();
-            ContentVm.SaveBackUpFile();
+            // The command puts the text into the slot header and all four copies, then saves.
+            var vm = (ContentVm)DataContext;
+            vm.Location = TextBoxLocation.Text;
+            vm.TextBoxLocationChangedCommand.Execute(null);
         }
     }
 }
