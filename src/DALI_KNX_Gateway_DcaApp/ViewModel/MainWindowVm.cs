@@ -47,8 +47,6 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 			/** Set the language dictionary after factory. */
 			lc.SetFactory(factory).Culture = Thread.CurrentThread.CurrentUICulture;
 
-			IsSearching = false;
-
 			ContentVm contentVm = new ContentVm();
 			_contentBinding = new ContentBinding();
 			_tabItemInfo = new TabItemInfo();
@@ -154,7 +152,8 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 		#endregion
 		public static readonly string DirectoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 		public static WriteLog Log = new WriteLog();
-		public static bool IsSearching = false;
+		// A search runs from its start until ContentVm sets its addressing state back to idle.
+		public static bool IsSearching => ContentVm.AddressingState != ContentVm.addressing_state.AddressingIdle;
 
 		#region UserControl
 		public static ContentBinding _contentBinding = new ContentBinding();
