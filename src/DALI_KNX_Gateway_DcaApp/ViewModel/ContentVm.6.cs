@@ -312,6 +312,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                 DaliInfo.DevInfo[replaceFromAddr].ArticleNum = currentArticleNumber;
                                 DaliInfo.DevInfo[replaceFromAddr].DevSerialNum0 = currentDevSerialNum0;
                                 DaliInfo.DevInfo[replaceFromAddr].DevSerialNum1 = currentDevSerialNum1;
+                                DaliInfo.DevInfo[replaceFromAddr].RandomAddrL = currentRandomAddrL;
+                                DaliInfo.DevInfo[replaceFromAddr].RandomAddrM = currentRandomAddrM;
+                                DaliInfo.DevInfo[replaceFromAddr].RandomAddrH = currentRandomAddrH;
                                 dataItemBackToReplaceFirstAddr = new DataItem(
                                 //Display -- short address   
                                 CreateShortAddrDisplayString(replaceFromAddr, LanguageSwitch.XmlLangDictionary.Get("Existed", " (Existed) "))
@@ -535,6 +538,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     previousArticleNumber = DaliInfo.DevInfo[replaceFromAddr].ArticleNum;
                     previousDevSerialNum0 = DaliInfo.DevInfo[replaceFromAddr].DevSerialNum0;
                     previousDevSerialNum1 = DaliInfo.DevInfo[replaceFromAddr].DevSerialNum1;
+                    byte movedRandomAddrL = DaliInfo.DevInfo[replaceFromAddr].RandomAddrL;
+                    byte movedRandomAddrM = DaliInfo.DevInfo[replaceFromAddr].RandomAddrM;
+                    byte movedRandomAddrH = DaliInfo.DevInfo[replaceFromAddr].RandomAddrH;
                     //
                     previousRandomAddrL = DaliInfo.DevInfoBackUp[replaceToAddrSelected].RandomAddrL;
                     previousRandomAddrM = DaliInfo.DevInfoBackUp[replaceToAddrSelected].RandomAddrM;
@@ -709,12 +715,18 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     DaliInfo.DevInfo[replaceToAddr].DevType = currentDevType;
                     DaliInfo.DevInfo[replaceToAddr].DevSerialNum0 = previousDevSerialNum0;         // Update version,if the replaceToAddress's device has the different version
                     DaliInfo.DevInfo[replaceToAddr].DevSerialNum1 = previousDevSerialNum1;         // Update version,if the replaceToAddress's device has the different version
+                    DaliInfo.DevInfo[replaceToAddr].RandomAddrL = movedRandomAddrL;
+                    DaliInfo.DevInfo[replaceToAddr].RandomAddrM = movedRandomAddrM;
+                    DaliInfo.DevInfo[replaceToAddr].RandomAddrH = movedRandomAddrH;
                     DaliInfo.DevInfoBackUp[replaceToAddr].DevMajorVersion = previousDevMajorVersion;
                     DaliInfo.DevInfoBackUp[replaceToAddr].DevMinorVersion = previousDevMinorVersion;
                     DaliInfo.DevInfoBackUp[replaceToAddr].ArticleNum = previousArticleNumber;
                     DaliInfo.DevInfoBackUp[replaceToAddr].DevType = currentDevType;
                     DaliInfo.DevInfoBackUp[replaceToAddr].DevSerialNum0 = previousDevSerialNum0;
                     DaliInfo.DevInfoBackUp[replaceToAddr].DevSerialNum1 = previousDevSerialNum1;
+                    DaliInfo.DevInfoBackUp[replaceToAddr].RandomAddrL = movedRandomAddrL;
+                    DaliInfo.DevInfoBackUp[replaceToAddr].RandomAddrM = movedRandomAddrM;
+                    DaliInfo.DevInfoBackUp[replaceToAddr].RandomAddrH = movedRandomAddrH;
 
                     SelectedDeviceAddr = replaceToAddr;
 
@@ -793,6 +805,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         DaliInfo.DevInfo[replaceFromAddr].ArticleNum = currentArticleNumber;
                         DaliInfo.DevInfo[replaceFromAddr].DevSerialNum0 = currentDevSerialNum0;
                         DaliInfo.DevInfo[replaceFromAddr].DevSerialNum1 = currentDevSerialNum1;
+                        DaliInfo.DevInfo[replaceFromAddr].RandomAddrL = previousRandomAddrL;
+                        DaliInfo.DevInfo[replaceFromAddr].RandomAddrM = previousRandomAddrM;
+                        DaliInfo.DevInfo[replaceFromAddr].RandomAddrH = previousRandomAddrH;
 
                         // write data to the treeView
                         DataItem backToReplaceFirstAddrImaginaryDevTypeGet = new DataItem(
