@@ -154,16 +154,30 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                 var list = MPanelList[DaliInfo.DevInfoBackUp[addr].DevType];
 
                 ProgressIndeterminate = true;
-                await Task.Run(() => {
+                var read = await Task.Run(() => {
                     StartQuiescent();
-                    foreach (var card in list)
-                        (card as IPanelOperation)?.DaliInfoRead(addr);
+                    foreach (var card in list) {
+                        try {
+                            (card as IPanelOperation)?.DaliInfoRead(addr);
+                        } catch (Exception ex) {
+                            // As in WriteDeviceInfo, a panel failure is logged and shown, and it
+                            // ends the read.
+                            MainWindowVm.Log.WritingLog($"ReadDeviceDaliInfoRead{addr}", ex.Message);
+                            MessageBox.Show(XmlLangDictionary.Get("ReadFailedError", "Read parameters failed, please try again."),
+                                XmlLangDictionary.Get("Error", "Error"),
+                                MessageBoxButton.OK,
+                                MessageBoxImage.Hand);
+                            return false;
+                        }
+                    }
                     StopQuiescent();
                     BackUpDevInfoDeepCopy(addr, addr);
                     DaliInfo.DevInfoWriteBackUp[addr] = DaliInfo.DevInfo[addr].DeepCopy(DaliInfo.DevInfo[addr]);
+                    return true;
                 });
-                foreach (var card in list)
-                    (card as IPanelOperation)?.update_details(addr);
+                if (read)
+                    foreach (var card in list)
+                        (card as IPanelOperation)?.update_details(addr);
                 ProgressIndeterminate = false;
             }
         }
