@@ -146,7 +146,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 DaliAnswer Answer;
 
                 // BRANELIX Query Parameter, Oct 17, 2022
-                Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_29, true);         // Use retry here
+                Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_36, true);         // Use retry here
                 // A null answer or any type other than a normal answer keeps the backup value, so
                 // DevInfo always holds a value.
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
