@@ -17,7 +17,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
     /// an entry is the colour type (TC_TYPE or RGBWAF_TYPE, preset from the colour features), then
     /// the colour temperature in mirek, low byte first, or the red, green and blue levels.
     /// INIT_COLOR_VALUE_255 in bytes 1 and 2 means the colour is not set (MASK). A colour is stored
-    /// with the level of CgLightInfo, which these panels never edit.
+    /// with the level of CgLightInfo, which these panels read as LightConfigure does but never edit.
     /// </summary>
     public partial class CrLightConfigure : UserControl, IPanelOperation
     {
@@ -160,16 +160,18 @@ namespace DALI_KNX_Gateway_DcaApp.View
         /// Reads colour entry e into DevInfo. queryCmd (QUERY SCENE LEVEL, POWER ON LEVEL or SYSTEM
         /// FAILURE LEVEL) makes the gear report that entry's colour, which QUERY COLOUR VALUE returns
         /// with selector 240 (report colour type), 226 (report colour temperature) and 233..235
-        /// (report red, green, blue). What does not answer keeps its DevInfoBackUp value.
+        /// (report red, green, blue). What does not answer keeps its DevInfoBackUp value. Returns
+        /// the level that queryCmd answers, or -1 when no normal answer came.
         /// </summary>
-        internal static void ReadColor(byte addrIdx, int e, CGStdCmd queryCmd)
+        internal static int ReadColor(byte addrIdx, int e, CGStdCmd queryCmd)
         {
             byte[] v = DevInfo[addrIdx].CgCrLightInfo.SceneColorValues;
             Array.Copy(DevInfoBackUp[addrIdx].CgCrLightInfo.SceneColorValues, 7 * e, v, 7 * e, 7);
-            Comm.ConnectedComm.WriteToCGStandard((CGAddr)addrIdx, queryCmd, 0);
-            DaliAnswer Answer = Comm.ConnectedComm.WriteToCGColorLight((CGAddr)addrIdx, cg_cr_cmd.QueryColorValue, 240);
+            DaliAnswer Answer = Comm.ConnectedComm.WriteToCGStandard((CGAddr)addrIdx, queryCmd, 0);
+            int level = (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal) ? Answer.AnswerData[0] : -1;
+            Answer = Comm.ConnectedComm.WriteToCGColorLight((CGAddr)addrIdx, cg_cr_cmd.QueryColorValue, 240);
             if ((Answer == null) || (Answer.AnswerType != DaliAnswerType.Answer_Received_Normal))
-                return;
+                return level;
             if (Answer.AnswerData[0] == DEV_CG_CRLIGHT_INFO.MASK_TYPE)
             {
                 // No colour stored: the entry keeps its type and reads as not set.
@@ -191,6 +193,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                         v[7 * e + j] = Answer.AnswerData[0];
                 }
             }
+            return level;
         }
 
         public void update_details(byte devIndex)
@@ -244,7 +247,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
         }
 
         /// <summary>
-        /// Queries the scene colours one after another on the calling thread into DevInfo.
+        /// Queries the scene colours and levels one after another on the calling thread into DevInfo.
         /// </summary>
         class AysnRead
         {
@@ -256,7 +259,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             {
                 for (int i = 0; i < 16; i++)
                 {
-                    ReadColor(addrIdx, i, CGStdCmd.QuerySceneLevel0 + i);
+                    LightConfigure.StoreSceneLevel(DevInfo[addrIdx].CgLightInfo, DevInfoBackUp[addrIdx].CgLightInfo, i, ReadColor(addrIdx, i, CGStdCmd.QuerySceneLevel0 + i));
                 }
             }
         }

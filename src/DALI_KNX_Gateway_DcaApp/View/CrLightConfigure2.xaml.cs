@@ -110,8 +110,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
         }
 
         /// <summary>
-        /// Queries the physical limits and both colours one after another on the calling thread into
-        /// DevInfo; a limit that does not answer keeps its DevInfoBackUp value.
+        /// Queries the physical limits and both colours with their levels one after another on the
+        /// calling thread into DevInfo; a value that does not answer keeps its DevInfoBackUp value.
         /// </summary>
         class AysnRead
         {
@@ -131,8 +131,12 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     if (CrLightConfigure.QueryColorWord(addrIdx, 131, out ushort warmest))
                         DevInfo[addrIdx].CgCrLightInfo.PhysTcWarmest = warmest;
                 }
-                CrLightConfigure.ReadColor(addrIdx, PowerOnEntry, CGStdCmd.QueryPowerOnLevel);
-                CrLightConfigure.ReadColor(addrIdx, SysFailEntry, CGStdCmd.QuerySysFailLevel);
+                DEV_CG_LIGHT_INFO info = DevInfo[addrIdx].CgLightInfo;
+                DEV_CG_LIGHT_INFO old = DevInfoBackUp[addrIdx].CgLightInfo;
+                int answer = CrLightConfigure.ReadColor(addrIdx, PowerOnEntry, CGStdCmd.QueryPowerOnLevel);
+                info.DevPowerOnLevel = answer < 0 ? old.DevPowerOnLevel : LightConfigure.ToPercent(answer);
+                answer = CrLightConfigure.ReadColor(addrIdx, SysFailEntry, CGStdCmd.QuerySysFailLevel);
+                info.DevSysFailLevel = answer < 0 ? old.DevSysFailLevel : LightConfigure.ToPercent(answer);
             }
         }
 

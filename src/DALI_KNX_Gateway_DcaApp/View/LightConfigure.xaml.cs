@@ -75,6 +75,25 @@ namespace DALI_KNX_Gateway_DcaApp.View
             return percent == 101 ? 255u : DaliCmd.PercentToDapc[percent];
         }
 
+        // Arc level to percent; MASK (255) becomes 101.
+        internal static byte ToPercent(int level)
+        {
+            return level == 255 ? (byte)101 : DaliCmd.DapcToPercent[level];
+        }
+
+        /// <summary>
+        /// Keeps the answer to QUERY SCENE LEVEL i (-1 when none) in info: a level of MASK means
+        /// the device is not in that scene, and its stored percent is then kept; without an answer
+        /// both membership and percent stay as in old.
+        /// </summary>
+        internal static void StoreSceneLevel(DEV_CG_LIGHT_INFO info, DEV_CG_LIGHT_INFO old, int i, int answer)
+        {
+            int bit = 1 << i;
+            int member = answer < 0 ? old.DevScene & bit : answer != 255 ? bit : 0;
+            info.DevScene = (info.DevScene & ~bit) | member;
+            info.DevSceneValues[i] = (answer < 0 || answer == 255) ? old.DevSceneValues[i] : DaliCmd.DapcToPercent[answer];
+        }
+
         static string LevelText(byte percent)
         {
             return percent == 101 ? ConstantString.TextMask : percent + ConstantString.TextPercent;
@@ -272,12 +291,6 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 return (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal) ? Answer.AnswerData[0] : -1;
             }
 
-            // Arc level to percent; MASK (255) becomes 101.
-            static byte ToPercent(int level)
-            {
-                return level == 255 ? (byte)101 : DaliCmd.DapcToPercent[level];
-            }
-
             /// <summary>
             /// Each field falls back to its DevInfoBackUp value when its query gets no normal
             /// answer, so DevInfo is always fully assigned.
@@ -305,19 +318,10 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 int high = Query(CGStdCmd.QueryGroups8_15);
                 info.DevGroup = (low < 0 || high < 0) ? old.DevGroup : (high << 8) | low;
 
-                // A scene level of MASK means the device is not in that scene; its stored
-                // percent is then kept.
-                int scene = 0;
                 for (int i = 0; i < 16; i++)
                 {
-                    answer = Query(CGStdCmd.QuerySceneLevel0 + i);
-                    if (answer < 0)
-                        scene |= old.DevScene & (1 << i);
-                    else if (answer != 255)
-                        scene |= 1 << i;
-                    info.DevSceneValues[i] = (answer < 0 || answer == 255) ? old.DevSceneValues[i] : DaliCmd.DapcToPercent[answer];
+                    StoreSceneLevel(info, old, i, Query(CGStdCmd.QuerySceneLevel0 + i));
                 }
-                info.DevScene = scene;
             }
         }
     }
