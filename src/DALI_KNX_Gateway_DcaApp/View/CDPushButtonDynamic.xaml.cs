@@ -36,67 +36,68 @@ namespace DALI_KNX_Gateway_DcaApp.View
                         // Each answer carries three bytes. A byte outside its accepted range is
                         // dropped and the value from DevInfoBackUp is kept. A missing or abnormal
                         // answer keeps the backed-up values the same way.
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = (Answer.AnswerData[0] <= DEV_PB_PARTIAL_INFO.ShortPressString.Length) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].CommandByShort;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = (Answer.AnswerData[1] <= DEV_PB_PARTIAL_INFO.LongPressString.Length) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].CommandByLong;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = (Answer.AnswerData[2] <= 16) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].TargetAddress;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = (Answer.AnswerData[0] <= DEV_PB_PARTIAL_INFO.ShortPressString.Length) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = (Answer.AnswerData[1] <= DEV_PB_PARTIAL_INFO.LongPressString.Length) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = (Answer.AnswerData[2] <= 16) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress;
                     }
                     else
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].CommandByShort;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].CommandByLong;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].TargetAddress;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress;
                     }
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_40 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn = (Answer.AnswerData[0] <= 2) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].PowerOn;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber = (Answer.AnswerData[1] <= 15) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].SceneNumber;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue = (Answer.AnswerData[2] <= 100) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].DapcValue;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn = (Answer.AnswerData[0] <= 2) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber = (Answer.AnswerData[1] <= 15) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue = (Answer.AnswerData[2] <= 100) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue;
                     }
                     else
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].PowerOn;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].SceneNumber;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue;
                     }
 
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_48 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive = (Answer.AnswerData[0] <= 1) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FollowUpActive;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute = (Answer.AnswerData[1] <= 120) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FollowUpTimeMinute;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond = (Answer.AnswerData[2] <= 59) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FollowUpTimeSecond;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive = (Answer.AnswerData[0] <= 1) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute = (Answer.AnswerData[1] <= 120) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond = (Answer.AnswerData[2] <= 59) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond;
                     }
                     else
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FollowUpActive; ;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FollowUpTimeMinute;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FollowUpTimeSecond;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive; ;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond;
                     }
 
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_56 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive = (Answer.AnswerData[0] <= 2) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FunctionActive;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed = (Answer.AnswerData[1] <= 2) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].DimSpeed;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior = (Answer.AnswerData[2] <= 2) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].LedBehavior;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive = (Answer.AnswerData[0] <= 2) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed = (Answer.AnswerData[1] <= 2) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior = (Answer.AnswerData[2] <= 2) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior;
                     }
                     else
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].FunctionActive;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].DimSpeed;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].LedBehavior;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior;
                     }
 
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_64 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime = (Answer.AnswerData[0] <= 15) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].TransientTime;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable = (Answer.AnswerData[1] <= 1) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].Lockable;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime = (Answer.AnswerData[0] <= 15) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable = (Answer.AnswerData[1] <= 1) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable;
                     }
                     else
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].TransientTime;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PB[uVi].Lockable;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable;
                     }
                 }
 
@@ -107,11 +108,11 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_40, true);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
-                    DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive = (Answer.AnswerData[0] <= 1) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PowerLedActive;
+                    DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive = (Answer.AnswerData[0] <= 1) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive;
                 }
                 else
                 {
-                    DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive = DaliInfo.DevInfoBackUp[AddrIdx].BranelixPbInfo.PowerLedActive;
+                    DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive = DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive;
                 }
             }
         }
@@ -165,10 +166,9 @@ namespace DALI_KNX_Gateway_DcaApp.View
 
         private void AddTabPage(int addingPageNum)
         {
-            // The pages are rebuilt only when the language has changed or no pages exist yet.
-            // While the language stays the same, existing pages are reused, whatever addingPageNum
-            // is.
-            if (_lan != Properties.Settings.Default.Language)
+            // The pages are rebuilt when the language has changed or when their count differs from
+            // addingPageNum; otherwise the existing pages are reused.
+            if (_lan != Properties.Settings.Default.Language || tabControl_Pb.Items.Count != addingPageNum)
             {
                 if (tabControl_Pb.Items.Count != 0)
                     tabControl_Pb.Items.Clear();
@@ -348,7 +348,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
         {
             // A block of three values is sent whole when any of its values differs from
             // DevInfoWriteBackUp, or when writeAll is set. Unchanged blocks cause no bus traffic.
-            for (int i = 0; i < TotalPBNum; i++)
+            for (int i = 0; i < DaliInfo.DevInfoBackUp[addrIdx].CdInfo.PB.InstantNum; i++)
             {
                 if ((writeAll == true) || ((DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByShort != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByShort) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong) ||
