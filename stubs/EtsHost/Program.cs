@@ -1,8 +1,8 @@
 // Stands in for ETS, the host of the add-in: it does what ETS does with it. It builds a project
 // with one DALI-KNX gateway device (the gateway stand-in of Knx.Ets.Sdk.StandIn, with a few DALI
 // units), creates MyEtsApp, calls Initialize and GetDcaUi, shows the returned element in a
-// window and, when the window closes, tells the add-in the project is being saved. WPF: it runs
-// on Windows only (dotnet run --project stubs/EtsHost).
+// window and, when the window closes, tells the add-in the project is being saved and ends.
+// WPF: it runs on Windows only (dotnet run --project stubs/EtsHost).
 using System;
 using System.Windows;
 using System.Xml;
@@ -47,7 +47,7 @@ namespace EtsHost
             gateway.Units.Add(new DaliUnit { ShortAddress = 0, DeviceType = 6, MajorVersion = 1, RandomAddress = 0x100001, SerialNumber = new byte[] { 1, 0, 0, 0, 0, 0, 0, 1 } });
             gateway.Units.Add(new DaliUnit { ShortAddress = 1, DeviceType = 1, MajorVersion = 1, RandomAddress = 0x100002, SerialNumber = new byte[] { 1, 0, 0, 0, 0, 0, 0, 2 } });
             gateway.Units.Add(new DaliUnit { ShortAddress = 2, DeviceType = 0, MajorVersion = 1, RandomAddress = 0x100003, SerialNumber = new byte[] { 1, 0, 0, 0, 0, 0, 0, 3 } });
-            gateway.Units.Add(new DaliUnit { ShortAddress = 3, DeviceType = 101, MajorVersion = 1, IsControlDevice = true, RandomAddress = 0x100004, SerialNumber = new byte[] { 1, 0, 0, 0, 0, 0, 0, 4 } });
+            gateway.Units.Add(new DaliUnit { ShortAddress = 3, DeviceType = 101, MajorVersion = 1, IsControlDevice = true, ArticleNumber = 93068, RandomAddress = 0x100004, SerialNumber = new byte[] { 1, 0, 0, 0, 0, 0, 0, 4 } });
 
             var project = new Project("P-0001");
             project.Root.Gateways[address] = gateway;
@@ -63,7 +63,12 @@ namespace EtsHost
                 Height = 800,
                 Content = addIn.GetDcaUi(devices)
             };
-            window.Closed += (sender, e) => addIn.OnDeviceAffectingOperationIsStarting(DcaLifeCycleEventReasons.ProjectSaved, devices);
+            window.Closed += (sender, e) =>
+            {
+                addIn.OnDeviceAffectingOperationIsStarting(DcaLifeCycleEventReasons.ProjectSaved, devices);
+                // The add-in's hidden windows would keep the application running.
+                application.Shutdown();
+            };
             application.Run(window);
         }
     }
