@@ -1,7 +1,8 @@
 // Stand-in for the DALI-KNX gateway device, part of the ETS SDK stand-in: what DeviceManagement
 // reaches on interface object 0x65, properties 101..106, in 10-byte frames (layout in
 // design.md, "Gateway frames"). A device, not a DALI simulator: it answers from the tables its
-// creator sets and records every request it was sent.
+// creator sets, records every request it was sent and, when addressing starts, gives each unit
+// without a short address the lowest free one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,6 +65,8 @@ namespace Knx.Ets.Sdk.StandIn
             public byte Dtr0;
             public uint SearchAddress;
             public byte[] Answer = new byte[10];
+            // Units that got their short address in the last addressing run: status 0 (new).
+            public HashSet<DaliUnit> NewlyAddressed = new HashSet<DaliUnit>();
         }
 
         private readonly BusState[] _buses = Enumerable.Range(0, 16).Select(i => new BusState()).ToArray();
@@ -105,7 +108,8 @@ namespace Knx.Ets.Sdk.StandIn
                 switch (propId)
                 {
                     case 101:
-                        return Slot(index, u => new byte[] { 0x02, 0x27, u.ShortAddress, u.DeviceType, u.DeviceVersion, 0x00, 0, 0, u.MajorVersion, u.MinorVersion });
+                        return Slot(index, u => new byte[] { 0x02, 0x27, u.ShortAddress, u.DeviceType, u.DeviceVersion,
+                            (byte)(_buses[u.Bus].NewlyAddressed.Contains(u) ? 0 : 1), 0, 0, u.MajorVersion, u.MinorVersion });
                     case 102:
                         return Slot(index, u => new byte[] { 0x04, (byte)(0x80 | u.ShortAddress) }.Concat(u.SerialNumber).ToArray());
                     case 103:
@@ -160,7 +164,15 @@ namespace Knx.Ets.Sdk.StandIn
         {
             if (code == 0x00 || code == 0x01)
             {
-                _buses[busNo].AddressingDone = true;
+                var bus = _buses[busNo];
+                var units = Units.Where(u => u.Bus == busNo).ToList();
+                bus.NewlyAddressed.Clear();
+                foreach (var unit in units.Where(u => u.ShortAddress == 0xFF))
+                {
+                    unit.ShortAddress = (byte)Enumerable.Range(0, SlotsPerBus).First(a => units.All(u => u.ShortAddress != a));
+                    bus.NewlyAddressed.Add(unit);
+                }
+                bus.AddressingDone = true;
             }
             else if (ControlAnswers.TryGetValue(code, out var answer))
             {
@@ -173,7 +185,8 @@ namespace Knx.Ets.Sdk.StandIn
         /// <summary>
         /// Data type 0/1: 16-bit [address or special opcode, opcode or data]; 2/3: 24-bit
         /// [address, instance, opcode] or special [0xC1, sub-opcode, data]; 4: vendor command
-        /// [address (bit 0 set for control devices), cmd, 0xFF]; 5: vendor value, only recorded.
+        /// [address, cmd, 0xFF], to gear only when bit 0 of the address is clear, else to units of
+        /// either kind at that address; 5: vendor value, only recorded.
         /// </summary>
         private void Command(int busNo, int dataType, byte[] frame)
         {
@@ -183,7 +196,7 @@ namespace Knx.Ets.Sdk.StandIn
             var bus = _buses[busNo];
             bool vendor = dataType == 4;
             bool twentyFourBit = dataType == 2 || dataType == 3;
-            bool forDevices = twentyFourBit || (vendor && (frame[2] & 0x01) != 0);
+            bool anyKind = vendor && (frame[2] & 0x01) != 0;
             byte address = frame[2];
             byte opcode = twentyFourBit ? frame[4] : frame[3];
             // Echo: gear (address, opcode, 0x00), device (address, instance, opcode), vendor
@@ -201,7 +214,7 @@ namespace Knx.Ets.Sdk.StandIn
             }
             else
             {
-                var units = Units.Where(u => u.Bus == busNo && u.IsControlDevice == forDevices && IsAddressed(u, address)).ToList();
+                var units = Units.Where(u => u.Bus == busNo && (anyKind || u.IsControlDevice == twentyFourBit) && IsAddressed(u, address)).ToList();
                 foreach (var unit in units)
                 {
                     // SET SHORT ADDRESS: gear DTR0 = (a << 1) | 1, device DTR0 = a; 0xFF removes it.

@@ -41,8 +41,8 @@ namespace DALI_KNX_Gateway_DcaApp.Tests
                 bench.Client.WriteToControl(ControlCmd.Start_Address_Without_New_Init);
                 Assert.True(await EndsWithin(bench.Transport.AddressingTaskDictionary[0], 5000));
                 Assert.Equal(Frames(
-                    "02 27 01 06 02 00 00 00 01 03", "04 81 01 02 03 04 05 06 07 08", "02 B7 01 01 23 45 AB CD EF 01",
-                    "02 27 02 67 00 00 00 00 02 00", "04 82 09 08 07 06 05 04 03 02", "02 B7 02 0A 0B 0C 10 20 30 02",
+                    "02 27 01 06 02 01 00 00 01 03", "04 81 01 02 03 04 05 06 07 08", "02 B7 01 01 23 45 AB CD EF 01",
+                    "02 27 02 67 00 01 00 00 02 00", "04 82 09 08 07 06 05 04 03 02", "02 B7 02 0A 0B 0C 10 20 30 02",
                     "02 27 FF 00"), bench.ReceivedHex);
             }
         }
