@@ -50,12 +50,6 @@ namespace DALI_KNX_Gateway_DcaApp.View
             }
         }
 
-        // Percent to arc level; 101 is MASK, as in LightConfigure.
-        internal static uint ToDapc(byte percent)
-        {
-            return percent == 101 ? 255u : DaliCmd.PercentToDapc[percent];
-        }
-
         static bool IsSet(byte[] v, int e)
         {
             return v[7 * e + 1] != DEV_CG_CRLIGHT_INFO.INIT_COLOR_VALUE_255 || v[7 * e + 2] != DEV_CG_CRLIGHT_INFO.INIT_COLOR_VALUE_255;
@@ -241,7 +235,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 // (MASK level) has no colour to keep, so it is not sent.
                 if ((light.DevScene & (1 << i)) != 0)
                 {
-                    WriteColor(addrIdx, i, CGStdCmd.StoreDtrAsScene0 + i, ToDapc(light.DevSceneValues[i]), writeAll);
+                    WriteColor(addrIdx, i, CGStdCmd.StoreDtrAsScene0 + i, LightConfigure.ToDapc(light.DevSceneValues[i]), writeAll);
                 }
             }
         }

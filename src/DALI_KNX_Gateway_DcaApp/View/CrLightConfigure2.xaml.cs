@@ -105,8 +105,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
             // STORE DTR AS POWER ON LEVEL and STORE DTR AS SYSTEM FAILURE LEVEL store the level
             // with the colour, so the levels of CgLightInfo go with them.
             DEV_CG_LIGHT_INFO light = DevInfoBackUp[addrIdx].CgLightInfo;
-            CrLightConfigure.WriteColor(addrIdx, PowerOnEntry, CGStdCmd.StoreDtrAsPowerOnLevel, CrLightConfigure.ToDapc(light.DevPowerOnLevel), writeAll);
-            CrLightConfigure.WriteColor(addrIdx, SysFailEntry, CGStdCmd.StoreDtrAsSysFailLevel, CrLightConfigure.ToDapc(light.DevSysFailLevel), writeAll);
+            CrLightConfigure.WriteColor(addrIdx, PowerOnEntry, CGStdCmd.StoreDtrAsPowerOnLevel, LightConfigure.ToDapc(light.DevPowerOnLevel), writeAll);
+            CrLightConfigure.WriteColor(addrIdx, SysFailEntry, CGStdCmd.StoreDtrAsSysFailLevel, LightConfigure.ToDapc(light.DevSysFailLevel), writeAll);
         }
 
         /// <summary>

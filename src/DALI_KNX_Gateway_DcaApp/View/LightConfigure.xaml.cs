@@ -70,7 +70,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
         }
 
         // Percent to arc level; 101 is MASK.
-        static uint ToDapc(byte percent)
+        internal static uint ToDapc(byte percent)
         {
             return percent == 101 ? 255u : DaliCmd.PercentToDapc[percent];
         }
