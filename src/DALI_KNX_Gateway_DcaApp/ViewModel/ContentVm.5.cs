@@ -110,13 +110,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                                     // isWriteAll is passed to every panel unchanged.
                                     panel.DaliParaWrite(SelectedDeviceAddr, isWriteAll);
                                 } catch (Exception ex) {
-                                    MainWindowVm.Log.WritingLog($"WriteDeviceDaliParaWrite{SelectedDeviceAddr}", ex.Message);
                                     // The first panel failure is logged and shown, and it ends the
                                     // whole write, including any devices not yet reached.
-                                    MessageBox.Show(XmlLangDictionary.Get("WriteFailedError", "Write parameters faild, please try again."),
-                                        XmlLangDictionary.Get("Error", "Error"),
-                                        MessageBoxButton.OK,
-                                        MessageBoxImage.Hand);
+                                    PanelFailed($"WriteDeviceDaliParaWrite{SelectedDeviceAddr}", ex, "WriteFailedError", "Write parameters faild, please try again.");
                                     return;
                                 }
                             }
@@ -162,11 +158,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                         } catch (Exception ex) {
                             // As in WriteDeviceInfo, a panel failure is logged and shown, and it
                             // ends the read.
-                            MainWindowVm.Log.WritingLog($"ReadDeviceDaliInfoRead{addr}", ex.Message);
-                            MessageBox.Show(XmlLangDictionary.Get("ReadFailedError", "Read parameters failed, please try again."),
-                                XmlLangDictionary.Get("Error", "Error"),
-                                MessageBoxButton.OK,
-                                MessageBoxImage.Hand);
+                            PanelFailed($"ReadDeviceDaliInfoRead{addr}", ex, "ReadFailedError", "Read parameters failed, please try again.");
                             return false;
                         }
                     }
@@ -180,6 +172,18 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                         (card as IPanelOperation)?.update_details(addr);
                 ProgressIndeterminate = false;
             }
+        }
+
+        /// <summary>
+        /// Logs a panel's failure under logName and shows the message of key (text when the key
+        /// has no translation); the caller then stops.
+        /// </summary>
+        private static void PanelFailed(string logName, Exception ex, string key, string text) {
+            MainWindowVm.Log.WritingLog(logName, ex.Message);
+            MessageBox.Show(XmlLangDictionary.Get(key, text),
+                XmlLangDictionary.Get("Error", "Error"),
+                MessageBoxButton.OK,
+                MessageBoxImage.Hand);
         }
 
         private static void BackUpDevInfoDeepCopy(byte backUpAddr, byte addr) {
