@@ -58,7 +58,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 File.Delete(binBackUpFilePath);
                 binBackUpFilePath = MainWindowVm.DirectoryPath + "\\MelmeMex_BackUp_" + MainWindowVm._project.Id + "_" + DeviceWrapper._device.IndividualAddressString + ".bin";
                 for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
-                    if (DaliInfo.DaliInfo.DevInfo[i].DevNum != 0)
+                    if (DaliInfo.DaliInfo.DevInfo[i].ShortAddr != 0xff)
                         BackUpDevInfoDeepCopy(i, i);
             }
 
@@ -89,12 +89,13 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             }
 
             // Save File To .bin
-            FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write);
             try
             {
-                IFormatter formatter = new BinaryFormatter();
-                formatter.Serialize(fileStream, infos);
-                fileStream.Close();
+                using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
+                {
+                    IFormatter formatter = new BinaryFormatter();
+                    formatter.Serialize(fileStream, infos);
+                }
 
                 macfile.Data = ReadFile(path);
             }
@@ -203,12 +204,12 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 if (binFilePath != String.Empty && File.Exists(binFilePath) &&
                     (binBackUpFilePath == String.Empty || !File.Exists(binBackUpFilePath)))
                 {
-                    FileStream fileStream = new FileStream(binFilePath, FileMode.Open, FileAccess.Read);
-                    IFormatter formatter = new BinaryFormatter();
-                    formatter.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
-
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(binFilePath, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
+                    }
 
                     // List TreeView
                     for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
@@ -234,11 +235,12 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 else if (binBackUpFilePath != String.Empty && File.Exists(binBackUpFilePath) &&
                     (binFilePath == String.Empty || !File.Exists(binFilePath)))
                 {
-                    FileStream fileStream = new FileStream(binBackUpFilePath, FileMode.Open, FileAccess.Read);
-                    IFormatter formatter = new BinaryFormatter();
-                    formatter.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfoBackUp = (formatter.Deserialize(fileStream)) as DEV_INFO[];
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(binBackUpFilePath, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfoBackUp = (formatter.Deserialize(fileStream)) as DEV_INFO[];
+                    }
 
                     for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                     {
@@ -259,17 +261,19 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 else if (binBackUpFilePath != String.Empty && File.Exists(binBackUpFilePath) &&
                     (binFilePath != String.Empty && File.Exists(binFilePath)))
                 {
-                    FileStream fileStream = new FileStream(binFilePath, FileMode.Open, FileAccess.Read);
-                    IFormatter formatter = new BinaryFormatter();
-                    formatter.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(binFilePath, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
+                    }
 
-                    FileStream fileStreamBackUp = new FileStream(binBackUpFilePath, FileMode.Open, FileAccess.Read);
-                    IFormatter formatterBackUp = new BinaryFormatter();
-                    formatterBackUp.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfoBackUp = (formatterBackUp.Deserialize(fileStreamBackUp)) as DEV_INFO[];
-                    fileStreamBackUp.Close();
+                    using (FileStream fileStreamBackUp = new FileStream(binBackUpFilePath, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatterBackUp = new BinaryFormatter();
+                        formatterBackUp.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfoBackUp = (formatterBackUp.Deserialize(fileStreamBackUp)) as DEV_INFO[];
+                    }
 
                     // List TreeView
                     for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
@@ -305,12 +309,12 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 else if (binFilePathOld != String.Empty && File.Exists(binFilePathOld) &&
                     (binBackUpFilePathOld == String.Empty || !File.Exists(binBackUpFilePathOld)))
                 {
-                    FileStream fileStream = new FileStream(binFilePathOld, FileMode.Open, FileAccess.Read);
-                    IFormatter formatter = new BinaryFormatter();
-                    formatter.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
-
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(binFilePathOld, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
+                    }
 
                     // List TreeView
                     for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
@@ -336,11 +340,12 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 else if (binBackUpFilePathOld != String.Empty && File.Exists(binBackUpFilePathOld) &&
                     (binFilePathOld == String.Empty || !File.Exists(binFilePathOld)))
                 {
-                    FileStream fileStreamBackUp = new FileStream(binBackUpFilePathOld, FileMode.Open, FileAccess.Read);
-                    IFormatter formatterBackUp = new BinaryFormatter();
-                    formatterBackUp.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfoBackUp = (formatterBackUp.Deserialize(fileStreamBackUp)) as DEV_INFO[];
-                    fileStreamBackUp.Close();
+                    using (FileStream fileStreamBackUp = new FileStream(binBackUpFilePathOld, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatterBackUp = new BinaryFormatter();
+                        formatterBackUp.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfoBackUp = (formatterBackUp.Deserialize(fileStreamBackUp)) as DEV_INFO[];
+                    }
 
                     for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                     {
@@ -361,17 +366,19 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 else if (binBackUpFilePathOld != String.Empty && File.Exists(binBackUpFilePathOld) &&
                     (binFilePathOld != String.Empty && File.Exists(binFilePathOld)))
                 {
-                    FileStream fileStream = new FileStream(binFilePathOld, FileMode.Open, FileAccess.Read);
-                    IFormatter formatter = new BinaryFormatter();
-                    formatter.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(binFilePathOld, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfo = (formatter.Deserialize(fileStream)) as DEV_INFO[];
+                    }
 
-                    FileStream fileStreamBackUp = new FileStream(binBackUpFilePathOld, FileMode.Open, FileAccess.Read);
-                    IFormatter formatterBackUp = new BinaryFormatter();
-                    formatterBackUp.Binder = new PreMergeToMergedDeserializationBinder();
-                    DaliInfo.DaliInfo.DevInfoBackUp = (formatterBackUp.Deserialize(fileStreamBackUp)) as DEV_INFO[];
-                    fileStreamBackUp.Close();
+                    using (FileStream fileStreamBackUp = new FileStream(binBackUpFilePathOld, FileMode.Open, FileAccess.Read))
+                    {
+                        IFormatter formatterBackUp = new BinaryFormatter();
+                        formatterBackUp.Binder = new PreMergeToMergedDeserializationBinder();
+                        DaliInfo.DaliInfo.DevInfoBackUp = (formatterBackUp.Deserialize(fileStreamBackUp)) as DEV_INFO[];
+                    }
 
                     // List TreeView
                     for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)

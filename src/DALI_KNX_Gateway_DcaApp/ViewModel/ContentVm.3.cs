@@ -35,8 +35,8 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
   {
     private void LeaveCurrentMouseFocus()
     {
-      ManualResetEvent mouseFocus = new ManualResetEvent(false);
-      mouseFocus.WaitOne(10);
+      using (ManualResetEvent mouseFocus = new ManualResetEvent(false))
+        mouseFocus.WaitOne(10);
     }
 
     private void SetUpPanelList()
@@ -353,13 +353,13 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         try //if file path exists but reading failed and don't get error
         {
           AppDomain.CurrentDomain.AssemblyResolve += eHandler;
-          var loadFile = new FileStream(binBackUpFilePath, FileMode.Open, FileAccess.Read);
-          
-          IFormatter serializer = new BinaryFormatter();
-          serializer.Binder = new PreMergeToMergedDeserializationBinder();
+          using (var loadFile = new FileStream(binBackUpFilePath, FileMode.Open, FileAccess.Read))
+          {
+            IFormatter serializer = new BinaryFormatter();
+            serializer.Binder = new PreMergeToMergedDeserializationBinder();
 
-          DaliInfo.DevInfoBackUp = serializer.Deserialize(loadFile) as DEV_INFO[];
-          loadFile.Close();
+            DaliInfo.DevInfoBackUp = serializer.Deserialize(loadFile) as DEV_INFO[];
+          }
 
           for (int addr = 0; addr < 64; addr++)
           {

@@ -259,7 +259,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 DaliInfo.DevInfo[addrIdx].CdInfo.PB.InstantNum = 2;
                 DaliInfo.DevInfo[addrIdx].CdInfo.PB.InstantIndex.Add(0);
                 DaliInfo.DevInfo[addrIdx].CdInfo.PB.InstantIndex.Add(1);
-                DaliInstanceInfoWrite(addrIdx, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.PB.InstantNum, DaliInfo.DevInfo[addrIdx].CdInfo.PB.InstantIndex, 
+                DaliInstanceInfoWrite(addrIdx, DaliInfo.DevInfo[addrIdx].CdInfo.PB.InstantNum, DaliInfo.DevInfo[addrIdx].CdInfo.PB.InstantIndex, 
                     DaliInfo.DevInfo[addrIdx].CdInfo.PB.Instance, DaliInfo.DevInfo[addrIdx].CdInfo.PB.Instance);
             }
 

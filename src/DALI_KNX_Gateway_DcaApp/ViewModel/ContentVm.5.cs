@@ -49,13 +49,16 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
         /// <summary>
         /// Resolves a type by its name in the executing assembly and ignores the assembly name
         /// recorded in the stream. This lets data serialized under another assembly identity still
-        /// bind to the types here. It returns null when no type of that name exists in this
-        /// assembly.
+        /// bind to the types here. Besides them only the List&lt;byte&gt; that the device infos hold
+        /// is bound: any other type in a file is refused with a SerializationException, so a file
+        /// cannot make the formatter build objects of other types.
         /// </summary>
         private sealed class PreMergeToMergedDeserializationBinder : SerializationBinder {
             public override Type BindToType(string assemblyName, string typeName) {
                 var assemblyExecutable = Assembly.GetExecutingAssembly();
-                return assemblyExecutable.GetType(typeName);
+                if (typeName == typeof(List<byte>).FullName)
+                    return typeof(List<byte>);
+                return assemblyExecutable.GetType(typeName) ?? throw new SerializationException("Unexpected type: " + typeName);
             }
         }
 
@@ -101,7 +104,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                         if (list == null || list.Count == 0)
                             continue;
                         // Quiescent mode is started for each device that has panels and stopped
-                        // once after the loop.
+                        // once after the loop, or at a panel failure.
                         StartQuiescent();
                         for (byte n = 0; n < list.Count; ++n) {
                             var card = list[n];
@@ -112,6 +115,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                                 } catch (Exception ex) {
                                     // The first panel failure is logged and shown, and it ends the
                                     // whole write, including any devices not yet reached.
+                                    StopQuiescent();
                                     PanelFailed($"WriteDeviceDaliParaWrite{SelectedDeviceAddr}", ex, "WriteFailedError", "Write parameters faild, please try again.");
                                     return;
                                 }
@@ -158,6 +162,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
                         } catch (Exception ex) {
                             // As in WriteDeviceInfo, a panel failure is logged and shown, and it
                             // ends the read.
+                            StopQuiescent();
                             PanelFailed($"ReadDeviceDaliInfoRead{addr}", ex, "ReadFailedError", "Read parameters failed, please try again.");
                             return false;
                         }

@@ -799,6 +799,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         StopQuiescent();
 
                         //Update DaliInfo.CurrentAddr
+                        DaliInfo.DevInfo[replaceFromAddr].ShortAddr = replaceFromAddr;
                         DaliInfo.DevInfo[replaceFromAddr].DevType = treeViewItemWantsToBeReplaceWithImaginaryDevType;
                         DaliInfo.DevInfo[replaceFromAddr].DevMajorVersion = currentDevMajorVersion;
                         DaliInfo.DevInfo[replaceFromAddr].DevMinorVersion = currentDevMinorVersion;

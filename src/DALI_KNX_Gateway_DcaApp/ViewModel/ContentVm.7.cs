@@ -485,15 +485,15 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 					_followUpTimeSecond = value;
 
 					// The nested assignment re-enters this setter with 1. It stores both fields
-					// and raises the change event, and this outer call then writes value (still 0)
-					// over the stored seconds.
+					// and raises the change event, and this outer call then stores the raised
+					// seconds again.
 					if ((FollowUpTimeMinute == 0) && FollowUpTimeSecond < 1)
 					{
 						FollowUpTimeSecond = 1;
 					}
 
 					DaliInfo.DaliInfo.DevInfoBackUp[ContentVm.SelectedDeviceAddr].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeMinute = FollowUpTimeMinute;
-					DaliInfo.DaliInfo.DevInfoBackUp[ContentVm.SelectedDeviceAddr].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeSecond = value;
+					DaliInfo.DaliInfo.DevInfoBackUp[ContentVm.SelectedDeviceAddr].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeSecond = FollowUpTimeSecond;
 
 					PropertyChanged(this, new PropertyChangedEventArgs("FollowUpTimeSecond"));
 				}
@@ -672,18 +672,14 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 		/// </summary>
 		void UpdateDeviceInfo()
 		{
-			// The check uses <= Length, so a stored value equal to the string count still reaches
-			// the table lookup.
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByShort <= DaliInfo.DEV_PB_PARTIAL_INFO.ShortPressString.Length)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByShort < DaliInfo.DEV_PB_PARTIAL_INFO.ShortPressString.Length)
 			{
 				// Commands are set before the other fields so that the panel-visibility states are
 				// up to date while the remaining values load.
 				CommandByShort = (byte)shortPressParamToIndex[DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByShort];
 			}
 
-			// The check uses <= Length, so a stored value equal to the string count still reaches
-			// the table lookup.
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByLong <= DaliInfo.DEV_PB_PARTIAL_INFO.LongPressString.Length)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByLong < DaliInfo.DEV_PB_PARTIAL_INFO.LongPressString.Length)
 			{
 				CommandByLong = (byte)longPressParamToIndex[DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByLong];
 			}

@@ -930,9 +930,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                             TreeViewItems[j].Header = str[0].Substring(0, str[0].Length - 1);
                                         }
 
-                                        if (!DeviceTypeList.Contains(tempTreeViewItem))
+                                        if (!DeviceTypeList.Contains(tempTreeViewItem2))
                                         {
-                                            DeviceTypeList.Add(tempTreeViewItem);
+                                            DeviceTypeList.Add(tempTreeViewItem2);
                                         }
 
                                         DeviceNum = "?";

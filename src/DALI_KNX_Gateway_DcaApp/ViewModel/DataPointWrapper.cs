@@ -30,7 +30,8 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                 _isSelected = true;
                 OnPropertyChanged(nameof(IsSelected));
             }
-            else if (args.OldItems != null && args.OldItems.Contains(DataPointType))
+            else if ((args.OldItems != null && args.OldItems.Contains(DataPointType)) ||
+                (args.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset && _isSelected && !ComObjectInstance.DatapointTypes.Contains(DataPointType)))
             {
                 _isSelected = false;
                 OnPropertyChanged(nameof(IsSelected));

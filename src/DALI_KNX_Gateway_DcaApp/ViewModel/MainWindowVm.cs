@@ -139,10 +139,14 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 						var item = pj.AddinData[MyEtsApp.ProjectNotesId];
 						pj.AddinData.Delete(item);
 					}
+					catch (Exception e)
+					{
+						Log.WritingLog("ProjectNotes", e.Message);
+					}
 					finally
 					{
-						// In finally so the new notes are added even when the delete throws; that
-						// exception still propagates after the add.
+						// In finally so the new notes are added even when the lookup or the delete
+						// throws, as it does for a project without notes yet.
 						pj.AddinData.Add(MyEtsApp.ProjectNotesId, Encoding.UTF8.GetBytes(value));
 						OnPropertyChanged("ProjectNotes");
 					}
