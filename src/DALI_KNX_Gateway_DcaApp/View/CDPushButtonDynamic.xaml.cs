@@ -36,8 +36,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
                         // Each answer carries three bytes. A byte outside its accepted range is
                         // dropped and the value from DevInfoBackUp is kept. A missing or abnormal
                         // answer keeps the backed-up values the same way.
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = (Answer.AnswerData[0] <= DEV_PB_PARTIAL_INFO.ShortPressString.Length) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = (Answer.AnswerData[1] <= DEV_PB_PARTIAL_INFO.LongPressString.Length) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = (Answer.AnswerData[0] < DEV_PB_PARTIAL_INFO.ShortPressString.Length) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = (Answer.AnswerData[1] < DEV_PB_PARTIAL_INFO.LongPressString.Length) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong;
                         DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = (Answer.AnswerData[2] <= 16) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress;
                     }
                     else
@@ -244,7 +244,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 // showed before.
                 if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB.Length > i)
                 {
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].CommandByShort <= DEV_PB_PARTIAL_INFO.ShortPressString.Length)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].CommandByShort < DEV_PB_PARTIAL_INFO.ShortPressString.Length)
                     {
                         // Converts the stored parameter to the combo index. For example, stored
                         // value 13 shows as entry 1. The table has 15 entries, so only parameter
@@ -254,7 +254,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     // Out-of-range command, target, scene, power-on, transient, LED and lock
                     // values leave the page's current value unchanged. Dim speed, level and
                     // follow-up times are reset to 0 instead.
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong <= DEV_PB_PARTIAL_INFO.LongPressString.Length)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong < DEV_PB_PARTIAL_INFO.LongPressString.Length)
                     {
                         // Long-press table has 17 entries. For example, stored value 14 shows as
                         // entry 0 and stored value 0 as entry 3.
@@ -390,8 +390,9 @@ namespace DALI_KNX_Gateway_DcaApp.View
             if ((writeAll == true) || (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PowerLedActive != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PowerLedActive))
             {
                 // The flag goes in the first byte of parameter 40, the register DoReadWork reads
-                // it from. The other two bytes are sent as 0.
-                Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_40, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PowerLedActive, 0, 0, true);
+                // it from. The other two bytes carry button 0's scene and level, which share it.
+                Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_40, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PowerLedActive,
+                        DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[0].SceneNumber, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[0].DapcValue, true);
             }
         }
 

@@ -263,10 +263,10 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 if ((7 * DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval) < DevInfoBackUp[_curDevIdx].CgEmLightInfo.TestTimeOut)
                 {
                     // Rounds the interval up to whole weeks covering the timeout. For example, a
-                    // timeout of 20 days gives 20 / 7 + 1 = 3 weeks (21 days). A timeout of 14
-                    // also gives 3, one more than needed. The largest timeout, 255, gives 37,
-                    // inside the scroll bar maximum of 97.
-                    DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval = (byte)((DevInfoBackUp[_curDevIdx].CgEmLightInfo.TestTimeOut / 7) + 1);
+                    // timeout of 20 days gives (20 + 6) / 7 = 3 weeks (21 days), and a timeout of
+                    // 14 gives 2. The largest timeout, 255, gives 37, inside the scroll bar
+                    // maximum of 97.
+                    DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval = (byte)((DevInfoBackUp[_curDevIdx].CgEmLightInfo.TestTimeOut + 6) / 7);
 
                 }
                 this.textBox_EmDTInterval.Text = DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval.ToString() + "week";

@@ -73,8 +73,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
             // LM Fast Fade Time, Feb 12, 2021, gLedModuleInfo.status, Jan 20, 2023
             if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgLedModuleInfo.FastFadeTime <= 27)
             {
-                // Only 0 to 27, the scrollbar's range, is shown. Larger values leave the slider
-                // and text as they were for the previous device.
+                // Only 0 to 27, the scrollbar's range, is shown. Larger values show as 0, so the
+                // slider never keeps the previous device's value.
                 hScrollBar_LmFastFadeTime.Value = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgLedModuleInfo.FastFadeTime;
                 // Each step is 25 ms. For example, 4 gives 0.1 s and 27 gives 0.675 s.
                 double current = hScrollBar_LmFastFadeTime.Value * 0.025;
@@ -88,11 +88,24 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     textBox_LmFastFadeTime.Text = current + ConstantString.TextSecond;
                 }
             }
+            else
+            {
+                hScrollBar_LmFastFadeTime.Value = 0;
+                textBox_LmFastFadeTime.Text = XmlLangDictionary.Get("Disable", "DISABLE");
+            }
 
-            // The group is enabled and labelled as supported for every device, whatever Feature
-            // was read.
-            groupBox_LmCurrentProtector.IsEnabled = true;
-            groupBox_LmCurrentProtector.Header = XmlLangDictionary.Get("ProtectorSupport", "Current Protector Supported");
+            // The group is enabled and labelled as supported only when the Feature read reports a
+            // current protector.
+            if (ValBit(DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgLedModuleInfo.Feature, DaliInfo.DEV_CG_LED_MODULE_INFO.FEATURE_CURRENT_PROTECTOR_SUPPORTED))
+            {
+                groupBox_LmCurrentProtector.IsEnabled = true;
+                groupBox_LmCurrentProtector.Header = XmlLangDictionary.Get("ProtectorSupport", "Current Protector Supported");
+            }
+            else
+            {
+                groupBox_LmCurrentProtector.IsEnabled = false;
+                groupBox_LmCurrentProtector.Header = XmlLangDictionary.Get("ProtectorNotSupport", "Current Protector Not Support");
+            }
         }
 
         //-------------------------------------------------------------------------------------------------

@@ -414,8 +414,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
                     // The device sends the time high byte first, e.g. 0x02, 0x58 gives 600 s.
-                    // Values of 7259 and above keep the value already held in DevInfoBackUp.
-                    if (((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) >= 7259)
+                    // Values above 7259 keep the value already held in DevInfoBackUp.
+                    if (((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) > 7259)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.FollowUpTime = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.FollowUpTime);
                     }
