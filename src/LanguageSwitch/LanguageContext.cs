@@ -33,7 +33,7 @@ namespace LanguageSwitch
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException("Culture may not be null");
+                    throw new ArgumentNullException(nameof(value), "Culture may not be null");
                 }
                 // CultureInfo does not overload !=, so this compares references.
                 if (value != mCultureInfo)

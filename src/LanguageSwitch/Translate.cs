@@ -142,10 +142,6 @@ namespace LanguageSwitch
             if (string.IsNullOrEmpty(theStringKey))
                 return mDefault;
 
-            if (string.IsNullOrEmpty(mKey))
-            {
-                mKey = theStringKey;
-            }
             // This one-way binding to LanguageContext.Instance.Dictionary re-runs the converter
             // whenever Dictionary raises PropertyChanged. That is what switches texts live.
             Binding theBinding = new Binding("Dictionary");
