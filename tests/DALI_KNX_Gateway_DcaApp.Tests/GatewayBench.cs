@@ -4,6 +4,7 @@ using System.IO.ClientInterface;
 using System.IO.DaliClient;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using AcceptanceTest;
 using Knx.Ets.Sdk.Network;
 using Knx.Ets.Sdk.StandIn;
@@ -92,6 +93,35 @@ namespace DALI_KNX_Gateway_DcaApp.Tests
         {
             AcceptanceTestBase.DestroyDaliComm(Client);
             DeviceManagement.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The KNX transport, but its first read of one property waits for Release and then reads as
+    /// "nothing yet", so a test can send again while the poller that made the read is between polls.
+    /// </summary>
+    internal sealed class HeldTransport : DaliKnxEtsTransport
+    {
+        private readonly byte _property;
+        private int _holds = 1;
+
+        public readonly SemaphoreSlim Held = new SemaphoreSlim(0);
+        public readonly SemaphoreSlim Release = new SemaphoreSlim(0);
+
+        public HeldTransport(DeviceManagement deviceManagement, byte property) : base(deviceManagement)
+        {
+            _property = property;
+        }
+
+        public override byte[] ReadProperty(byte propertyId, int index)
+        {
+            if (propertyId == _property && Interlocked.Exchange(ref _holds, 0) == 1)
+            {
+                Held.Release();
+                Release.Wait();
+                return new byte[10];
+            }
+            return base.ReadProperty(propertyId, index);
         }
     }
 }

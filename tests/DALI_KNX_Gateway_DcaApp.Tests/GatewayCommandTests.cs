@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Concurrent;
 using System.IO.DaliClient;
 using System.Linq;
 using System.Threading.Tasks;
@@ -29,6 +31,11 @@ namespace DALI_KNX_Gateway_DcaApp.Tests
         {
             using (var bench = new GatewayBench())
             {
+                // A control frame of another table is no addressing start, whatever its code.
+                bench.Transport.Send(new byte[] { 0x03, 0x02, 0x02, 0x01, 0, 0, 0, 0, 0, 0 });
+                Assert.Empty(bench.Transport.AddressingTaskDictionary);
+                bench.Sent();
+
                 bench.Transport.CheckAddressingInterval = 60000;
                 bench.Client.WriteToControl(ControlCmd.Start_Address_Without_New_Init);
                 var poller = bench.Transport.AddressingTaskDictionary[0];
@@ -172,6 +179,13 @@ namespace DALI_KNX_Gateway_DcaApp.Tests
                 bench.Raise(new byte[] { 0x04, 0x04, 0x01, 0x08, 0x55, 0x66, 0, 0, 0, 0, 0 });
                 Assert.Equal(DaliAnswerType.Answer_Not_Received, (await pending).AnswerType);
 
+                // An echo without the answer type byte is no answer.
+                bench.Transport.CheckAnswerInterval = 60000;
+                var echoOnly = bench.Client.WriteToCGStandardAsync(CGAddr.ShortA1, CGStdCmd.QueryActualLevel);
+                bench.Raise(new byte[] { 0x02, 0x73, 0x03, 0xA0, 0x00, 0, 0, 0, 0, 0 });
+                Assert.Equal(DaliAnswerType.Answer_Not_Received, (await echoOnly).AnswerType);
+                bench.Transport.CheckAnswerInterval = 10;
+
                 DaliSettingProperty.DaliExceptionIgnore = false;
                 try
                 {
@@ -185,6 +199,44 @@ namespace DALI_KNX_Gateway_DcaApp.Tests
                 Assert.Equal("Ok", AcceptanceTestBase.GetDaliCommStatus(bench.Client));
                 AcceptanceTestBase.DestroyDaliComm(bench.Client);
                 Assert.Equal(" connection closed", AcceptanceTestBase.GetDaliCommStatus(bench.Client));
+            }
+        }
+
+        /// <summary>
+        /// Sends twice while the poller of the first send is held in its read of property; once
+        /// both pollers ended, returns the frames they raised.
+        /// </summary>
+        private static async Task<string[]> RaisedAfterRestart(GatewayBench bench, byte property, Action<DaliClient> send, Func<DaliKnxTransportBase, Task> poller)
+        {
+            var transport = new HeldTransport(bench.DeviceManagement, property) { CheckAddressingInterval = 10, CheckAnswerInterval = 10 };
+            var client = new DaliClient(transport);
+            client.Connect();
+            var raised = new ConcurrentQueue<byte[]>();
+            transport.MessageReceived += raised.Enqueue;
+            send(client);
+            Assert.True(await transport.Held.WaitAsync(5000));
+            var first = poller(transport);
+            send(client);
+            var second = poller(transport);
+            transport.Release.Release();
+            Assert.True(await EndsWithin(Task.WhenAll(first, second), 5000));
+            AcceptanceTestBase.DestroyDaliComm(client);
+            return raised.Select(Hex).ToArray();
+        }
+
+        [Fact]
+        public async Task RestartedPollers_TheOldOneEndsOnItsOwnToken_OnlyTheNewOneRaises()
+        {
+            using (var bench = new GatewayBench())
+            {
+                var search = await RaisedAfterRestart(bench, DaliKnxTransportBase.KnxDaliAddressingStatusPropertyId,
+                    client => client.WriteToControl(ControlCmd.Start_Address_Without_New_Init), transport => transport.AddressingTaskDictionary[0]);
+                Assert.Equal(7, search.Length);
+
+                bench.Lamp.Answers[0x99] = new byte[] { 6 };
+                var answers = await RaisedAfterRestart(bench, DaliKnxTransportBase.KnxDaliAnswerPropertyId,
+                    client => client.WriteToCGStandardAsync(CGAddr.ShortA1, CGStdCmd.QueryDeviceType), transport => transport.AnswerTaskDictionary[0]);
+                Assert.Single(answers);
             }
         }
 

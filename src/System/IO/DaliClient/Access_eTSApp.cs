@@ -679,7 +679,7 @@ namespace DALI_KNX_Gateway_DcaApp
         {
             foreach (Device device in devices)
             {
-                device.Comment = string.Empty;
+                device.Comment = device.Comment;
             }
         }
 

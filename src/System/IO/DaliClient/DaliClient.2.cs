@@ -195,7 +195,8 @@ namespace System.IO.DaliClient
 
             if (!IsFrameValid(buffer))
                 return;
-            if (GetDataLen(buffer) < 3)
+            // An answer carries its type byte before the three echo bytes.
+            if (GetDataLen(buffer) < 4)
                 return;
             if (frameType != 0x2)
                 return;
@@ -237,8 +238,8 @@ namespace System.IO.DaliClient
         protected override DaliAnswer GenerateAnswer(byte[] data)
         {
             var answer = new DaliAnswer();
-            // The first answer byte is the answer type and the rest are data; an empty answer
-            // array here would make the length negative.
+            // The first answer byte is the answer type and the rest are data; the handler passes
+            // only answers that hold the type byte.
             answer.AnswerType = (DaliAnswerType)data[0];
             var answerData = new byte[data.Length - 1];
             //data[0]表示应答类型，通过去掉第一个字节即为应答数据

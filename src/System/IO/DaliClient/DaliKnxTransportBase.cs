@@ -87,8 +87,11 @@ namespace System.IO.DaliClient
                     AddressingTaskDictionary.Remove(busNo);
                 }
 
-                AddressingCtsDictionary.Add(busNo, new CancellationTokenSource());
-                AddressingTaskDictionary.Add(busNo, Task.Run(() => CheckAddressing(busNo)));
+                // Each poller keeps the token of its own start, so a later start never hands it
+                // the new one.
+                var addressingCts = new CancellationTokenSource();
+                AddressingCtsDictionary.Add(busNo, addressingCts);
+                AddressingTaskDictionary.Add(busNo, Task.Run(() => CheckAddressing(busNo, addressingCts.Token)));
             }
             else if (IsAddressingStopCommand(buffer))
             {
@@ -108,18 +111,19 @@ namespace System.IO.DaliClient
                     AnswerTaskDictionary.Remove(busNo);
                 }
 
-                AnswerCtsDictionary.Add(busNo, new CancellationTokenSource());
-                AnswerTaskDictionary.Add(busNo, Task.Run(() => CheckAnswer(busNo)));
+                var answerCts = new CancellationTokenSource();
+                AnswerCtsDictionary.Add(busNo, answerCts);
+                AnswerTaskDictionary.Add(busNo, Task.Run(() => CheckAnswer(busNo, answerCts.Token)));
             }
         }
 
         private bool IsAddressingStartCommand(byte[] buffer)
         {
             var frameType = (byte)(buffer[0] & 0xF);
-            if (frameType == 0x3)
+            if (frameType == 0x3 && buffer[2] == 0x1)
             {
                 // Control codes 0 and 1 are the two addressing start commands in the control
-                // table.
+                // table (0x01).
                 if (buffer[3] == 0 || buffer[3] == 1)
                     return true;
             }
@@ -139,7 +143,7 @@ namespace System.IO.DaliClient
             return false;
         }
 
-        private void QueryDaliInfoInLoop(int busNo)
+        private void QueryDaliInfoInLoop(int busNo, CancellationToken token)
         {
             var deviceListIndex = (byte) 0;
             //获取设备存储余量
@@ -155,7 +159,7 @@ namespace System.IO.DaliClient
             }
             while (deviceListIndex < DeviceNum)
             {
-                AddressingCtsDictionary[busNo].Token.ThrowIfCancellationRequested();
+                token.ThrowIfCancellationRequested();
                 // This placeholder is always replaced by the read on the next line.
                 var baseInfo = new byte[] { 0, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
                 
@@ -191,7 +195,7 @@ namespace System.IO.DaliClient
 
         }
 
-        private void CheckAddressingInLoop(int busNo)
+        private void CheckAddressingInLoop(int busNo, CancellationToken token)
         {
             byte checkAddressingCount = CheckAddressingCount;
 
@@ -199,7 +203,7 @@ namespace System.IO.DaliClient
             {
                 // Cancelling the token makes Wait throw AggregateException, which CheckAddressing
                 // swallows.
-                Task.Delay(TimeSpan.FromMilliseconds(CheckAddressingInterval), AddressingCtsDictionary[busNo].Token).Wait();
+                Task.Delay(TimeSpan.FromMilliseconds(CheckAddressingInterval), token).Wait();
                 var answer = ReadProperty(KnxDaliAddressingStatusPropertyId, busNo + 1);
                 // A null read is treated as a lost gateway: the transport is closed and a frame
                 // starting with 9 is raised so listeners learn it.
@@ -215,7 +219,7 @@ namespace System.IO.DaliClient
                     /*比较驱动设备是否有变化,策略:查询存储余量是否为0，若为0则从新初始化，不为0则缓存驱动信息*/
                     if (answer[3] == 0)
                     {
-                        QueryDaliInfoInLoop(busNo);
+                        QueryDaliInfoInLoop(busNo, token);
                     }
 
                     EventRaise(answer);
@@ -226,11 +230,11 @@ namespace System.IO.DaliClient
             }
         }
 
-        private void CheckAddressing(int busNo)
+        private void CheckAddressing(int busNo, CancellationToken token)
         {
             try
             {
-                CheckAddressingInLoop(busNo);
+                CheckAddressingInLoop(busNo, token);
             }
             catch (OperationCanceledException)
             {
@@ -245,13 +249,13 @@ namespace System.IO.DaliClient
             }
         }
 
-        private void CheckAnswerInLoop(int busNo)
+        private void CheckAnswerInLoop(int busNo, CancellationToken token)
         {
             byte checkAnswerCount = CheckAnswerCount;
 
             while (checkAnswerCount > 0)
             {
-                Task.Delay(TimeSpan.FromMilliseconds(CheckAnswerInterval), AnswerCtsDictionary[busNo].Token).Wait();
+                Task.Delay(TimeSpan.FromMilliseconds(CheckAnswerInterval), token).Wait();
                 var answer = ReadProperty(KnxDaliAnswerPropertyId, busNo + 1);
                 //When can not get answer long time, we think  usb reset, then don't check any more.
                 if (answer == null)
@@ -272,11 +276,11 @@ namespace System.IO.DaliClient
             }
         }
 
-        private void CheckAnswer(int busNo)
+        private void CheckAnswer(int busNo, CancellationToken token)
         {
             try
             {
-                CheckAnswerInLoop(busNo);
+                CheckAnswerInLoop(busNo, token);
             }
             catch (OperationCanceledException)
             {

@@ -408,7 +408,6 @@ namespace System.IO.DaliInfo
                     for (byte i = 0; i < CdInfo.PB.InstantNum; i++)
                     {
                         CdInfo.PB.Instance[i] = new DEV_CONTROL_DEVICE_INSTANT_INFO();
-                        CdInfo.PB.Proprietary[i] = new DEV_CONTROL_DEVICE_PB_PROPRIETARY_INFO();
                     }
                 }
                 if(CdInfo.PB.Proprietary == null)

@@ -207,14 +207,13 @@ namespace System.IO.DaliInfo
         {
             var str = "";
             var tempList = new List<string> { };
-            // The system-failure block starts at 118, and 112+6 is also 118. Its type byte is
-            // therefore the same byte as the sixth power-on value, and its values run 119..124.
-            // Byte 125 is never read by these methods.
-            byte t = (byte)(SceneColorValues[118] >> 4);
+            // The system-failure block follows the power-on block (112..118) at byte 119, with
+            // the same 7-byte layout: type byte, then values at 120..125.
+            byte t = (byte)(SceneColorValues[119] >> 4);
             tempList.Add("SysFailColorType  " + ColorMode[t]);
             for (byte j = 1; j < 7; j++)
             {
-                tempList.Add("SysFailColorValue" + (j - 1).ToString() + "  " + SceneColorValues[118 + j].ToString());
+                tempList.Add("SysFailColorValue" + (j - 1).ToString() + "  " + SceneColorValues[119 + j].ToString());
             }
             if (tempList.Count > 0)
             {
@@ -249,8 +248,7 @@ namespace System.IO.DaliInfo
         public string RGBControlToString()
         {
             // The top two bits give the control type and index ControlTypeString, which has only
-            // three entries. A value of 3 (RGBControl >= 0xC0) would index past the end of that
-            // array.
+            // three entries. A value of 3 (RGBControl >= 0xC0) is shown as Unknown.
             byte features = (byte)((RGBControl) >> 6);
             // The low six bits are one link flag per RGBWAF channel, with bit i for channel i.
             // Example: 0x45 gives control type 1 with channels 0 and 2 linked.
@@ -258,7 +256,7 @@ namespace System.IO.DaliInfo
 
             var str = "";
             var tempList = new List<string> { };
-            tempList.Add("RGBWAF Type  " + ControlTypeString[features]);
+            tempList.Add("RGBWAF Type  " + (features < ControlTypeString.Length ? ControlTypeString[features] : "Unknown"));
             for (byte i = 0; i < 6; i++)
             {
                 if ((channel & (1 << i)) != 0)
