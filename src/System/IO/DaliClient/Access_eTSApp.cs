@@ -50,7 +50,7 @@ namespace System.IO.DaliClient
 
         public override bool Equals(object obj)
         {
-            return obj is DaliKnxEtsTransport;
+            return obj is DaliKnxEtsTransport other && other._deviceManagement == _deviceManagement;
         }
 
         public override int GetHashCode()
@@ -118,7 +118,7 @@ namespace System.IO.DaliClient
                 {
                     DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("WriteProperty propertyId: {0}, buffer: {1}", propertyId, buffer), ex.Message);
                     _deviceManagement.WriteProperty(0x65, propertyId, PropType.PdtGeneric10, 1, 1, buffer, null, default(WriteOptions));
-                    continue;
+                    break;
                 }
             }
         }

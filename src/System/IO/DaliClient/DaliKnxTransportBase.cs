@@ -134,7 +134,7 @@ namespace System.IO.DaliClient
         private bool IsAddressingStopCommand(byte[] buffer)
         {
             var frameType = (byte)(buffer[0] & 0xF);
-            if (frameType == 0x3 && buffer[1] == 0x2)
+            if (frameType == 0x3 && buffer[1] == 0x2 && buffer[2] == 0x1)
             {
                 if (buffer[3] == 2)
                     return true;
