@@ -75,7 +75,7 @@ namespace System.IO.DaliClient
             {
                 try
                 {
-                    data = _deviceManagement.ReadProperty(0x65, propertyId, PropType.PdtGeneric10, (ushort)index, 1, 26u);
+                    data = _deviceManagement.ReadProperty(KnxDaliObjectId, propertyId, PropType.PdtGeneric10, (ushort)index, 1, 26u);
                     if (null != data)
                     {
                         break;
@@ -90,7 +90,7 @@ namespace System.IO.DaliClient
                     DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("ReadProperty data: {0}", data), ex.Message);
                     if (null == data)
                     {
-                        data = _deviceManagement.ReadProperty(0x65, propertyId, PropType.PdtGeneric10, (ushort)index, 1, 26u);
+                        data = _deviceManagement.ReadProperty(KnxDaliObjectId, propertyId, PropType.PdtGeneric10, (ushort)index, 1, 26u);
                     }
                 }
             }
@@ -106,7 +106,7 @@ namespace System.IO.DaliClient
             {
                 try
                 {
-                    _deviceManagement.WriteProperty(0x65, propertyId, PropType.PdtGeneric10, 1, 1, buffer, null, default(WriteOptions));
+                    _deviceManagement.WriteProperty(KnxDaliObjectId, propertyId, PropType.PdtGeneric10, KnxPropertyStartIndex, 1, buffer, null, default(WriteOptions));
                     break;
                 }
                 catch (InvalidOperationException ane)
@@ -117,7 +117,7 @@ namespace System.IO.DaliClient
                 catch (Exception ex)
                 {
                     DALI_KNX_Gateway_DcaApp.WriteLog.WriteLogs(String.Format("WriteProperty propertyId: {0}, buffer: {1}", propertyId, buffer), ex.Message);
-                    _deviceManagement.WriteProperty(0x65, propertyId, PropType.PdtGeneric10, 1, 1, buffer, null, default(WriteOptions));
+                    _deviceManagement.WriteProperty(KnxDaliObjectId, propertyId, PropType.PdtGeneric10, KnxPropertyStartIndex, 1, buffer, null, default(WriteOptions));
                     break;
                 }
             }

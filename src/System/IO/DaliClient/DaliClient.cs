@@ -36,9 +36,7 @@ namespace System.IO.DaliClient
 
         public bool Connect()
         {
-            // Returns exactly what the transport's Connect reports.
-            if (Transport.Connect()) return true;
-            else return false;
+            return Transport.Connect();
         }
 
         /// <summary>
@@ -108,30 +106,30 @@ namespace System.IO.DaliClient
 
         public DaliAnswer WriteToCGEmLight(CGAddr addr, cg_em_cmd cmd, uint value = 0)
         {
-            var std = new DaliCmdCgEmLight(Transport);
+            var emLight = new DaliCmdCgEmLight(Transport);
 
-            return std.WriteToCGEmLight(0, addr, cmd, value);
+            return emLight.WriteToCGEmLight(0, addr, cmd, value);
         }
 
         public async Task<DaliAnswer> WriteToCGEmLightAsync(CGAddr addr, cg_em_cmd cmd, uint value = 0)
         {
-            var std = new DaliCmdCgEmLight(Transport);
+            var emLight = new DaliCmdCgEmLight(Transport);
 
-            return await std.WriteToCGEmLightAsync(0, addr, cmd, value);
+            return await emLight.WriteToCGEmLightAsync(0, addr, cmd, value);
         }
 
         public DaliAnswer WriteToCGEmLight(byte busNo, CGAddr addr, cg_em_cmd cmd, uint value = 0)
         {
-            var std = new DaliCmdCgEmLight(Transport);
+            var emLight = new DaliCmdCgEmLight(Transport);
 
-            return std.WriteToCGEmLight(busNo, addr, cmd, value);
+            return emLight.WriteToCGEmLight(busNo, addr, cmd, value);
         }
 
         public async Task<DaliAnswer> WriteToCGEmLightAsync(byte busNo, CGAddr addr, cg_em_cmd cmd, uint value = 0)
         {
-            var std = new DaliCmdCgEmLight(Transport);
+            var emLight = new DaliCmdCgEmLight(Transport);
 
-            return await std.WriteToCGEmLightAsync(busNo, addr, cmd, value);
+            return await emLight.WriteToCGEmLightAsync(busNo, addr, cmd, value);
         }
 
         public DaliAnswer WriteToCGConvertor(CGAddr addr, cg_dc_cmd cmd, uint value = 0)

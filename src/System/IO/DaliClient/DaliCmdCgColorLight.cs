@@ -1,4 +1,5 @@
 using Nito.AsyncEx;
+using System.IO.DaliInfo;
 using System.Threading.Tasks;
 
 namespace System.IO.DaliClient
@@ -35,7 +36,7 @@ namespace System.IO.DaliClient
                 await WriteToCGStandardAsync(busNo, addr, CGStdCmd.SetDtr2, value >> 16);
             }
 
-            await WriteToCGStandardAsync(busNo, addr, CGStdCmd.EnableDeviceType, 8);
+            await WriteToCGStandardAsync(busNo, addr, CGStdCmd.EnableDeviceType, (uint)daliDev.DALI_ColorControl);
             GenerateDaliCgAddress(addr, ref cmdAddr);
             return await SendCgCmd(busNo, cmdAddr, cmdCode, needAnswer, needRepeat);
         }

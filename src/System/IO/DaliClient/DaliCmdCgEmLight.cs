@@ -1,4 +1,5 @@
 using Nito.AsyncEx;
+using System.IO.DaliInfo;
 using System.Threading.Tasks;
 
 namespace System.IO.DaliClient
@@ -23,7 +24,7 @@ namespace System.IO.DaliClient
                 await WriteToCGStandardAsync(busNo, addr, CGStdCmd.SetDtr0, value);
             }
 
-            await WriteToCGStandardAsync(busNo, addr, CGStdCmd.EnableDeviceType, 1);
+            await WriteToCGStandardAsync(busNo, addr, CGStdCmd.EnableDeviceType, (uint)daliDev.DALI_EmLight);
             GenerateDaliCgAddress(addr, ref cmdAddr);
             return await SendCgCmd(busNo, cmdAddr, cmdCode, needAnswer, needRepeat);
         }

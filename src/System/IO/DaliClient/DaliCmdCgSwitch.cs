@@ -1,4 +1,5 @@
 using Nito.AsyncEx;
+using System.IO.DaliInfo;
 using System.Threading.Tasks;
 
 namespace System.IO.DaliClient
@@ -33,7 +34,7 @@ namespace System.IO.DaliClient
 
             // Every switch command is sent right after enabling device type 7, so the gear reads
             // the following code as an extended switch command.
-            await WriteToCGStandardAsync(busNo, addr, CGStdCmd.EnableDeviceType, 7);
+            await WriteToCGStandardAsync(busNo, addr, CGStdCmd.EnableDeviceType, (uint)daliDev.DALI_Switch);
             // Folds the target address into cmdAddr, which FindCmdDetails filled from the table
             // entry.
             GenerateDaliCgAddress(addr, ref cmdAddr);

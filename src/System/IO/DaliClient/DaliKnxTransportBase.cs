@@ -145,12 +145,12 @@ namespace System.IO.DaliClient
 
         private void QueryDaliInfoInLoop(int busNo, CancellationToken token)
         {
-            var deviceListIndex = (byte) 0;
+            byte deviceListIndex = 0;
             //获取设备存储余量
             RequireAdditionalInfo = DetectAdditionalProperty(busNo);
             try
             {
-                ReadProperty(KnxDaliAdditionalInfoPropertyId, 1);
+                ReadProperty(KnxDaliAdditionalInfoPropertyId, KnxPropertyStartIndex);
             }
             catch (Exception e)
             {
@@ -160,23 +160,20 @@ namespace System.IO.DaliClient
             while (deviceListIndex < DeviceNum)
             {
                 token.ThrowIfCancellationRequested();
-                // This placeholder is always replaced by the read on the next line.
-                var baseInfo = new byte[] { 0, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
-                
-                baseInfo = ReadProperty(KnxDaliBaseInfoPropertyId, busNo * DeviceNum + 1 + deviceListIndex);
-                var serialNum = ReadProperty(KnxDaliSerialNumPropertyId, busNo * DeviceNum + 1 +  deviceListIndex);
-                var additionalInof = new byte[10];
+                var baseInfo = ReadProperty(KnxDaliBaseInfoPropertyId, busNo * DeviceNum + KnxPropertyStartIndex + deviceListIndex);
+                var serialNum = ReadProperty(KnxDaliSerialNumPropertyId, busNo * DeviceNum + KnxPropertyStartIndex +  deviceListIndex);
+                var additionalInfo = new byte[10];
 
                 if(RequireAdditionalInfo)
-                    additionalInof = ReadProperty(KnxDaliAdditionalInfoPropertyId, busNo * DeviceNum + 1 + deviceListIndex);
+                    additionalInfo = ReadProperty(KnxDaliAdditionalInfoPropertyId, busNo * DeviceNum + KnxPropertyStartIndex + deviceListIndex);
 
                 // A zero first byte means the slot is empty, so nothing is raised.
                 if(baseInfo[0]!=0)
                     EventRaise(baseInfo);
                 if (serialNum[0] != 0)
                     EventRaise(serialNum);
-                if (additionalInof[0] != 0)
-                    EventRaise(additionalInof);
+                if (additionalInfo[0] != 0)
+                    EventRaise(additionalInfo);
                 deviceListIndex++;
             }
         }
@@ -185,7 +182,7 @@ namespace System.IO.DaliClient
         {
             try
             {
-                ReadProperty(KnxDaliAdditionalInfoPropertyId, busNo + 1);
+                ReadProperty(KnxDaliAdditionalInfoPropertyId, busNo + KnxPropertyStartIndex);
             }
             catch (Exception)
             {
@@ -204,7 +201,7 @@ namespace System.IO.DaliClient
                 // Cancelling the token makes Wait throw AggregateException, which CheckAddressing
                 // swallows.
                 Task.Delay(TimeSpan.FromMilliseconds(CheckAddressingInterval), token).Wait();
-                var answer = ReadProperty(KnxDaliAddressingStatusPropertyId, busNo + 1);
+                var answer = ReadProperty(KnxDaliAddressingStatusPropertyId, busNo + KnxPropertyStartIndex);
                 // A null read is treated as a lost gateway: the transport is closed and a frame
                 // starting with 9 is raised so listeners learn it.
                 if (answer == null)
@@ -256,7 +253,7 @@ namespace System.IO.DaliClient
             while (checkAnswerCount > 0)
             {
                 Task.Delay(TimeSpan.FromMilliseconds(CheckAnswerInterval), token).Wait();
-                var answer = ReadProperty(KnxDaliAnswerPropertyId, busNo + 1);
+                var answer = ReadProperty(KnxDaliAnswerPropertyId, busNo + KnxPropertyStartIndex);
                 //When can not get answer long time, we think  usb reset, then don't check any more.
                 if (answer == null)
                 {

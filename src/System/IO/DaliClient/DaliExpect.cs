@@ -65,7 +65,7 @@ namespace System.IO.DaliClient
         /// buffer[1] low three bits hold the payload length, so it can reach at most 7; the payload
         /// starts at index 2 and must fit in the rest of the buffer.
         /// </summary>
-        public static bool ValidDateLen(byte[] buffer)
+        public static bool ValidDataLen(byte[] buffer)
         {
             if (GetDataLen(buffer) > buffer.Length - DaliInfoStartIdx)
                 return false;
@@ -95,7 +95,7 @@ namespace System.IO.DaliClient
             // index is read.
             if (buffer == null || buffer.Length != 10)
                 return false;
-            if (!ValidDateLen(buffer))
+            if (!ValidDataLen(buffer))
                 return false;
             return true;
         }
@@ -209,13 +209,13 @@ namespace System.IO.DaliClient
             // bytes 4 to 6.
             var address = buffer[DaliInfoStartIdx + GetDataLen(buffer) - 3];
             var cmdAddr = buffer[DaliInfoStartIdx + GetDataLen(buffer) - 2];
-            var commmand = buffer[DaliInfoStartIdx + GetDataLen(buffer) - 1];
+            var command = buffer[DaliInfoStartIdx + GetDataLen(buffer) - 1];
             // Type 0x08 marks an answer to an extended command, type 0x07 an answer to a standard
             // one.
             if (GetDataType(buffer) == 0x08)
-                cmdData = new DaliCmdData(address, cmdAddr, commmand, DaliCmdType.BRANELIXCmd, tokenId);
+                cmdData = new DaliCmdData(address, cmdAddr, command, DaliCmdType.BRANELIXCmd, tokenId);
             else
-                cmdData = new DaliCmdData(address, cmdAddr, commmand, DaliCmdType.StdCmd, tokenId);
+                cmdData = new DaliCmdData(address, cmdAddr, command, DaliCmdType.StdCmd, tokenId);
 
             //answer
             
@@ -270,7 +270,7 @@ namespace System.IO.DaliClient
                 return;
             // A set top bit means the request for the bus was refused, so the frame does not count
             // as an answer.
-            if ((byte)(buffer[1] & 0x80) != 0) //不满足抢占dali bus被拒绝的条件
+            if ((buffer[1] & 0x80) != 0) //不满足抢占dali bus被拒绝的条件
                 return;
 
             //answer
@@ -348,7 +348,7 @@ namespace System.IO.DaliClient
             }
         }
 
-        protected async Task Expect(DaliCmdData cmdData, int checkCount, int timeout = 0, string dispaly = "")
+        protected async Task Expect(DaliCmdData cmdData, int checkCount, int timeout = 0, string display = "")
         {
             if (!Transport.IsConnected())
                 throw new DaliClientUnlinkException();
@@ -361,7 +361,7 @@ namespace System.IO.DaliClient
                 RegisterMessageHandler();
                 await Task.Delay(TimeSpan.FromMilliseconds(GetTimeout(timeout)), Token);
 
-                Exception = new DaliTimeoutException("Wait" + dispaly + GetTimeout(timeout) + "msTimeout");
+                Exception = new DaliTimeoutException("Wait" + display + GetTimeout(timeout) + "msTimeout");
             }
             catch (OperationCanceledException)
             {
