@@ -74,7 +74,7 @@ namespace System.IO.DaliInfo
         /// There are ExternalTriggerNum (17) entries: 16 filled in a loop, plus one set separately
         /// in the constructor.
         /// </summary>
-        public Int32[] ExternalTrigger = new int[17];
+        public Int32[] ExternalTrigger = new int[ExternalTriggerNum];
 
         public Int32[] GoToScene = new int[16];
 
@@ -131,8 +131,8 @@ namespace System.IO.DaliInfo
             this.FollowUpTime = 600;
             this.SwitchOnLevel = 100;
             // Only the first SwitchOnNum (5) rows are filled. This matches the five inner arrays
-            // created on line 62, so raising SwitchOnNum without adding rows would go past the
-            // end.
+            // created in the field initializer, so raising SwitchOnNum without adding rows would go
+            // past the end.
             for (byte i = 0; i < DEV_MOTION_INFO_MASTER.SwitchOnNum; i++)
             {
                 // 65535 is stored in the first slot of each row and 0xFF in the second. These are
@@ -206,7 +206,7 @@ namespace System.IO.DaliInfo
 
             // The loop stops one short of the end, so only the first two outdoor labels share the
             // "MsMasterMode0"/"MsMasterMode1" keys with the other mode lists. The last label is
-            // looked up separately on line 184.
+            // looked up separately just below.
             for (byte i = 0; i < (DEV_MOTION_INFO_MASTER.OutdoorMasterModeString.Length - 1); i++)
             {
                 DEV_MOTION_INFO_MASTER.OutdoorMasterModeString[i] = LanguageSwitch.XmlLangDictionary.Get(String.Format("MsMasterMode{0}", i), DEV_MOTION_INFO_MASTER.OutdoorMasterModeString[i]);
@@ -518,7 +518,7 @@ namespace System.IO.DaliInfo
         /// <summary>
         /// This returns true when bit 'place' of 'var' is set. For example, var 0x05 gives true for
         /// place 0 and place 2. Valid places are 0 to 7, which are the FEATURE_ and
-        /// CONVERTER_STATUS_ constants below.
+        /// CONVERTER_STATUS_ constants above.
         /// </summary>
         private bool ValBit(byte var, byte place)
         {
@@ -980,7 +980,7 @@ namespace System.IO.DaliInfo
 
         private static DEV_INFO[] NewDevInfo()
         {
-            var devInfo = new DEV_INFO[64];
+            var devInfo = new DEV_INFO[Constant.CONST_DALI_MAX_ECG_NUM];
             for (var i = 0; i < devInfo.Length; i++)
             {
                 devInfo[i] = new DEV_INFO();

@@ -340,8 +340,8 @@ namespace System.IO.DaliInfo
 				if (BranelixMultiSensorInfo.MotionMasterInfo.ExternalTrigger == null)
 				{
 					// The trigger table holds 17 entries, all zero.
-					BranelixMultiSensorInfo.MotionMasterInfo.ExternalTrigger = new int[17];
-					for (int i = 0; i < 17; i++)
+					BranelixMultiSensorInfo.MotionMasterInfo.ExternalTrigger = new int[DEV_MOTION_INFO_MASTER.ExternalTriggerNum];
+					for (int i = 0; i < DEV_MOTION_INFO_MASTER.ExternalTriggerNum; i++)
 					{
 						BranelixMultiSensorInfo.MotionMasterInfo.ExternalTrigger[i] = 0;
 					}
@@ -589,8 +589,8 @@ namespace System.IO.DaliInfo
 
                 if (CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.ExternalTrigger == null)
                 {
-                    CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.ExternalTrigger = new int[17];
-                    for (int i = 0; i < 17; i++)
+                    CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.ExternalTrigger = new int[DEV_MOTION_INFO_MASTER.ExternalTriggerNum];
+                    for (int i = 0; i < DEV_MOTION_INFO_MASTER.ExternalTriggerNum; i++)
                     {
                         CdInfo.BRANELIXMultiSensorInfo.MotionMasterInfo.ExternalTrigger[i] = 0;
                     }
@@ -670,11 +670,11 @@ namespace System.IO.DaliInfo
 				}
 				if (CgCrLightInfo.SceneColorValues == null)
 				{
-					// Scene colour values are 126 bytes set to 0xFF. Bytes 112 (22 * 5 + 2) and
+					// Scene colour values are 126 bytes set to 0xFF. Bytes 112 and
 					// 119 then receive RGBWAF_TYPE.
 					CgCrLightInfo.SceneColorValues = new byte[126];
 					for (i = 0; i < 126; i++) { CgCrLightInfo.SceneColorValues[i] = 0xFF; }
-					CgCrLightInfo.SceneColorValues[22 * 5 + 2] = DEV_CG_CRLIGHT_INFO.RGBWAF_TYPE;
+					CgCrLightInfo.SceneColorValues[112] = DEV_CG_CRLIGHT_INFO.RGBWAF_TYPE;
 					CgCrLightInfo.SceneColorValues[119] = DEV_CG_CRLIGHT_INFO.RGBWAF_TYPE;
 				}
 			}
@@ -894,18 +894,14 @@ namespace System.IO.DaliInfo
 
 		public static string GetDaliLsEventString(int event_info)
 		{
-			string str = "";
-			str = "   Lux " + event_info;
-			return str;
+			return "   Lux " + event_info;
 		}
 
 		public static string GetDaliTempEventString(double event_info)
 		{
-			string str = "";
 			// The value is formatted with the current culture, so the decimal separator may differ
 			// between systems.
-			str = event_info + " ℃";
-			return str;
+			return event_info + " ℃";
 		}
 
 		/// <summary>
