@@ -143,7 +143,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
             // One placeholder per device slot, 0 to 63. The slot index is also used as the index
             // into the DevInfo arrays, so both loops must cover the same 64 entries.
-            for (int i = 0; i < 64; i++)
+            for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
             {
                 // 255 in the address fields marks the slot as empty until a device is placed in
                 // it.
@@ -153,7 +153,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             }
             // DevInfo holds the working copy and DevInfoBackUp the last saved or confirmed copy.
             // Both are filled so later compares and lookups never meet a null entry.
-            for (int i = 0; i < 64; i++)
+            for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
             {
                 DaliInfo.DevInfo[i] = new DEV_INFO();
                 DaliInfo.DevInfoBackUp[i] = new DEV_INFO();
@@ -611,7 +611,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     // device address, for example 0x85 gives 5. Addresses of 64 and above are
                     // dropped because every per-device array has 64 entries.
                     var deviceAddress = (byte)(buffer[1] & (~0x80));
-                    if(deviceAddress>=64) return;
+                    if(deviceAddress>=Constant.CONST_DALI_MAX_ECG_NUM) return;
                     
                     var randomAddress = new byte[8];
                     // The 8 random-address bytes start at DaliInfoStartIdx.
@@ -658,7 +658,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     }
 
                     Comm.ConnectedComm?.EraseBindingDevices();
-                    for (byte i = 0; i < 64; i++)
+                    for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                     {
                         DEV_INFO info = DaliInfo.DevInfoBackUp[i];
                         if (info.DevNum == 0 || info.ShortAddr == 0xFF || info.DevType == 0xFF)
@@ -893,21 +893,21 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         /// frees every other slot whose child has the same short address as that slot's header. It
         /// then makes the drop target the selection.
         /// Tree bookkeeping only, and not called: DropCommand runs the full ReplaceDevice
-        /// (ContentVm.6.cs), which frees the device's old slot and selects its new address itself.
+        /// (ContentVm.ReplaceDevice.cs), which frees the device's old slot and selects its new address itself.
         /// Running this one after it would select the slot index instead of that address.
         /// </summary>
         private async void ReplaceDeviceInTree()
         {
             try
             {
-                for (int i = 0; i < 64; i++)
+                for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                 {
                     if (TreeViewItems[i].Items.Count != 0)
                     {
                         DataItem tempTreeViewItem = TreeViewItems[i].Items[0];
                         if (tempTreeViewItem.ShortAddr == SelectedDeviceAddr)
                         {
-                            for (int j = 0; j < 64; j++)
+                            for (int j = 0; j < Constant.CONST_DALI_MAX_ECG_NUM; j++)
                             {
                                 if (j==SelectedDeviceAddr)
                                 {
@@ -992,7 +992,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                             return;
                         }
 
-                        for (int i = 0; i < 64; i++)
+                        for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                         {
                             if (TreeViewItems[i].Items.Count != 0)
                             {
@@ -1074,9 +1074,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             {
                 return _textBoxLocationChangedCommand ?? (_textBoxLocationChangedCommand = new RelayCommand((object o) =>
                 {
-                    if (SelectedDeviceAddr < 64)
+                    if (SelectedDeviceAddr < Constant.CONST_DALI_MAX_ECG_NUM)
                     {
-                        for (int i = 0; i < 64; i++)
+                        for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                         {
                             if (TreeViewItems[i].Items.Count != 0)
                             {

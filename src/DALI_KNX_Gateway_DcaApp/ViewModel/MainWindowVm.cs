@@ -31,7 +31,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 		public static Project _project;
 
 		private ICommand _clear;
-		private UserControl _currentViewModel;
+		private UserControl _currentView;
 		private string _deviceName;
 		#endregion
 		public MainWindowVm(IEnumerable<Knx.Ets.Sdk.Project.Device> devices, Func<string> getTitle, Project project)
@@ -41,7 +41,6 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 			// ToList builds each wrapper once here, so Dispose releases the same instances that
 			// were created.
 			_devices = devices.Select(device => new DeviceWrapper(device)).ToList();
-			var dir = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 			var factory = new Func<CultureInfo, LanguageDictionary>(XmlLangDictionary.LoadDictionary);
 			var lc = LanguageContext.Instance;
 			/** Set the language dictionary after factory. */
@@ -58,20 +57,20 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 			CurrentView = _contentBinding;  
 
 			#region Generate Device Info
-			string deviceInfo;
+			string logFilePath;
 			System.IO.DaliInfo.DEV_INFO.InfoGenerateString();
-			String fileName = AppDomain.CurrentDomain.BaseDirectory;
+			String baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
-			if (!String.IsNullOrEmpty(fileName))
+			if (!String.IsNullOrEmpty(baseDirectory))
 			{
 				// Path is "<assembly dir>\MelmeMex_<projectId>_<individual address>_log\Log.txt";
 				// the existing log is deleted so each open starts a fresh file.
-				deviceInfo = DirectoryPath + "\\" + "MelmeMex_" + project.Id + "_" + DeviceWrapper._device.IndividualAddressString + "_log";
+				logFilePath = DirectoryPath + "\\" + "MelmeMex_" + project.Id + "_" + DeviceWrapper._device.IndividualAddressString + "_log";
 
-				deviceInfo += "\\Log.txt";
-				if (File.Exists(deviceInfo))
+				logFilePath += "\\Log.txt";
+				if (File.Exists(logFilePath))
 				{
-					File.Delete(deviceInfo);
+					File.Delete(logFilePath);
 				}
 			}
 			// Uses the static device, meaning the last wrapper built above.
@@ -168,10 +167,10 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
 		public UserControl CurrentView
 		{
-			get => _currentViewModel;
+			get => _currentView;
 			set
 			{
-				_currentViewModel = value;
+				_currentView = value;
 				RaisePropertyChanged(nameof(CurrentView));
 			}
 		}

@@ -1,163 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using System.Windows;
-using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Interactivity;
 using DaliInfo = System.IO.DaliInfo;
 
 namespace DALI_KNX_Gateway_DcaApp.ViewModel
 {
-	public partial class ContentVm : INotifyPropertyChanged
-	{
-
-
-		#region addressing define
-		public enum addressing_state
-		{
-			AddressingIdle,
-			ADDRESSING_START,
-			ADDRESSING_TERMINATE,
-			ADDRESSING_INITIALISE,
-			ADDRESSING_CHECK_CONTROL_DEVICE_ADDR,
-			ADDRESSING_CHECK_EXITED_DEVICE,
-			ADDRESSING_QUERY_EXITED_DEVICE_INFO,
-			ADDRESSING_FIND_NEW_DEVICE,
-			ADDRESSING_STORE_DTR_AS_SHORT_ADDRESS,
-			ADDRESSING_REMOVE_FROM_GROUP,
-			ADDRESSING_SEARCH_ADDR,
-			ADDRESSING_PROGRAM_SHORT_ADDRESS,
-			ADDRESSING_QUERY_NEW_DEVICE_INFO,
-			ADDRESSING_SEACH_AGAIN,
-			ADDRESSING_WAITING_READEND,
-			ADDRESSING_BY_MCU,
-			ADDRESSING_STOP
-		};
-
-		public enum AddressingError
-		{
-			ADDRESS_ERROR_ADDR_CONFICT = 0,
-			ADDRESS_ERROR_COMPARE_ERROR = 1,
-			ADDRESS_ERROR_DEVICE_NOT_EXISTED = 2,
-			ADDRESS_ERROR_PROGRAM_ADDR_FAILED = 3,
-			ADDRESS_ERROR_MORE_THAN_64DEVICES = 4,
-
-			ADDRESS_ERROR_UNKNOWN = 5,
-			ADDRESS_ERROR_COMPARE_ENDLESSLOOP = 6,
-			ADDRESS_ERROR_RANDOMIZE_FAILED = 7
-		};
-
-		public enum AddressingFinishError
-		{
-			DALI_ADDRESSING_END_NORMAL = 0,
-			DALI_ADDRESSING_ADDR_PROGRAM_ERROR = 1,
-			DALI_ADDRESSING_PROCEDURE_ERROR = 2,
-			DALI_ADDRESSING_MANUALLY_STOP = 3,
-			DALI_ADDRESSING_BUS_LOCKED = 4,
-			DALI_ADDRESSING_BUS_ERROR = 5,
-			DALI_ADDRESSING_UNKNOWN = 6,
-			DALI_ADDRESSING_COMPARE_ERROR = 7,
-			DALI_ADDRESSING_COMPARE_ENDLESS_LOOP = 8,
-			DALI_ADDRESSING_MORE_THAN_64DEVICE = 9,
-			DALI_ADDRESSING_RANDOMIZE_ERROR = 10,
-			DALI_ADDRESSING_BLE_DROPPED = 11,
-			DALI_ADDRESSING_TIME_OUT = 12,
-		};
-
-		#endregion
-
-
-	}
-
-	/****************************************************************************************/
-
-	// This converter will convert to Boolean.
-	class ObjectToBoolConverter : IValueConverter
-	{
-		/// <summary>
-		/// Converts an int to true when it is non-zero. A value that is not a boxed int throws
-		/// InvalidCastException.
-		/// </summary>
-		public object Convert(Object value, Type targetType, object parameter, CultureInfo culture)
-		{
-			if ((int)value == 0)
-			{
-				return false;
-			}
-			else
-				return true;
-		}
-
-		public object ConvertBack(Object value, Type targetType, object parameter, CultureInfo culture)
-		{
-			throw new NotSupportedException("This is oneway converter, so ConvertBack is not supported");
-		}
-	}
-
-	/****************************************************************************************/
-	public class WindowCloseBehaviour : Behavior<Window>
-	{
-		public static readonly DependencyProperty CloseProperty =
-			DependencyProperty.Register("Close", typeof(bool), typeof(WindowCloseBehaviour), new FrameworkPropertyMetadata(false, OnCloseChanged));
-
-		/// <summary>
-		/// Closes the window only when Close becomes true. Setting Close back to false does
-		/// nothing, and AssociatedObject is null unless the behaviour is attached.
-		/// </summary>
-		private static void OnCloseChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-		{
-			var target = ((WindowCloseBehaviour)d).AssociatedObject;
-			var val = (bool)e.NewValue;
-
-			if (val)
-			{
-				target.Close();
-			}
-		}
-
-		public bool Close
-		{
-			get { return (bool)GetValue(CloseProperty); }
-			set { SetValue(CloseProperty, value); }
-		}
-	}
-
-	/****************************************************************************************/
-	public class CrLightConfigureVm : ViewModelBase, INotifyPropertyChanged
-	{
-		#region View Data Bindings and GUI-related Commands
-		/**************************** Data bindings ************************************/
-
-		public event PropertyChangedEventHandler PropertyChanged;
-
-
-		private List<string> _crSceneList = new List<string>();
-		public List<string> CrSceneList
-		{
-			get { return _crSceneList; }
-
-			set
-			{
-				if (_crSceneList != value)
-				{
-					_crSceneList = value;
-					if (PropertyChanged != null)
-					{
-						PropertyChanged(this, new PropertyChangedEventArgs("CrSceneList"));
-					}
-				}
-			}
-		}
-		#endregion
-	}
-
-	/****************************************************************************************/
-	class LightConfigureVm : ViewModelBase, INotifyPropertyChanged
-	{ }
-
-	/****************************************************************************************/
 	class PBPatternsVm : ViewModelBase, INotifyPropertyChanged
 	{
 		/**************************** View Data Bindings and GUI-related Commands ************************************/
@@ -684,24 +533,24 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 				CommandByLong = (byte)longPressParamToIndex[DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].CommandByLong];
 			}
 			
-			if(DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].TargetAddress <= 16)
+			if(DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].TargetAddress <= (int)PbTargetAddr.Max)
 			{
 				TargetAddress = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].TargetAddress;
 			}
 
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].SceneNumber <= 15)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].SceneNumber <= (int)PbSceneNumber.Max)
 			{
 				SceneNumber = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].SceneNumber;
 			}
 
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].DimSpeed <= 2)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].DimSpeed <= (int)PbDimSpeed.Max)
 			{
 				DimSpeed = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].DimSpeed;
 			}
 			else
 				DimSpeed = 0;
 			
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].DapcValue <= 100)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].DapcValue <= (int)PbDapcValue.Max)
 			{
 				DapcValue = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].DapcValue;
 			}
@@ -709,44 +558,43 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 				DapcValue = 0;
 
 			// Only the stored value 1 counts as active; any other byte loads as false.
-			FollowUpActive = (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpActive == 1 ? true : false);
+			FollowUpActive = (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpActive == 1);
 			
 			// The minutes are loaded before the seconds. With minute 0, the minute setter may
 			// force the seconds to 1 before the stored seconds are applied.
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeMinute <= 120)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeMinute <= (int)PbFollowUpTimeMinute.Max)
 			{
 				FollowUpTimeMinute = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeMinute;
 			}
 			else
 				FollowUpTimeMinute = 0;
 			
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeSecond <= 59)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeSecond <= (int)PbFollowUpTimeSecond.Max)
 			{
 				FollowUpTimeSecond = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].FollowUpTimeSecond;
 			}
 			else
 				FollowUpTimeSecond = 0;
 
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].PowerOn <= 2)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].PowerOn <= (int)PbPowerOn.Max)
 			{
 				PowerOn = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].PowerOn;
 			}
 
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].TransientTime <= 15)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].TransientTime <= (int)PbTransientTime.Max)
 			{
 				TransientTime = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].TransientTime;
 			}
 			
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].LedBehavior <= 2)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].LedBehavior <= (int)PbLedBehavior.Max)
 			{
 				LedBehavior = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].LedBehavior;
 			}
 
-			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].Lockable <= 1)
+			if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].Lockable <= (int)PbLockable.Max)
 			{
-				Lockable = (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].Lockable == 1) ? true : false;
+				Lockable = (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[pbNum].Lockable == 1);
 			}
 		}
 	}
-
 }

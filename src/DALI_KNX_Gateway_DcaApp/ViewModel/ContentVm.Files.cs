@@ -427,14 +427,14 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     DaliInfo.DaliInfo.DevInfoWriteBackUp[i] = DaliInfo.DaliInfo.DevInfo[i].DeepCopy(DaliInfo.DaliInfo.DevInfo[i]);
                     if (TreeViewItems[i].Items.Count != 0)
                     {
-                        DataItem newDataItem = (DataItem)TreeViewItems[i].Items[0];
+                        DataItem newDataItem = TreeViewItems[i].Items[0];
                         if (TreeViewItems[i].Header.Contains("-"))
                         {
                             String[] tmp = TreeViewItems[i].Header.Split('-');
-                            TreeViewItems[i].Header = tmp[0].Substring(0, tmp[0].Length - 1) + " - " + DaliInfo.DaliInfo.DevInfoBackUp[(int)newDataItem.ShortAddr].Location;
+                            TreeViewItems[i].Header = tmp[0].Substring(0, tmp[0].Length - 1) + " - " + DaliInfo.DaliInfo.DevInfoBackUp[newDataItem.ShortAddr].Location;
                         }
                         else
-                            TreeViewItems[i].Header += " - " + DaliInfo.DaliInfo.DevInfoBackUp[(int)newDataItem.ShortAddr].Location;
+                            TreeViewItems[i].Header += " - " + DaliInfo.DaliInfo.DevInfoBackUp[newDataItem.ShortAddr].Location;
                     }
                     else
                     {

@@ -44,7 +44,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel {
 
         public static addressing_state AddressingState = addressing_state.AddressingIdle;
 
-        private static int BaseByte = 0x57AC40;
+        private static int ArticleNumBase = 0x57AC40;
 
         /// <summary>
         /// Resolves a type by its name in the executing assembly and ignores the assembly name

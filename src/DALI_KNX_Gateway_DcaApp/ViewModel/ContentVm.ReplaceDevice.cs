@@ -47,7 +47,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             byte replaceToAddrSelected = 0xFF;
             bool backToReplaceFirstAddr = false;                   //when the 'Replace button is pressed, but the 'replace to address' is the already existed short address in the comb box.   --> true
             DataItem dataItemBackToReplaceFirstAddr = null;        //when the 'Replace button is pressed, but the 'replace to address' is the already existed short address in the comb box.  --> device information
-            List<byte> shortAddrInComboBoxList = new List<byte>();
+            List<byte> occupiedShortAddrList = new List<byte>();
             string treeViewItemHeaderString = "";
             int devCountPlusOne = 0;
 
@@ -102,21 +102,21 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     if (_selectedTreeViewItem.Items.Count == 0)
                     {
                         //initialize the list
-                        shortAddrInComboBoxList = new List<byte>();
+                        occupiedShortAddrList = new List<byte>();
                         // DALI short addresses run from 0 to 63. A backup slot counts as occupied
                         // only when it has both a short address and a nonzero device number.
-                        for (byte i = 0; i < 64; i++)
+                        for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                         {
                             // DevInfoBackUp[i].ShortAddr != 255 === Not empty
                             if ((DaliInfo.DevInfoBackUp[i].ShortAddr != 255 && DaliInfo.DevInfoBackUp[i].DevNum != 0))
                             {
                                 //retrieve the data in the listBox, which is containing the avaliable short address number.
-                                shortAddrInComboBoxList.Add(i);
+                                occupiedShortAddrList.Add(i);
                             }
                         }
                         // If the dragged device's address is not taken by any backup entry, the
                         // device keeps its own address and no bus write is needed.
-                        if (!(shortAddrInComboBoxList).Contains(replaceFromAddr))
+                        if (!(occupiedShortAddrList).Contains(replaceFromAddr))
                         {
                             replaceToAddr = replaceFromAddr;
                             DaliInfo.DevInfo[replaceToAddr].DevNum = (byte)devCountPlusOne;
@@ -151,11 +151,11 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                             this.ProgressIndeterminate = true;   // open the Processing indicator
 
                             // look for a free short address
-                            for (byte i = 0; i < 64; i++)
+                            for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                             {
                                 // A free address must be absent from the backup-occupied list and
                                 // also have no short address in DevInfo.
-                                if (!(shortAddrInComboBoxList).Contains(i) && DaliInfo.DevInfo[i].ShortAddr == 0xFF)
+                                if (!(occupiedShortAddrList).Contains(i) && DaliInfo.DevInfo[i].ShortAddr == 0xFF)
                                 {
                                     replaceToAddr = i;
                                     break;
@@ -170,20 +170,20 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                 MainWindowVm.Log.WritingLog($"replaceFromAddr{replaceFromAddr}: ReplaceDevice交叉替换", $"RandomAddress{DaliInfo.DevInfo[replaceFromAddr].RandomAddrL};{DaliInfo.DevInfo[replaceFromAddr].RandomAddrM};{DaliInfo.DevInfo[replaceFromAddr].RandomAddrH}");
                                 backToReplaceFirstAddr = true;
                                 // from the available address - full
-                                for (byte i = 0; i < 64; i++)
+                                for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                                 {
                                     // There is no break here, so the last address in 0..63 that is
                                     // not listed ends up as replaceToAddr.
-                                    if (!(shortAddrInComboBoxList).Contains(i))
+                                    if (!(occupiedShortAddrList).Contains(i))
                                     {
                                         replaceToAddr = i;
                                     }
                                 }
                                 foreach (DataItem data in DeviceTypeList)
                                 {
-                                    if (((DataItem)data).ShortAddr == replaceToAddr)
+                                    if (data.ShortAddr == replaceToAddr)
                                     {
-                                        DeviceTypeList.Remove((DataItem)data);
+                                        DeviceTypeList.Remove(data);
                                         break;
                                     }
                                 }
@@ -241,34 +241,34 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                 }
 
                                 //deleting the original address,and replacing it with the new address
-                                if (DaliInfo.DevInfo[replaceToAddr].DevType < 100 || DaliInfo.DevInfo[replaceToAddr].DevType == 254)     //e.g, 1 <= x <= 99  -OR-  254
+                                if (DaliInfo.DevInfo[replaceToAddr].DevType < 100 || DaliInfo.DevInfo[replaceToAddr].DevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)     //e.g, 1 <= x <= 99  -OR-  254
                                 {
                                     // Storing 0xFF as the short address removes the address from
                                     // the device at replaceToAddr. This frees the slot so
                                     // replaceFromAddr can be moved onto it in the next step.
-                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceToAddr, CGStdCmd.StoreDtrAsShortAddr, (uint)0xFF);
+                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceToAddr, CGStdCmd.StoreDtrAsShortAddr, 0xFF);
                                 }
                                 else
                                 {
-                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceToAddr, CDDevCmd.StoreDtrAsShortAddr, (uint)0xFF, 0);
+                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceToAddr, CDDevCmd.StoreDtrAsShortAddr, 0xFF, 0);
                                 }
                                 MainWindowVm.Log.WritingLog($"replaceToAddr{replaceToAddr}: ReplaceDevice_StoreDtrAsShortAddr","success");
-                                if (DaliInfo.DevInfo[replaceFromAddr].DevType < 100 || DaliInfo.DevInfo[replaceFromAddr].DevType == 254)     //e.g, 1 <= x <= 99  -OR-  254
+                                if (DaliInfo.DevInfo[replaceFromAddr].DevType < 100 || DaliInfo.DevInfo[replaceFromAddr].DevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)     //e.g, 1 <= x <= 99  -OR-  254
                                 {
                                     // Standard control gear expects the target address in DALI
                                     // short-address byte form (address << 1) | 1. For example,
                                     // target 3 is sent as 0x07. The control-device branch below
                                     // passes the plain address instead.
-                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceFromAddr, CGStdCmd.StoreDtrAsShortAddr, (uint)((byte)((replaceToAddr << 1) | 1)));
+                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceFromAddr, CGStdCmd.StoreDtrAsShortAddr, (byte)((replaceToAddr << 1) | 1));
                                 }
                                 else
                                 {
-                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceFromAddr, CDDevCmd.StoreDtrAsShortAddr, (uint)replaceToAddr, 0);
+                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceFromAddr, CDDevCmd.StoreDtrAsShortAddr, replaceToAddr, 0);
                                 }
                                 MainWindowVm.Log.WritingLog($"replaceToAddr{replaceToAddr}, replaceFromAddr{replaceFromAddr}: ReplaceDevice_StoreDtrAsShortAddr", "success");
 
                                 //reassigning the short address by random address
-                                if (currentDevType < 100 || currentDevType == 254)      //e.g, 1 <= x <= 99  -OR-  254
+                                if (currentDevType < 100 || currentDevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)      //e.g, 1 <= x <= 99  -OR-  254
                                 {
                                     Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.Terminate, 0);
                                     // The 0xFF argument limits initialisation to units without a
@@ -286,7 +286,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                     // just vacated. The order matters: delete the target, move the
                                     // source onto it, then re-home the displaced device. Done in
                                     // any other order, two devices would share one address.
-                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.ProgramShortAddress, (uint)((byte)((replaceFromAddr << 1) | 1)));
+                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.ProgramShortAddress, (byte)((replaceFromAddr << 1) | 1));
                                     Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.Terminate, 0);   // Torn down communication line
                                 }
                                 else
@@ -298,7 +298,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                     Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.SetSearchAddressL, currentRandomAddrL, 0);
                                     Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.SetSearchAddressM, currentRandomAddrM, 0);
                                     Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.SetSearchAddressH, currentRandomAddrH, 0);
-                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.ProgramShortAddress, (uint)replaceFromAddr, 0);
+                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.ProgramShortAddress, replaceFromAddr, 0);
                                     Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.Terminate, 0, 0);   // Torn down communication line
                                 }
                                 MainWindowVm.Log.WritingLog($"replaceFromAddr{replaceFromAddr}: ReplaceDevice_ProgramShortAddress", "success");
@@ -383,13 +383,13 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                 }
                                 StartQuiescent();
                                 //replaceFromAddress
-                                if (DaliInfo.DevInfo[replaceFromAddr].DevType < 100 || DaliInfo.DevInfo[replaceFromAddr].DevType == 254)     //e.g, 1 <= x <= 99  -OR-  254
+                                if (DaliInfo.DevInfo[replaceFromAddr].DevType < 100 || DaliInfo.DevInfo[replaceFromAddr].DevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)     //e.g, 1 <= x <= 99  -OR-  254
                                 {
-                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceFromAddr, CGStdCmd.StoreDtrAsShortAddr, (uint)((byte)((replaceToAddr << 1) | 1)));
+                                    Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceFromAddr, CGStdCmd.StoreDtrAsShortAddr, (byte)((replaceToAddr << 1) | 1));
                                 }
                                 else
                                 {
-                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceFromAddr, CDDevCmd.StoreDtrAsShortAddr, (uint)replaceToAddr, 0);
+                                    Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceFromAddr, CDDevCmd.StoreDtrAsShortAddr, replaceToAddr, 0);
                                 }
                                 MainWindowVm.Log.WritingLog($"replaceToAddr{replaceToAddr}, replaceFromAddr{replaceFromAddr}: ReplaceDevice_非交叉替换", "storeDtrAsShortAddr");
                                 //if Quiescent is enabled
@@ -452,14 +452,14 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         return;
                     }
 
-                    for (int i = 0; i < 64; i++)
+                    for (int i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                     {
                         // devCountPlusOne - 1 is the index of the target tree item. That item is
                         // skipped so only some other node holding the same device is cleared.
-                        int arraylength = devCountPlusOne - 1;
+                        int targetItemIndex = devCountPlusOne - 1;
 
                         //如果这个设备对应的TreeView的item存在
-                        if (TreeViewItems[i].Items.Count != 0 && i != arraylength)
+                        if (TreeViewItems[i].Items.Count != 0 && i != targetItemIndex)
                         {
                             //如果这个TreeView的设备名，符合那个被替换的旧设备的短地址，对应的TreeView移除
                             //但是数组信息还在
@@ -521,7 +521,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
                     // The type is saved before Items is cleared two lines below, because the item
                     // it comes from is lost after that.
-                    byte treeViewItemWantsToBeReplaceWithImaginaryDevType = (byte)_selectedTreeViewItem.Items[0].DevType;
+                    byte replacedDevType = (byte)_selectedTreeViewItem.Items[0].DevType;
 
                     MainWindowVm.Log.WritingLog("ReplaceDevice_selectedTreeViewItem != 0", $"replaceFromAddr{replaceFromAddr}"); 
                     // replaceToAddrSelected stays at the address shown in the target node.
@@ -546,7 +546,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     previousRandomAddrM = DaliInfo.DevInfoBackUp[replaceToAddrSelected].RandomAddrM;
                     previousRandomAddrH = DaliInfo.DevInfoBackUp[replaceToAddrSelected].RandomAddrH;
                     //
-                    currentDevType = treeViewItemWantsToBeReplaceWithImaginaryDevType;
+                    currentDevType = replacedDevType;
                     //
                     currentDevMajorVersion = DaliInfo.DevInfoBackUp[replaceToAddr].DevMajorVersion;
                     currentDevMinorVersion = DaliInfo.DevInfoBackUp[replaceToAddr].DevMinorVersion;
@@ -562,7 +562,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         if (DaliInfo.DevInfo[replaceToAddrSelected].ShortAddr != 255)     // Device_Info address is not empty === address is {NOT} available
                         {
                             //The address is occupied
-                            for (byte i = 0; i < 64; i++)                                             // confirm to use the replaceToAddr
+                            for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)                                             // confirm to use the replaceToAddr
                             {
                                 // A free address must be empty in both DevInfo and DevInfoBackUp.
                                 if (DaliInfo.DevInfo[i].ShortAddr == 255 && DaliInfo.DevInfoBackUp[i].ShortAddr == 255)                //get available address when both devInfo and devInfoBackup is empty
@@ -581,9 +581,9 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                 // Found and removed
                                 foreach (DataItem data in DeviceTypeList)
                                 {
-                                    if (((DataItem)data).ShortAddr == replaceToAddr)
+                                    if (data.ShortAddr == replaceToAddr)
                                     {
-                                        DeviceTypeList.Remove((DataItem)data);
+                                        DeviceTypeList.Remove(data);
                                         break;
                                     }
                                 }
@@ -622,7 +622,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                 }
 
                                 //deleting the original address
-                                if (DaliInfo.DevInfo[replaceToAddr].DevType < 100 || DaliInfo.DevInfo[replaceToAddr].DevType == 254)     //e.g, 1 <= x <= 99  -OR-  254
+                                if (DaliInfo.DevInfo[replaceToAddr].DevType < 100 || DaliInfo.DevInfo[replaceToAddr].DevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)     //e.g, 1 <= x <= 99  -OR-  254
                                 {
                                     // Deleting the target's short address frees it for the source
                                     // device, which is moved onto it after this block.
@@ -645,7 +645,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                                     AppDomain.CurrentDomain.AssemblyResolve += assemblyResolveHandler;
                                     // The selected entry's identity fields are read before the
                                     // overwrite so they can be put back on top of the copy.
-                                    byte selectedDevType = treeViewItemWantsToBeReplaceWithImaginaryDevType;
+                                    byte selectedDevType = replacedDevType;
                                     byte selectedDevMajorVersion = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevMajorVersion;
                                     byte selectedDevMinorVersion = DaliInfo.DevInfoBackUp[replaceToAddrSelected].DevMinorVersion;
                                     int selectedArticleNumber = DaliInfo.DevInfoBackUp[replaceToAddrSelected].ArticleNum;
@@ -689,14 +689,14 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
                         // This moves the source device onto replaceToAddr, using the same address
                         // encoding as in the drag-from-list path.
-                        if (DaliInfo.DevInfo[replaceFromAddr].DevType < 100 || DaliInfo.DevInfo[replaceFromAddr].DevType == 254)     //e.g, 1 <= x <= 99  -OR-  254
+                        if (DaliInfo.DevInfo[replaceFromAddr].DevType < 100 || DaliInfo.DevInfo[replaceFromAddr].DevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)     //e.g, 1 <= x <= 99  -OR-  254
                         {
                             //  storeDtrAsShortAddress( replaceFromAddr --> replaceToAddr )
-                            Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceFromAddr, CGStdCmd.StoreDtrAsShortAddr, (uint)((byte)((replaceToAddr << 1) | 1)));
+                            Comm.ConnectedComm?.WriteToCGStandard((CGAddr)replaceFromAddr, CGStdCmd.StoreDtrAsShortAddr, (byte)((replaceToAddr << 1) | 1));
                         }
                         else
                         {
-                            Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceFromAddr, CDDevCmd.StoreDtrAsShortAddr, (uint)replaceToAddr, 0);
+                            Comm.ConnectedComm?.WriteToCDDevice((CDAddr)replaceFromAddr, CDDevCmd.StoreDtrAsShortAddr, replaceToAddr, 0);
                         }
                         MainWindowVm.Log.WritingLog("ReplaceDevice_selectedTreeViewItem != 0", $"replaceFromAddr{replaceFromAddr}, replaceToAddr{replaceToAddr}, storeDtrAsShortAddress");
                         //if Quiescent is enabled
@@ -772,7 +772,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         StartQuiescent();
 
                         //reassigning back the short address
-                        if (treeViewItemWantsToBeReplaceWithImaginaryDevType < 100 || treeViewItemWantsToBeReplaceWithImaginaryDevType == 254)      //e.g, 1 <= x <= 99  -OR-  254
+                        if (replacedDevType < 100 || replacedDevType == (byte)DEV_TYPE.ControlDevice_inputDevice_cmbd)      //e.g, 1 <= x <= 99  -OR-  254
                         {
                             Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.Terminate, 0);
                             Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.Initialize, 0xFF);
@@ -781,7 +781,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                             Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.SetSearchAddressH, previousRandomAddrH);
                             // Same byte encoding as elsewhere, for example address 4 is sent as
                             // 0x09.
-                            Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.ProgramShortAddress, (uint)((byte)((replaceFromAddr << 1) | 1)));
+                            Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.ProgramShortAddress, (byte)((replaceFromAddr << 1) | 1));
                             Comm.ConnectedComm?.WriteToCGStandard((CGAddr)0x00, CGStdCmd.Terminate, 0);   // Torn down communication line
                         }
                         else
@@ -791,7 +791,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                             Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.SetSearchAddressL, previousRandomAddrL, 0);
                             Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.SetSearchAddressM, previousRandomAddrM, 0);
                             Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.SetSearchAddressH, previousRandomAddrH, 0);
-                            Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.ProgramShortAddress, (uint)replaceFromAddr, 0);
+                            Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.ProgramShortAddress, replaceFromAddr, 0);
                             Comm.ConnectedComm?.WriteToCDDevice((CDAddr)0x00, CDDevCmd.Terminate, 0x00, 0);   // Torn down communication line
                         }
                         MainWindowVm.Log.WritingLog("ReplaceDevice_selectedTreeViewItem != 0", $"replaceFromAddr{replaceFromAddr}, programShortAddress");
@@ -800,7 +800,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
                         //Update DaliInfo.CurrentAddr
                         DaliInfo.DevInfo[replaceFromAddr].ShortAddr = replaceFromAddr;
-                        DaliInfo.DevInfo[replaceFromAddr].DevType = treeViewItemWantsToBeReplaceWithImaginaryDevType;
+                        DaliInfo.DevInfo[replaceFromAddr].DevType = replacedDevType;
                         DaliInfo.DevInfo[replaceFromAddr].DevMajorVersion = currentDevMajorVersion;
                         DaliInfo.DevInfo[replaceFromAddr].DevMinorVersion = currentDevMinorVersion;
                         DaliInfo.DevInfo[replaceFromAddr].ArticleNum = currentArticleNumber;
@@ -811,7 +811,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         DaliInfo.DevInfo[replaceFromAddr].RandomAddrH = previousRandomAddrH;
 
                         // write data to the treeView
-                        DataItem backToReplaceFirstAddrImaginaryDevTypeGet = new DataItem(
+                        DataItem displacedDataItem = new DataItem(
                         //Display -- short address
                         CreateShortAddrDisplayString(replaceFromAddr, LanguageSwitch.XmlLangDictionary.Get("Existed", " (Existed) "))
                          //Display -- device type
@@ -834,7 +834,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                         // if TreeView item is Expandable 
                         , false);
                         // The displaced device is listed again as unplaced, with device number 0.
-                        DeviceTypeList.Add(backToReplaceFirstAddrImaginaryDevTypeGet);
+                        DeviceTypeList.Add(displacedDataItem);
                     }//结束交叉判断
 
                     // clear the Selected Devices, and 再次添加新的进入到 addr list.
@@ -869,7 +869,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
                 // A snapshot of all 64 DevInfo entries is taken as the write backup after every
                 // change above.
-                for (byte i = 0; i < 64; i++)
+                for (byte i = 0; i < Constant.CONST_DALI_MAX_ECG_NUM; i++)
                 {
                     DaliInfo.DevInfoWriteBackUp[i] = DaliInfo.DevInfo[i].DeepCopy(DaliInfo.DevInfo[i]);
                 }

@@ -20,10 +20,10 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
             // Only the listed device types carry an article number that is read here. For every
             // other type, ArticleNum is left as it is.
-            if (DaliInfo.DevInfo[addrIdx].DevType == 19 || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.SwitchingModule_RC8
-                || DaliInfo.DevInfo[addrIdx].DevType == 101 || DaliInfo.DevInfo[addrIdx].DevType == 102
-                || DaliInfo.DevInfo[addrIdx].DevType == 107 || DaliInfo.DevInfo[addrIdx].DevType == 110
-                || DaliInfo.DevInfo[addrIdx].DevType == 112 || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.InputDevice_4PB_LinearAndColor
+            if (DaliInfo.DevInfo[addrIdx].DevType == (byte)daliDev.DALI_Control_Device_Dynamic || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.SwitchingModule_RC8
+                || DaliInfo.DevInfo[addrIdx].DevType == (byte)daliDev.DALI_Control_Device_Led_Panel || DaliInfo.DevInfo[addrIdx].DevType == (byte)daliDev.DALI_Control_Device_Push_Button
+                || DaliInfo.DevInfo[addrIdx].DevType == (byte)daliDev.DALI_Control_Device_Led_Panel_NW || DaliInfo.DevInfo[addrIdx].DevType == (byte)daliDev.DALI_Control_Device_Multi_Sensor_Master_BRANELIX
+                || DaliInfo.DevInfo[addrIdx].DevType == (byte)daliDev.DALI_Control_Device_Dynamic_BRANELIX_PICO || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.InputDevice_4PB_LinearAndColor
                 || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.InputDevice_8PB_SepcialFunction_BRANELIX || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.InputDevice_multi_BRANELIX
                 || DaliInfo.DevInfo[addrIdx].DevType == (byte)DEV_TYPE.InputDevice_8PB)
             {
@@ -78,12 +78,12 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
                     // produces a number.
                     DaliInfo.DevInfo[addrIdx].ArticleNum = RDData[2] | (RDData[1] << 8) | (RDData[0] << 16);
                     
-                    // Values above five digits are brought back into range by subtracting BaseByte
+                    // Values above five digits are brought back into range by subtracting ArticleNumBase
                     // and dividing by 10. This runs before DeviceParameterPreSetting compares
                     // ArticleNum against its known article numbers.
                     if (DaliInfo.DevInfo[addrIdx].ArticleNum > 99999)
                     {
-                        DaliInfo.DevInfo[addrIdx].ArticleNum = (DaliInfo.DevInfo[addrIdx].ArticleNum - BaseByte) / 10;
+                        DaliInfo.DevInfo[addrIdx].ArticleNum = (DaliInfo.DevInfo[addrIdx].ArticleNum - ArticleNumBase) / 10;
                     }
                     MainWindowVm.Log.WritingLog("AddressBaseInfoReceiveAndDisplay", "addr" + addrIdx + ", read article number finish");
                 }

@@ -361,7 +361,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
             DaliInfo.DevInfoBackUp = serializer.Deserialize(loadFile) as DEV_INFO[];
           }
 
-          for (int addr = 0; addr < 64; addr++)
+          for (int addr = 0; addr < Constant.CONST_DALI_MAX_ECG_NUM; addr++)
           {
             var deviceNameBackUp = GetDaliDeviceTypeString(DaliInfo.DevInfoBackUp[addr].DevType, DaliInfo.DevInfoBackUp[addr].ArticleNum);
             if ((DaliInfo.DevInfoBackUp[addr].DevType != (int)daliDev.DALI_Unknown) && deviceNameBackUp != LanguageSwitch.XmlLangDictionary.Get("Unknown", "Unknown"))
@@ -393,7 +393,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
     private void ClearDaliDeviceList()
     {
-      for (int c = 0; c < 64; c++)
+      for (int c = 0; c < Constant.CONST_DALI_MAX_ECG_NUM; c++)
       {
         DaliInfo.DevInfo[c] = new DEV_INFO();
         TreeViewItems[c].Items.Clear();
@@ -418,14 +418,14 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
     public static void StartQuiescent()
     {
       Comm.ConnectedComm?.WriteToControl(ControlCmd.ExtendDalIQueryTime, 0);
-      Comm.ConnectedComm?.WriteToCDDevice((CDAddr)254, CDDevCmd.Start_Quiescent_Mode, 0x00, 0x00);
-      Comm.ConnectedComm?.WriteToBRANELIXCmd((CGAddr)254, BRANELIXCmd.BRANELIX_Conf_Start);
+      Comm.ConnectedComm?.WriteToCDDevice(CDAddr.Broadcast, CDDevCmd.Start_Quiescent_Mode, 0x00, 0x00);
+      Comm.ConnectedComm?.WriteToBRANELIXCmd(CGAddr.Broadcast, BRANELIXCmd.BRANELIX_Conf_Start);
     }
 
     public static void StopQuiescent()
     {
-      Comm.ConnectedComm?.WriteToCDDevice((CDAddr)254, CDDevCmd.Stop_Quiescent_Mode, 0x00, 0x00);
-      Comm.ConnectedComm?.WriteToBRANELIXCmd((CGAddr)254, BRANELIXCmd.BRANELIX_Conf_Stop);
+      Comm.ConnectedComm?.WriteToCDDevice(CDAddr.Broadcast, CDDevCmd.Stop_Quiescent_Mode, 0x00, 0x00);
+      Comm.ConnectedComm?.WriteToBRANELIXCmd(CGAddr.Broadcast, BRANELIXCmd.BRANELIX_Conf_Stop);
     }
 
     private void DaliAddressingBaseInfoReceived(byte addrIdx, byte devType, byte devVer, byte status, byte devNextType1, byte devNextType2, byte majorVersion, byte minorVersion)
@@ -577,7 +577,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
       DaliInfo.DevInfo[addrIdx].ArticleNum = articleNum2 | articleNum1 << 8 | articleNum0 << 16;
       if (DaliInfo.DevInfo[addrIdx].ArticleNum > 99999)
       {
-        DaliInfo.DevInfo[addrIdx].ArticleNum = (DaliInfo.DevInfo[addrIdx].ArticleNum - BaseByte) / 10;
+        DaliInfo.DevInfo[addrIdx].ArticleNum = (DaliInfo.DevInfo[addrIdx].ArticleNum - ArticleNumBase) / 10;
       }
       DaliInfo.DevInfo[addrIdx].RandomAddrH = randomAddrH;
       DaliInfo.DevInfo[addrIdx].RandomAddrM = randomAddrM;
@@ -600,40 +600,40 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
       string errorMessage;
       switch (error)
       {
-        case (byte)1:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_ADDR_PROGRAM_ERROR:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError1", "Addressing Program Address Failed");
           break;
-        case (byte)2:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_PROCEDURE_ERROR:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError9", "Addressing Procedure Error");
           break;
-        case (byte)3:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_MANUALLY_STOP:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError3", "Addressing Manually Stop");
           break;
-        case (byte)4:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_BUS_LOCKED:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("BusLocked", "Dali Bus Locked");
           break;
-        case (byte)5:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_BUS_ERROR:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("BusError", "Dali Bus Error");
           break;
-        case (byte)6:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_UNKNOWN:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("Unknown", "Unknown");
           break;
-        case (byte)7:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_COMPARE_ERROR:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError5", "Addressing Compare Error");
           break;
-        case (byte)8:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_COMPARE_ENDLESS_LOOP:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError7", "Addressing Compare Endless Loop");
           break;
-        case (byte)9:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_MORE_THAN_64DEVICE:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError2", "Dali Device Number Exceed Than 64");
           break;
-        case (byte)10:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_RANDOMIZE_ERROR:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError8", "Addressing Randomize Failed");
           break;
-        case (byte)11:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_BLE_DROPPED:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError11", "Dali BLE_DROPPED");
           break;
-        case (byte)12:
+        case (byte)AddressingFinishError.DALI_ADDRESSING_TIME_OUT:
           errorMessage = LanguageSwitch.XmlLangDictionary.Get("DiscoveryError12", "Addressing Time Out");
           break;
         default:
@@ -652,8 +652,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
 
     private void DeviceTypeConfirm(byte addrInx)
     {
-      DaliAnswer answer = null;
-      answer = Comm.ConnectedComm?.WriteToCGStandard((CGAddr)addrInx, CGStdCmd.QueryDeviceType);
+      DaliAnswer answer = Comm.ConnectedComm?.WriteToCGStandard((CGAddr)addrInx, CGStdCmd.QueryDeviceType);
       MainWindowVm.Log.WritingLog($"Addr{addrInx},DeviceTypeConfirm_QueryDeviceType", $"AnswerType: {answer?.AnswerType}");
 
       if (answer?.AnswerType == DaliAnswerType.Answer_Received_Normal)

@@ -1,0 +1,7 @@
+using System.ComponentModel;
+
+namespace DALI_KNX_Gateway_DcaApp.ViewModel
+{
+	class LightConfigureVm : ViewModelBase, INotifyPropertyChanged
+	{ }
+}
