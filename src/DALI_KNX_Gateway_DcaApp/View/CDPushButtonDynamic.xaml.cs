@@ -38,7 +38,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                         // answer keeps the backed-up values the same way.
                         DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort = (Answer.AnswerData[0] < DEV_PB_PARTIAL_INFO.ShortPressString.Length) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByShort;
                         DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong = (Answer.AnswerData[1] < DEV_PB_PARTIAL_INFO.LongPressString.Length) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].CommandByLong;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = (Answer.AnswerData[2] <= 16) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress = (Answer.AnswerData[2] <= (int)PbTargetAddr.Max) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TargetAddress;
                     }
                     else
                     {
@@ -49,9 +49,9 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_40 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn = (Answer.AnswerData[0] <= 2) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber = (Answer.AnswerData[1] <= 15) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue = (Answer.AnswerData[2] <= 100) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn = (Answer.AnswerData[0] <= (int)PbPowerOn.Max) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].PowerOn;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber = (Answer.AnswerData[1] <= (int)PbSceneNumber.Max) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].SceneNumber;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue = (Answer.AnswerData[2] <= (int)PbDapcValue.Max) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DapcValue;
                     }
                     else
                     {
@@ -63,9 +63,9 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_48 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive = (Answer.AnswerData[0] <= 1) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute = (Answer.AnswerData[1] <= 120) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond = (Answer.AnswerData[2] <= 59) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive = (Answer.AnswerData[0] <= (int)PbFollowUpActive.Max) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpActive;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute = (Answer.AnswerData[1] <= (int)PbFollowUpTimeMinute.Max) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeMinute;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond = (Answer.AnswerData[2] <= (int)PbFollowUpTimeSecond.Max) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FollowUpTimeSecond;
                     }
                     else
                     {
@@ -78,8 +78,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
                         DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive = (Answer.AnswerData[0] <= 2) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].FunctionActive;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed = (Answer.AnswerData[1] <= 2) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior = (Answer.AnswerData[2] <= 2) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed = (Answer.AnswerData[1] <= (int)PbDimSpeed.Max) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].DimSpeed;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior = (Answer.AnswerData[2] <= (int)PbLedBehavior.Max) ? Answer.AnswerData[2] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].LedBehavior;
                     }
                     else
                     {
@@ -91,8 +91,8 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_64 + uVi, true);
                     if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                     {
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime = (Answer.AnswerData[0] <= 15) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime;
-                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable = (Answer.AnswerData[1] <= 1) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime = (Answer.AnswerData[0] <= (int)PbTransientTime.Max) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].TransientTime;
+                        DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable = (Answer.AnswerData[1] <= (int)PbLockable.Max) ? Answer.AnswerData[1] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PB[uVi].Lockable;
                     }
                     else
                     {
@@ -108,7 +108,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)AddrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_40, true);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
-                    DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive = (Answer.AnswerData[0] <= 1) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive;
+                    DaliInfo.DevInfo[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive = (Answer.AnswerData[0] <= (int)PbPowerLed.Max) ? Answer.AnswerData[0] : DaliInfo.DevInfoBackUp[AddrIdx].CdInfo.BranelixPbInfo.PowerLedActive;
                 }
                 else
                 {
@@ -184,8 +184,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     _tbPageToAdd.Name = string.Format("page_PB{0}", i);
                     _tbPageToAdd.Header = string.Format("PB{0}", i);
                     tabControl_Pb.Items.Add(_tbPageToAdd);
-                    PBPatterns NewPB = new PBPatterns();
-                    _tbPageToAdd.Content = NewPB;
+                    _tbPageToAdd.Content = new PBPatterns();
                     tabControl_Pb.SelectedValue = _tbPageToAdd;
                 }
             }
@@ -206,8 +205,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     if (result.Content is PBPatterns)
                     {
-                        PBPatterns patterns = (PBPatterns)result.Content;
-                        return patterns;
+                        return (PBPatterns)result.Content;
                     }
                 }
             }
@@ -260,15 +258,15 @@ namespace DALI_KNX_Gateway_DcaApp.View
                         // entry 0 and stored value 0 as entry 3.
                         SelectedUserControl(string.Format("page_PB{0}", i)).CommandByLong = (byte)longPressParamToIndex[DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong];
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].TargetAddress <= 16)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].TargetAddress <= (int)PbTargetAddr.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).TargetAddress = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].TargetAddress;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].SceneNumber <= 15)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].SceneNumber <= (int)PbSceneNumber.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).SceneNumber = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].SceneNumber;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].DimSpeed <= 2)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].DimSpeed <= (int)PbDimSpeed.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).DimSpeed = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].DimSpeed;
                     }
@@ -276,7 +274,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).DimSpeed = 0;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].DapcValue <= 100)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].DapcValue <= (int)PbDapcValue.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).DapcValue = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].DapcValue;
                     }
@@ -286,7 +284,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     }
                     // FollowUpActive is copied without a range check.
                     SelectedUserControl(string.Format("page_PB{0}", i)).FollowUpActive = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpActive;
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute <= 120)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute <= (int)PbFollowUpTimeMinute.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).FollowUpTimeMinute = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute;
                     }
@@ -294,7 +292,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).FollowUpTimeMinute = 0;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond <= 59)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond <= (int)PbFollowUpTimeSecond.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).FollowUpTimeSecond = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond;
                     }
@@ -302,19 +300,19 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).FollowUpTimeSecond = 0;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn <= 2)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn <= (int)PbPowerOn.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).PowerOn = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime <= 15)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime <= (int)PbTransientTime.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).TransientTime = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].LedBehavior <= 2)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].LedBehavior <= (int)PbLedBehavior.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).LedBehavior = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].LedBehavior;
                     }
-                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].Lockable <= 1)
+                    if (DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].Lockable <= (int)PbLockable.Max)
                     {
                         SelectedUserControl(string.Format("page_PB{0}", i)).Lockable = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.BranelixPbInfo.PB[i].Lockable;
                     }
@@ -354,36 +352,35 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TargetAddress != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TargetAddress)))
                 {
-                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, (BRANELIXValueType)((int)BRANELIXValueType.BRANELIX_Parameter_32 + i), DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByShort,
+                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_32 + i, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByShort,
                         DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].CommandByLong, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TargetAddress, true);
                 }
                 if ((writeAll == true) || ((DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].SceneNumber != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].SceneNumber) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].DapcValue != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].DapcValue)))
                 {
-                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, (BRANELIXValueType)((int)BRANELIXValueType.BRANELIX_Parameter_40 + i), DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn,
+                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_40 + i, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].PowerOn,
                             DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].SceneNumber, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].DapcValue, true);
                 }
                 if ((writeAll == true) || ((DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpActive != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpActive) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond)))
                 {
-                    // Follow-up minutes fit a byte because the read accepts at most 120.
-                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, (BRANELIXValueType)((int)BRANELIXValueType.BRANELIX_Parameter_48 + i), DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpActive,
-                            (byte)DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute, (byte)DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond, true);
+                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_48 + i, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpActive,
+                            DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeMinute, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FollowUpTimeSecond, true);
                 }
                 if ((writeAll == true) || ((DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FunctionActive != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FunctionActive) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].DimSpeed != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].DimSpeed) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].LedBehavior != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].LedBehavior)))
                 {
-                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, (BRANELIXValueType)((int)BRANELIXValueType.BRANELIX_Parameter_56 + i), DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FunctionActive,
+                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_56 + i, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].FunctionActive,
                             DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].DimSpeed, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].LedBehavior, true);
                 }
                 if ((writeAll == true) || ((DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime) ||
                 (DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].Lockable != DaliInfo.DevInfoWriteBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].Lockable)))
                 {
                     // This register carries only two values, so the third byte is sent as 0.
-                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, (BRANELIXValueType)((int)BRANELIXValueType.BRANELIX_Parameter_64 + i), DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime,
+                    Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_64 + i, DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].TransientTime,
                             DaliInfo.DevInfoBackUp[addrIdx].CdInfo.BranelixPbInfo.PB[i].Lockable, 0, true);
                 }
             }

@@ -83,15 +83,15 @@ namespace DALI_KNX_Gateway_DcaApp.View
             // Setting Value in code does not raise the Scroll event, so loading a device never
             // runs the clamping in the scroll handlers. Values are shown exactly as stored, even
             // if they break the limits those handlers enforce.
-            this.hScrollBar_EmLevel.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.Level;
+            this.hScrollBar_EmLevel.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.Level;
             this.textBox_EmLevel.Text = this.hScrollBar_EmLevel.Value.ToString() + ConstantString.TextPercent;
 
-            this.hScrollBar_EmProlongTime.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.ProlongTime;
+            this.hScrollBar_EmProlongTime.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.ProlongTime;
             // ProlongTime counts half minutes: a raw 7 shows 3.5 min and 255 shows 127.5 min.
             double prolong_time_val = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.ProlongTime * 0.5f;
             this.textBox_EmProlongTime.Text = prolong_time_val.ToString() + ConstantString.TextMinute;
 
-            this.hScrollBar_EmTestTimeOut.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.TestTimeOut;
+            this.hScrollBar_EmTestTimeOut.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.TestTimeOut;
             // A timeout of 0 is shown as a quarter hour, any other value as whole days.
             if (this.hScrollBar_EmTestTimeOut.Value == 0)
             {
@@ -102,7 +102,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 this.textBox_EmTestTimeOut.Text = DevInfoBackUp[_curDevIdx].CgEmLightInfo.TestTimeOut.ToString() + ConstantString.TextDay;
             }
 
-            this.hScrollBar_EmFTInterval.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtInterval;
+            this.hScrollBar_EmFTInterval.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtInterval;
             // 0 means the function test is disabled; any other value is in days.
             if (DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtInterval == 0)
             {
@@ -113,7 +113,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 this.textBox_EmFTInterval.Text = DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtInterval.ToString() + ConstantString.TextDay;
             }
 
-            this.hScrollBar_EmDTInterval.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval;
+            this.hScrollBar_EmDTInterval.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval;
             if (DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval == 0)
             {
                 this.textBox_EmDTInterval.Text = LanguageSwitch.XmlLangDictionary.Get("Disable", "DISABLE");
@@ -124,13 +124,13 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 this.textBox_EmDTInterval.Text = DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtInterval.ToString() + "week";
             }
 
-            this.hScrollBar_EmFTDelay.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtDelayTime;
+            this.hScrollBar_EmFTDelay.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtDelayTime;
             // Delays count quarter hours: a raw 4 shows 60 min and 255 shows 3825 min.
-            int ft_delay_mins = (int)DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtDelayTime * 15;
+            int ft_delay_mins = DevInfoBackUp[_curDevIdx].CgEmLightInfo.FtDelayTime * 15;
             this.textBox_EmFTDelay.Text = ft_delay_mins.ToString() + ConstantString.TextMinute;
 
-            this.hScrollBar_EmDTDelay.Value = (double)DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtDelayTime;
-            int dt_delay_mins = (int)DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtDelayTime * 15;
+            this.hScrollBar_EmDTDelay.Value = DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtDelayTime;
+            int dt_delay_mins = DevInfoBackUp[_curDevIdx].CgEmLightInfo.DtDelayTime * 15;
             this.textBox_EmDTDelay.Text = dt_delay_mins.ToString() + ConstantString.TextMinute;
 
 
@@ -177,7 +177,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
 
         private void hScrollBar_ProlongTime_Scroll(object sender, System.Windows.Controls.Primitives.ScrollEventArgs e)
         {
-            double prolong_time_val = (double)this.hScrollBar_EmProlongTime.Value * 0.5f;
+            double prolong_time_val = this.hScrollBar_EmProlongTime.Value * 0.5f;
             this.textBox_EmProlongTime.Text = prolong_time_val.ToString("0.0") + ConstantString.TextMinute;
 
             DevInfoBackUp[_curDevIdx].CgEmLightInfo.ProlongTime = (byte)this.hScrollBar_EmProlongTime.Value;
@@ -294,7 +294,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             {
                 // Level is a percentage 0–100 and is converted back to a DAPC value through the
                 // table before sending.
-                Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.Store_DTR_As_Emergency_Level, (uint)DaliCmd.PercentToDapc[DevInfoBackUp[addrIdx].CgEmLightInfo.Level]);
+                Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.Store_DTR_As_Emergency_Level, DaliCmd.PercentToDapc[DevInfoBackUp[addrIdx].CgEmLightInfo.Level]);
             }
             if (writeAll || (DevInfoBackUp[addrIdx].CgEmLightInfo.ProlongTime != DevInfoWriteBackUp[addrIdx].CgEmLightInfo.ProlongTime))
             {
@@ -337,7 +337,6 @@ namespace DALI_KNX_Gateway_DcaApp.View
             public void DoReadWork(bool updateForm)
             {
                 DaliAnswer Answer;
-                int dapc_val = 0;
                 // Emergency_Level
                 Answer = Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.QueryEmergency_Level, 0);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
@@ -348,8 +347,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     {
                         // The answer byte indexes DapcToPercent, so Level, MaxLevel and MinLevel
                         // are stored as percentages, the same unit the slider uses.
-                        dapc_val = DaliCmd.DapcToPercent[(Int16)Answer.AnswerData[0]];
-                        DevInfo[addrIdx].CgEmLightInfo.Level = (byte)dapc_val;
+                        DevInfo[addrIdx].CgEmLightInfo.Level = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                     else DevInfo[addrIdx].CgEmLightInfo.Level = DevInfoBackUp[addrIdx].CgEmLightInfo.Level;
                 }
@@ -361,8 +359,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     if (Answer.AnswerData[0] != 0xFF)
                     {
-                       dapc_val = DaliCmd.DapcToPercent[(Int16)Answer.AnswerData[0]];
-                        DevInfo[addrIdx].CgEmLightInfo.MaxLevel = (byte)dapc_val;
+                        DevInfo[addrIdx].CgEmLightInfo.MaxLevel = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                     else DevInfo[addrIdx].CgEmLightInfo.MaxLevel = DevInfoBackUp[addrIdx].CgEmLightInfo.MaxLevel;
                 }
@@ -374,8 +371,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     if (Answer.AnswerData[0] != 0xFF)
                     {
-                       dapc_val = DaliCmd.DapcToPercent[(Int16)Answer.AnswerData[0]];
-                        DevInfo[addrIdx].CgEmLightInfo.MinLevel = (byte)dapc_val;
+                        DevInfo[addrIdx].CgEmLightInfo.MinLevel = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                     else DevInfo[addrIdx].CgEmLightInfo.MinLevel = DevInfoBackUp[addrIdx].CgEmLightInfo.MinLevel;
                 }
@@ -388,7 +384,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Answer = Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.QueryTestTiming, 1);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
-                    DevInfo[addrIdx].CgEmLightInfo.FtDelayTime = (byte)Answer.AnswerData[0];
+                    DevInfo[addrIdx].CgEmLightInfo.FtDelayTime = Answer.AnswerData[0];
                 }
                 else DevInfo[addrIdx].CgEmLightInfo.FtDelayTime = DevInfoBackUp[addrIdx].CgEmLightInfo.FtDelayTime;
 
@@ -396,21 +392,21 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Answer = Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.QueryTestTiming, 3);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
-                    DevInfo[addrIdx].CgEmLightInfo.DtDelayTime = (byte)Answer.AnswerData[0];
+                    DevInfo[addrIdx].CgEmLightInfo.DtDelayTime = Answer.AnswerData[0];
                 }
                 else DevInfo[addrIdx].CgEmLightInfo.DtDelayTime = DevInfoBackUp[addrIdx].CgEmLightInfo.DtDelayTime;
 
                 Answer = Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.QueryTestTiming, 4);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
-                    DevInfo[addrIdx].CgEmLightInfo.FtInterval = (byte)Answer.AnswerData[0];
+                    DevInfo[addrIdx].CgEmLightInfo.FtInterval = Answer.AnswerData[0];
                 }
                 else DevInfo[addrIdx].CgEmLightInfo.FtInterval = DevInfoBackUp[addrIdx].CgEmLightInfo.FtInterval;
 
                 Answer = Comm.ConnectedComm.WriteToCGEmLight((CGAddr)addrIdx, cg_em_cmd.QueryTestTiming, 5);
                 if ((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
-                    DevInfo[addrIdx].CgEmLightInfo.DtInterval = (byte)Answer.AnswerData[0];
+                    DevInfo[addrIdx].CgEmLightInfo.DtInterval = Answer.AnswerData[0];
                 }
                 else DevInfo[addrIdx].CgEmLightInfo.DtInterval = DevInfoBackUp[addrIdx].CgEmLightInfo.DtInterval;
 

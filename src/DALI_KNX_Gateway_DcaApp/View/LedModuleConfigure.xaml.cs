@@ -71,7 +71,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             checkBox_LmCurrentProtector.IsChecked = (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgLedModuleInfo.CpEnable != 0) ? true : false;
 
             // LM Fast Fade Time, Feb 12, 2021, gLedModuleInfo.status, Jan 20, 2023
-            if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgLedModuleInfo.FastFadeTime <= 27)
+            if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgLedModuleInfo.FastFadeTime <= (int)LedFastFadeTime.Max)
             {
                 // Only 0 to 27, the scrollbar's range, is shown. Larger values show as 0, so the
                 // slider never keeps the previous device's value.

@@ -88,7 +88,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 groupBox_SwDelayOff.IsEnabled = false;
                 groupbox_SwSwitchOnRepeat.IsEnabled = true;
                 groupBox_SwDelayOn.IsEnabled = false;
-                if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= 2)
+                if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= (int)SwPowerDown.Max)
                     groupBox_SwPowerDownBehavior.IsEnabled = true;
                 else
                     groupBox_SwPowerDownBehavior.IsEnabled = false;
@@ -99,7 +99,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 groupBox_SwDelayOff.IsEnabled = true;
                 groupbox_SwSwitchOnRepeat.IsEnabled = true;
                 groupBox_SwDelayOn.IsEnabled = false;
-                if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= 2)
+                if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= (int)SwPowerDown.Max)
                     groupBox_SwPowerDownBehavior.IsEnabled = true;
                 else
                     groupBox_SwPowerDownBehavior.IsEnabled = false;
@@ -144,7 +144,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             // The time is held in seconds and shown as minutes plus seconds, e.g. 125 gives 2 min
             // 5 s. The upper limit 7259 is 120 min 59 s. Larger values show 0 min 0 s, but the
             // stored value is left unchanged.
-            if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.FollowUpTime <= 7259)
+            if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.FollowUpTime <= (int)SwDelayOff.Max)
             {
                 numericUpDown_SwDelayOffMinute.Value =  DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.FollowUpTime/60;
                 numericUpDown_SwDelayOffSecond.Value =  DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.FollowUpTime % 60;
@@ -158,7 +158,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             comboBox_SwPowerDown.ItemsSource = DEV_CG_SWITCH_INFO.PowerOnBehaviorString;
             // A PowerDown value above 2, such as 0xff after a failed read, shows no selection
             // instead of an index outside the list.
-            if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= 2)
+            if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= (int)SwPowerDown.Max)
                 comboBox_SwPowerDown.SelectedIndex = DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown;
             else
                 comboBox_SwPowerDown.SelectedItem = null;
@@ -187,7 +187,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     groupBox_SwDelayOff.IsEnabled = false;
                     groupbox_SwSwitchOnRepeat.IsEnabled = true;
                     groupBox_SwDelayOn.IsEnabled = false;
-                    if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= 2)
+                    if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= (int)SwPowerDown.Max)
                         groupBox_SwPowerDownBehavior.IsEnabled = true;
                     else
                         groupBox_SwPowerDownBehavior.IsEnabled = false;
@@ -203,7 +203,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     groupBox_SwDelayOff.IsEnabled = true;
                     groupbox_SwSwitchOnRepeat.IsEnabled = true;
                     groupBox_SwDelayOn.IsEnabled = false;
-                    if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= 2)
+                    if (DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown <= (int)SwPowerDown.Max)
                         groupBox_SwPowerDownBehavior.IsEnabled = true;
                     else
                         groupBox_SwPowerDownBehavior.IsEnabled = false;
@@ -296,7 +296,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             if (!_updating)
             {
                 // Only indexes up to 2 are stored in PowerDown.
-                if (comboBox_SwPowerDown.SelectedIndex <= 2)
+                if (comboBox_SwPowerDown.SelectedIndex <= (int)SwPowerDown.Max)
                 {
                     DaliInfo.DevInfoBackUp[_currentDevIndex].CgSwitchInfo.PowerDown = (byte)comboBox_SwPowerDown.SelectedIndex;
                 }
@@ -325,7 +325,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_2, (byte)(DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.FollowUpTime >> 8), (byte)DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.FollowUpTime, 0, true);
 
             //写当前反馈方式
-            if (writeAll || (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentFeedback != DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.CurrentFeedback && DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentFeedback <= 2))
+            if (writeAll || (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentFeedback != DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.CurrentFeedback && DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentFeedback <= (int)SwCurrent.Max))
                 Comm.ConnectedComm.WriteToBRANELIXValue((CGAddr)addrIdx, BRANELIXValueType.BRANELIX_Parameter_3, DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentFeedback, 0, 0, true);
             //写平均功耗 & 磁滞系数
             if (writeAll || (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.AvgCurrent != DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.AvgCurrent || DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentHyster != DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.CurrentHyster))
@@ -377,7 +377,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
                     // Only modes 0 to 5 are taken from the device.
-                    if (Answer.AnswerData[0] > 5)
+                    if (Answer.AnswerData[0] > (int)SwOperationMode.Max)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.OperationMode = DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.OperationMode;
                     }
@@ -393,12 +393,12 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
                     // Repeat and DelayOn are flags, so only 0 and 1 are taken from the device.
-                    if (Answer.AnswerData[0] > 1)
+                    if (Answer.AnswerData[0] > (int)SwRepeat.Max)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.Repeat = DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.Repeat;
                     }
                     else DaliInfo.DevInfo[addrIdx].CgSwitchInfo.Repeat = Answer.AnswerData[0];
-                    if (Answer.AnswerData[1] > 1)
+                    if (Answer.AnswerData[1] > (int)SwDelayOn.Max)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.DelayOn = DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DelayOn;
                     }
@@ -415,7 +415,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     // The device sends the time high byte first, e.g. 0x02, 0x58 gives 600 s.
                     // Values above 7259 keep the value already held in DevInfoBackUp.
-                    if (((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) > 7259)
+                    if (((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) > (int)SwDelayOff.Max)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.FollowUpTime = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.FollowUpTime);
                     }
@@ -429,7 +429,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_3, true);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    if (Answer.AnswerData[0] > 2)
+                    if (Answer.AnswerData[0] > (int)SwCurrent.Max)
                     {
                         // 0xff marks the feedback as unknown in both copies. DaliParaWrite then
                         // sends it only when writeAll is set, because a changed value above 2 is
@@ -451,13 +451,13 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     // Average current is taken only from 100 to 12000 and hysteresis only from 10
                     // to 100, both inclusive. Anything else keeps the backup value.
-                    if (((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) < 100 || ((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) > 12000)
+                    if (((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) < (int)SwCurrentAvg.Min || ((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]) > (int)SwCurrentAvg.Max)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.AvgCurrent = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.AvgCurrent);
                     }
                     else DaliInfo.DevInfo[addrIdx].CgSwitchInfo.AvgCurrent = (ushort)((Answer.AnswerData[0] << 8) | Answer.AnswerData[1]);
 
-                    if (Answer.AnswerData[2] < 10 || Answer.AnswerData[2] > 100)
+                    if (Answer.AnswerData[2] < (int)SwCurrentHys.Min || Answer.AnswerData[2] > (int)SwCurrentHys.Max)
                     {
                         DaliInfo.DevInfo[addrIdx].CgSwitchInfo.CurrentHyster = DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.CurrentHyster;
                     }
@@ -472,7 +472,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 Answer = Comm.ConnectedComm.WriteToBRANELIXCmd((CGAddr)addrIdx, BRANELIXCmd.BRANELIX_Query_Parameter_4, true);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    if (Answer.AnswerData[0] > 2)
+                    if (Answer.AnswerData[0] > (int)SwPowerDown.Max)
                     {
                         // 0xff in both copies leaves the power-on combo box without a selection
                         // and disables its group on the next display.

@@ -24,8 +24,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             ContentVm.SelectedDevicesList.Clear();
             foreach (DataItem i in ListBoxMultiDevices!.SelectedItems)
             {
-                var nodesIdx = i.ShortAddr;
-                ContentVm.SelectedDevicesList.Add(nodesIdx);
+                ContentVm.SelectedDevicesList.Add(i.ShortAddr);
             }
         }
 

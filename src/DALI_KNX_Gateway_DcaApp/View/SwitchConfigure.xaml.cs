@@ -136,7 +136,6 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 }
 
                 Answer = Comm.ConnectedComm.WriteToCGSwitch((CGAddr)addrIdx, cg_sw_cmd.QueryUpOn_Threshold, 0);
-                int tempPercent;
                 if((Answer != null) && (Answer.AnswerType == DaliAnswerType.Answer_Received_Normal))
                 {
                     // A reply of 255 means the threshold is masked. It is stored as 101, one step
@@ -150,8 +149,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     {
                         // Any reply other than 255 is converted by table lookup, so AnswerData[0]
                         // doubles as the index into DapcToPercent.
-                        tempPercent = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
-                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.UpOnThreshold = (byte)tempPercent;
+                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.UpOnThreshold = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                 }
                 else
@@ -169,8 +167,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     else
                     {
 
-                        tempPercent = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
-                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.UpOffThreshold = (byte)tempPercent;
+                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.UpOffThreshold = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                 }
                 else
@@ -187,8 +184,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     }
                     else
                     {
-                        tempPercent = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
-                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.DownOnThreshold = (byte)tempPercent;
+                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.DownOnThreshold = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                 }
                 else
@@ -205,8 +201,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                     }
                     else
                     {
-                        tempPercent = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
-                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.DownOffThreshold = (byte)tempPercent;
+                        DaliInfo.DevInfo[addrIdx].CgSwitchInfo.DownOffThreshold = DaliCmd.DapcToPercent[Answer.AnswerData[0]];
                     }
                 }
                 else
@@ -267,22 +262,22 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 // The panel keeps 101 as the "masked" step and the device uses 255 for it, so 101
                 // is sent as 255. Any other percent goes through the PercentToDapc table, so the
                 // stored value must stay within 0..101.
-                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOnThreshold == 101) ? (byte)255 : (byte)DaliCmd.PercentToDapc[(int)DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOnThreshold];
+                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOnThreshold == 101) ? (byte)255 : DaliCmd.PercentToDapc[DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOnThreshold];
                 Comm.ConnectedComm.WriteToCGSwitch((CGAddr)addrIdx, cg_sw_cmd.Store_DTR_As_UpOn_Threshold, tempData);
             }
             if (writeAll || (!(DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOffThreshold == DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.UpOffThreshold)))
             {
-                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOffThreshold == 101) ? (byte)255 : (byte)DaliCmd.PercentToDapc[(int)DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOffThreshold];
+                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOffThreshold == 101) ? (byte)255 : DaliCmd.PercentToDapc[DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.UpOffThreshold];
                 Comm.ConnectedComm.WriteToCGSwitch((CGAddr)addrIdx, cg_sw_cmd.Store_DTR_As_UpOff_Threshold, tempData);
             }
             if (writeAll || (!(DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOnThreshold == DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.DownOnThreshold)))
             {
-                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOnThreshold == 101) ? (byte)255 : (byte)DaliCmd.PercentToDapc[(int)DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOnThreshold];
+                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOnThreshold == 101) ? (byte)255 : DaliCmd.PercentToDapc[DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOnThreshold];
                 Comm.ConnectedComm.WriteToCGSwitch((CGAddr)addrIdx, cg_sw_cmd.Store_DTR_As_DownOn_Threshold, tempData);
             }
             if (writeAll || (!(DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOffThreshold == DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.DownOffThreshold)))
             {
-                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOffThreshold == 101) ? (byte)255 : (byte)DaliCmd.PercentToDapc[(int)DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOffThreshold];
+                tempData = (DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOffThreshold == 101) ? (byte)255 : DaliCmd.PercentToDapc[DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.DownOffThreshold];
                 Comm.ConnectedComm.WriteToCGSwitch((CGAddr)addrIdx, cg_sw_cmd.Store_DTR_As_DownOff_Threshold, tempData);
             }
             if (writeAll || (!(DaliInfo.DevInfoBackUp[addrIdx].CgSwitchInfo.ErrorHoldOffTime == DaliInfo.DevInfoWriteBackUp[addrIdx].CgSwitchInfo.ErrorHoldOffTime)))

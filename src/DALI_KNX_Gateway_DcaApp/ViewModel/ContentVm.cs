@@ -80,7 +80,7 @@ namespace DALI_KNX_Gateway_DcaApp.ViewModel
         public LightConfigure PanelLightConfig = new LightConfigure();
         public LedModuleConfigure PanelLedModuleConfig = new LedModuleConfigure();
         public EmLightConfigure PanelEmLightConfig = new EmLightConfigure();
-        public ZalnoVan PanelEmLightConfigBranelix = new ZalnoVan();
+        public EmLightConfigureBranelix PanelEmLightConfigBranelix = new EmLightConfigureBranelix();
         public ConvertorConfigure PanelConverterConfig = new ConvertorConfigure();
         public SwitchConfigure PanelSwitchConfig = new SwitchConfigure();
         public RelayModuleConfigure PanelRelayModule = new RelayModuleConfigure();

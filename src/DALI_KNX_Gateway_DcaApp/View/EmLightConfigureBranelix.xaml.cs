@@ -10,7 +10,7 @@ using DaliInfo = System.IO.DaliInfo;
 
 namespace DALI_KNX_Gateway_DcaApp.View
 {
-    public partial class ZalnoVan : UserControl, IPanelOperation
+    public partial class EmLightConfigureBranelix : UserControl, IPanelOperation
     {
         //-------------------------------------------------------------------------------------------------
         // Local vars and objects
@@ -26,7 +26,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
         //-------------------------------------------------------------------------------------------------
         // Constructor
         //-------------------------------------------------------------------------------------------------
-        public ZalnoVan()
+        public EmLightConfigureBranelix()
         {
             InitializeComponent();
             //redraw interface
@@ -73,7 +73,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
             comboBox_BranelixEmLedStripes.ItemsSource = DEV_CG_BRANELIX_EMLIGHT_INFO.LedStripesString;
             // Only 0 to 2 are treated as valid stripe counts. Larger stored values show no
             // selection rather than an index.
-            if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgBranelixEmLightInfo.LedStripes <= 2)
+            if (DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgBranelixEmLightInfo.LedStripes <= (int)EmLedStripes.Max)
                 comboBox_BranelixEmLedStripes.SelectedIndex = DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgBranelixEmLightInfo.LedStripes;
             else
                 comboBox_BranelixEmLedStripes.SelectedItem = null;
@@ -95,7 +95,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
         {
             if (!_updating)
             {
-                if (comboBox_BranelixEmLedStripes.SelectedIndex <= 2)
+                if (comboBox_BranelixEmLedStripes.SelectedIndex <= (int)EmLedStripes.Max)
                     DaliInfo.DaliInfo.DevInfoBackUp[_curDevIdx].CgBranelixEmLightInfo.LedStripes = (byte)comboBox_BranelixEmLedStripes.SelectedIndex;
             }
             // Stops the routed SelectionChanged event from bubbling to parent handlers.
@@ -153,7 +153,7 @@ namespace DALI_KNX_Gateway_DcaApp.View
                 {
                     // Answers above 2 are outside the selectable range and are also replaced by
                     // the backup value.
-                    if (Answer.AnswerData[0] <= 2)
+                    if (Answer.AnswerData[0] <= (int)EmLedStripes.Max)
                         DaliInfo.DaliInfo.DevInfo[addrIdx].CgBranelixEmLightInfo.LedStripes = Answer.AnswerData[0];
                     else        // Restore illegal value
                         DaliInfo.DaliInfo.DevInfo[addrIdx].CgBranelixEmLightInfo.LedStripes = DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgBranelixEmLightInfo.LedStripes;
