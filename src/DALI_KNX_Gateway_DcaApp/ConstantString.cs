@@ -19,7 +19,7 @@ namespace DALI_KNX_Gateway_DcaApp
         /// next to numbers.
         /// </summary>
         public static string TextStar = "*";
-        public static string TextMillionSecond = "ms";
+        public static string TextMillisecond = "ms";
         public static string TextSecond = "s";
         public static string TextMinute = "min";
         public static string TextQuarterHour = "15 min";

@@ -150,7 +150,7 @@ namespace DALI_KNX_Gateway_DcaApp
         /// </summary>
         private bool ValBit(byte var, byte place)
         {
-            if ((var & (byte)(1 << place)) > 0)
+            if ((var & (1 << place)) > 0)
             {
                 return true;
             }
@@ -180,39 +180,31 @@ namespace DALI_KNX_Gateway_DcaApp
             // The boxes are filled by appending, so they must be emptied first or each refresh
             // would repeat the earlier lines.
             Em_ClearDeviceInfo();
-            for (byte b = 0; b < 8; b = (byte)(b + 1))
+            for (byte b = 0; b < 8; b++)
             {
                 if (ValBit(DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Feature, b))
                 {
-                    TextBox textBox = textBox_EmFeature;
-                    textBox.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.FeatureString[b] + "\r\n";
+                    textBox_EmFeature.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.FeatureString[b] + "\r\n";
                 }
                 if (ValBit(DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Mode, b))
                 {
-                    TextBox textBox = textBox_EmMode;
-                    textBox.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.ModeString[b] + "\r\n";
+                    textBox_EmMode.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.ModeString[b] + "\r\n";
                 }
                 if (ValBit(DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Status, b))
                 {
-                    TextBox textBox = textBox_EmStatus;
-                    textBox.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.StatusString[b] + "\r\n";
+                    textBox_EmStatus.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.StatusString[b] + "\r\n";
                 }
                 if (ValBit(DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.FailureStatus, b))
                 {
-                    TextBox textBox = textBox_EmFailureStatus;
-                    textBox.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.FailureStatusString[b] + "\r\n";
+                    textBox_EmFailureStatus.Text += DaliInfo.DEV_CG_EMLIGHT_INFO.FailureStatusString[b] + "\r\n";
                 }
             }
             // After the status bits, the status box also gets four value lines. Each shows the raw
             // cached byte followed by the unit text from ConstantString.
-            TextBox obj = textBox_EmStatus;
-            obj.Text = obj.Text + LanguageSwitch.XmlLangDictionary.Get("EmTime", "Emergency Time:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.EmergencyTime + ConstantString.Text1hUnit + "\r\n";
-            obj = textBox_EmStatus;
-            obj.Text = obj.Text + LanguageSwitch.XmlLangDictionary.Get("EmTotalTime", "Total Time:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.TotalOpTime + ConstantString.Text4hUnit + "\r\n";
-            obj = textBox_EmStatus;
-            obj.Text = obj.Text + LanguageSwitch.XmlLangDictionary.Get("EmBatteryLev", "Battery Lev:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.ChargeLevel + ConstantString.TextUnit + "\r\n";
-            obj = textBox_EmStatus;
-            obj.Text = obj.Text + LanguageSwitch.XmlLangDictionary.Get("EmDtResult", "DT Result:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.DtResult + ConstantString.Text2mUnit + "\r\n";
+            textBox_EmStatus.Text += LanguageSwitch.XmlLangDictionary.Get("EmTime", "Emergency Time:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.EmergencyTime + ConstantString.Text1hUnit + "\r\n";
+            textBox_EmStatus.Text += LanguageSwitch.XmlLangDictionary.Get("EmTotalTime", "Total Time:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.TotalOpTime + ConstantString.Text4hUnit + "\r\n";
+            textBox_EmStatus.Text += LanguageSwitch.XmlLangDictionary.Get("EmBatteryLev", "Battery Lev:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.ChargeLevel + ConstantString.TextUnit + "\r\n";
+            textBox_EmStatus.Text += LanguageSwitch.XmlLangDictionary.Get("EmDtResult", "DT Result:") + "  " + DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.DtResult + ConstantString.Text2mUnit + "\r\n";
         }
 
         private void Em_ClearDeviceInfo()
@@ -238,7 +230,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryFeature, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Feature = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Feature = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -247,7 +239,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryEmergencyMode, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Mode = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Mode = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -256,7 +248,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryEmergencyStatus, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Status = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Status = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -265,7 +257,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryFailureStatus, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.FailureStatus = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.FailureStatus = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -274,7 +266,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryBattery_ChargeLevel, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.ChargeLevel = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.ChargeLevel = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -283,7 +275,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryDT_Result, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.DtResult = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.DtResult = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -292,7 +284,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryLamp_EmergencyTime, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.EmergencyTime = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.EmergencyTime = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -301,7 +293,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryTotal_OperationTime, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.TotalOpTime = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.TotalOpTime = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -322,7 +314,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryLamp_EmergencyTime, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.EmergencyTime = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.EmergencyTime = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -331,7 +323,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryTotal_OperationTime, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.TotalOpTime = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.TotalOpTime = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -353,7 +345,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryEmergencyMode, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Mode = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Mode = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -362,7 +354,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryEmergencyStatus, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Status = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.Status = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -371,7 +363,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryFailureStatus, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.FailureStatus = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.FailureStatus = Answer.AnswerData[0];
                 }
                 else
                 {
@@ -380,7 +372,7 @@ namespace DALI_KNX_Gateway_DcaApp
                 Answer = DALI_KNX_Gateway_DcaApp.ViewModel.Comm.ConnectedComm.WriteToCGEmLight((CGAddr)(addrIdx), cg_em_cmd.QueryDT_Result, 0);
                 if (Answer != null && Answer.AnswerType == DaliAnswerType.Answer_Received_Normal)
                 {
-                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.DtResult = (byte)Answer.AnswerData[0];
+                    DaliInfo.DaliInfo.DevInfoBackUp[addrIdx].CgEmLightInfo.DtResult = Answer.AnswerData[0];
                 }
                 else
                 {

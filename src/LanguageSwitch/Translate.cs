@@ -172,7 +172,7 @@ namespace LanguageSwitch
                     Binding paramBinding = (Binding)parameterBinding;
                     theMultiBinding.Bindings.Add(paramBinding);
                 }
-                return ((MultiBinding)theMultiBinding).ProvideValue(theServiceProvider);
+                return theMultiBinding.ProvideValue(theServiceProvider);
             }
         }
 

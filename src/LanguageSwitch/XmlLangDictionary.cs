@@ -38,7 +38,6 @@ namespace LanguageSwitch
         /// <param name="theCulture">locale information.</param>
         public XmlLangDictionary(CultureInfo theCulture)
         {
-            string twoLetterLanguageCode = theCulture.TwoLetterISOLanguageName;
             CultureName = theCulture.Name;
 
             // The file is chosen by two-letter code only, so "de-DE" and "de-AT" both load
@@ -172,8 +171,7 @@ namespace LanguageSwitch
         {
             // Its signature matches Func<CultureInfo, LanguageDictionary>, so it can be passed to
             // LanguageContext.SetFactory.
-            XmlLangDictionary theNewDictionary = new XmlLangDictionary(theCulture);
-            return theNewDictionary;
+            return new XmlLangDictionary(theCulture);
         }
 
         /// <summary>

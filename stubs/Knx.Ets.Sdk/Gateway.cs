@@ -1,8 +1,7 @@
 // Stand-in for the DALI-KNX gateway device, part of the ETS SDK stand-in: what DeviceManagement
-// reaches on interface object 0x65, properties 101..106, in 10-byte frames (layout in
-// design.md, "Gateway frames"). A device, not a DALI simulator: it answers from the tables its
-// creator sets, records every request it was sent and, when addressing starts, gives each unit
-// without a short address the lowest free one.
+// reaches on interface object 0x65, properties 101..106, in 10-byte frames. A device, not a
+// DALI simulator: it answers from the tables its creator sets, records every request it was
+// sent and, when addressing starts, gives each unit without a short address the lowest free one.
 using System;
 using System.Collections.Generic;
 using System.Linq;

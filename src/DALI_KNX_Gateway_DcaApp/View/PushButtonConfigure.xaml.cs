@@ -76,14 +76,14 @@ namespace DALI_KNX_Gateway_DcaApp.View
             DEV_CONTROL_DEVICE_PB_PROPRIETARY_INFO pb = DaliInfo.DevInfoBackUp[_curDevIdx].CdInfo.PB.Proprietary[comboBox_PbInstance.SelectedIndex];
             string min = " (" + XmlLangDictionary.Get("Min", "Min") + " ";
             hScrollBar_PbShortTimer.Value = pb.ShortMultiplier;
-            textBox_PbShortTimer.Text = pb.ShortMultiplier * 20 + ConstantString.TextMillionSecond + min + pb.ShortMultiplierMin * 20 + ConstantString.TextMillionSecond + ")";
+            textBox_PbShortTimer.Text = pb.ShortMultiplier * 20 + ConstantString.TextMillisecond + min + pb.ShortMultiplierMin * 20 + ConstantString.TextMillisecond + ")";
             hScrollBar_PbDoubleTimer.Value = pb.DoubleMultiplier;
             if (pb.DoubleMultiplier == 0)
                 textBox_PbDoubleTimer.Text = XmlLangDictionary.Get("Disable", "DISABLE");
             else
-                textBox_PbDoubleTimer.Text = pb.DoubleMultiplier * 20 + ConstantString.TextMillionSecond + min + pb.DoubleMultiplierMin * 20 + ConstantString.TextMillionSecond + ")";
+                textBox_PbDoubleTimer.Text = pb.DoubleMultiplier * 20 + ConstantString.TextMillisecond + min + pb.DoubleMultiplierMin * 20 + ConstantString.TextMillisecond + ")";
             hScrollBar_PbRepeatTimer.Value = pb.RepeatMultiplier;
-            textBox_PbRepeatTimer.Text = pb.RepeatMultiplier * 20 + ConstantString.TextMillionSecond;
+            textBox_PbRepeatTimer.Text = pb.RepeatMultiplier * 20 + ConstantString.TextMillisecond;
             hScrollBar_PbStuckTimer.Value = pb.StuckMultiplier;
             textBox_PbStuckTimer.Text = pb.StuckMultiplier + ConstantString.TextSecond;
         }
